@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class UITiledSprite : UISlicedSprite {
+	public override UISprite.Type type { get { return UISprite.Type.Tiled; } }
+}

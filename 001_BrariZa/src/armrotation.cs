@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class armrotation : MonoBehaviour {
+
+	OTAnimatingSprite aa;
+
+
+	public bool isZ=true;
+
+	// Use this for initialization
+	void Start () {
+		// Cached once; null if this object has no OTAnimatingSprite.
+		aa=GetComponent<OTAnimatingSprite>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

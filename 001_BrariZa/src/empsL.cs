@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class empsL : MonoBehaviour {
+	public Texture2D[] levs;
+	// Use this for initialization
+	void Start () {
+		// Zoom is reset here and every frame so the loading screen stays unzoomed.
+		OT.view.zoom = 0.0f;
+		
+		// Backgrounds are stretched horizontally by aspect against 1024x768; height is unchanged.
+		float xy = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
+		GameObject gg = GameObject.Find("back");
+		gg.GetComponent<OTSprite>().size = new Vector2(xy * gg.GetComponent<OTSprite>().size.x * 1f,1f * gg.GetComponent<OTSprite>().size.y * 1f);
+	
+		gg = GameObject.Find("bar2");
+		gg.GetComponent<OTSprite>().size = new Vector2(xy * gg.GetComponent<OTSprite>().size.x * 1f,1f * gg.GetComponent<OTSprite>().size.y * 1f);
+	}
+	
+	void LL()
+	{
+	
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(OT.view.zoom != 0)
+		{
+			OT.view.zoom = 0.0f;
+		}
+	}
+}

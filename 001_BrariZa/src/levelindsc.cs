@@ -1,0 +1,87 @@
+using UnityEngine;
+
+public class levelindsc : MonoBehaviour {
+	public bool isN;
+	// Use this for initialization
+	void Awake () {
+	
+		if(!isN)
+		{
+			// Needs a parent. Except under Pause Back, it borrows the font container of the
+			// parent's second child.
+			if(transform.parent.name != "Pause Back")
+			{
+				
+				GetComponent<OTTextSprite>().spriteContainer = transform.parent.GetChild(1).GetComponent<OTTextSprite>()._spriteContainer;
+				new OTTween(GetComponent<OTTextSprite>(), 0.1f, OTEasing.StrongOut).Tween("_tintColor", new Color(0f,0f,0f,1f));
+				// Raised by 10 so it draws over the label it copies.
+				GetComponent<OTTextSprite>()._depth += 10;
+		}
+		}
+		
+		
+		string st = string.Empty;
+		
+		if(PlayerPrefs.GetInt("stage_sel") + 1 == 1)
+		{
+			st = "Jordan";
+		}
+		if(PlayerPrefs.GetInt("stage_sel") + 1 == 2)
+		{
+			st = "Lebanon";	
+		}
+		if(PlayerPrefs.GetInt("stage_sel") + 1 == 3)
+		{
+			st = "Egypt";	
+		}
+			if(PlayerPrefs.GetInt("stage_sel") + 1 == 4)
+		{
+			st = "Sudan";	
+		}
+			if(PlayerPrefs.GetInt("stage_sel") + 1 == 5)
+		{
+			st = "Syria";	
+		}
+			if(PlayerPrefs.GetInt("stage_sel") + 1 == 6)
+		{
+			st = "UAE";	
+		}
+			if(PlayerPrefs.GetInt("stage_sel") + 1 == 7)
+		{
+			st = "Saudi Arabia";	
+		}
+			if(PlayerPrefs.GetInt("stage_sel") + 1 == 8)
+		{
+			st = "Kuwait";	
+		}
+			if(PlayerPrefs.GetInt("stage_sel") + 1 == 9)
+		{
+			st = "Morocco";	
+		}
+			if(PlayerPrefs.GetInt("stage_sel") + 1 == 10)
+		{
+			st = "Yemen";	
+		}
+		// Label is "stage-level" with a 1-based stage; stage_sel 2 and curlev 5 give "3-5".
+		string ss = string.Empty + (PlayerPrefs.GetInt("stage_sel") + 1).ToString() + "-" + PlayerPrefs.GetInt("curlev").ToString();
+		GetComponent<OTTextSprite>().text = ss;
+		{
+			float cz = 1.25f;
+			GetComponent<OTTextSprite>().size = new Vector2(GetComponent<OTTextSprite>().size.x*cz,GetComponent<OTTextSprite>().size.y*cz);	
+		}
+		// With fewer than three siblings the label moves down slightly; otherwise it draws
+		// additively.
+		if(transform.parent.childCount < 3)
+		{
+		GetComponent<OTTextSprite>().position = new Vector2(GetComponent<OTTextSprite>().position.x,GetComponent<OTTextSprite>().position.y-0.025f);
+		}
+		else
+		{
+			GetComponent<OTTextSprite>()._additive = true;
+		}
+	}
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Only stores the "Point A" transform; nothing uses it yet.
+/// </summary>
+public class rayCastCh : MonoBehaviour {
+	
+	Transform obA;
+	// Use this for initialization
+	void Start () {
+	
+		obA = GameObject.Find("Point A").transform;
+	
+	}
+	
+	bool once = true;
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

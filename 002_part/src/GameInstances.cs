@@ -1,0 +1,298 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class GameInstances : MonoBehaviour
+{
+	public bool connectedToQuaravel = false;
+	public bool dataSubmited = false;
+	public static GameInstances instance;
+	public int selectedCountry = 0;
+	public string comingFrom;
+
+	private global::BrariZa.PersistentStore localPersStore;
+
+	private void Start()
+	{
+		// Every store read and write below goes through this instance, so it must be assigned
+		// before CheckGameSecurity runs.
+		localPersStore = global::BrariZa.PersistentStore.GetInstance("shibshib");
+		GameInstances.instance = this;
+		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		CheckGameSecurity();
+	}
+
+	private void Update()
+	{
+	}
+
+	/// <summary>
+	/// Every 30 seconds this retries each submission whose PlayerPrefs flag equals 1. It loops
+	/// until the coroutine is stopped.
+	/// </summary>
+	private IEnumerator CheckInternetConnection()
+	{
+		while (true)
+		{
+			if (PlayerPrefs.GetInt("ErrorSubmittingAchievement") == 1)
+			{
+				SubmitQuaravelAchievements();
+			}
+			if (PlayerPrefs.GetInt("ErrorSubmittingScore") == 1)
+			{
+				SubmitQuaravelScore();
+			}
+			yield return new WaitForSeconds(30f);
+		}
+	}
+
+	private void SubmitQuaravelAchievements()
+	{
+		// Each threshold pairs by index with a name in array2. Index k is also the achievement id
+		// sent to both platforms.
+		int[] array = new int[10]
+		{
+			1,
+			12,
+			36,
+			60,
+			100,
+			150,
+			200,
+			264,
+			330,
+			396
+		};
+		string[] array2 = new string[10]
+		{
+			"First ShibShib",
+			"12 ShibShibs",
+			"36 ShibShibs",
+			"60 ShibShibs",
+			"100 ShibShibs",
+			"150 ShibShibs",
+			"200 ShibShibs",
+			"264 ShibShibs",
+			"330 ShibShibs",
+			"396 ShibShibs"
+		};
+		int num = 0;
+		// This walks keys SCORE_1_1 through SCORE_11_12, which is 132 levels.
+		for (int i = 1; i < 12; i++)
+		{
+			for (int j = 1; j < 13; j++)
+			{
+				string text = "SCORE_" + i + "_" + j;
+				// A stored value above 1 counts one less, so 3 adds 2. A value of 1 adds 1 and 0
+				// adds 0.
+				if (localPersStore.GetInt(text) - 1 <= 0)
+				{
+					num += localPersStore.GetInt(text);
+				}
+				else
+				{
+					num += localPersStore.GetInt(text) - 1;
+				}
+			}
+		}
+		for (int k = 0; k < array2.Length; k++)
+		{
+			if (num >= array[k])
+			{
+				// Every milestone reached is sent here on each call. The local flag and the
+				// Android award follow only when the name is not yet stored.
+				IOSNative.quaravelAwarAchievement(k);
+				if (localPersStore.GetInt(array2[k].ToString()) == 0)
+				{
+					localPersStore.Set(array2[k], 1);
+					localPersStore.Save();
+					using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+					{
+						using (androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+						{
+							new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity").CallStatic("awardQuaravelAchievement", k);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	private void submitAchivementObj(string val)
+	{
+		int[] array = new int[10]
+		{
+			1,
+			12,
+			36,
+			60,
+			100,
+			150,
+			200,
+			264,
+			330,
+			396
+		};
+		string[] array2 = new string[10]
+		{
+			"First ShibShib",
+			"12 ShibShibs",
+			"36 ShibShibs",
+			"60 ShibShibs",
+			"100 ShibShibs",
+			"150 ShibShibs",
+			"200 ShibShibs",
+			"264 ShibShibs",
+			"330 ShibShibs",
+			"396 ShibShibs"
+		};
+		int num = 0;
+		for (int i = 1; i < 12; i++)
+		{
+			for (int j = 1; j < 13; j++)
+			{
+				string text = "SCORE_" + i + "_" + j;
+				if (localPersStore.GetInt(text) - 1 <= 0)
+				{
+					num += localPersStore.GetInt(text);
+				}
+				else
+				{
+					num += localPersStore.GetInt(text) - 1;
+				}
+			}
+		}
+		for (int k = 0; k < array2.Length; k++)
+		{
+			if (num >= array[k])
+			{
+				IOSNative.quaravelAwarAchievement(k);
+				if (localPersStore.GetInt(array2[k].ToString()) == 0)
+				{
+					localPersStore.Set(array2[k], 1);
+					localPersStore.Save();
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Only a name matching one of the ten milestones is flagged, but the store is saved either
+	/// way.
+	/// </summary>
+	private void SaveEncryptedAchievement(string val)
+	{
+		string[] array = new string[10]
+		{
+			"First ShibShib",
+			"12 ShibShibs",
+			"36 ShibShibs",
+			"60 ShibShibs",
+			"100 ShibShibs",
+			"150 ShibShibs",
+			"200 ShibShibs",
+			"264 ShibShibs",
+			"330 ShibShibs",
+			"396 ShibShibs"
+		};
+		for (int i = 0; i < array.Length; i++)
+		{
+			if (array[i] == val)
+			{
+				localPersStore.Set(array[i], 1);
+			}
+		}
+		localPersStore.Save();
+	}
+
+	private void SubmitQuaravelScore()
+	{
+		int func = 0;
+		// This uses the same 11 by 12 grid as the SCORE keys, with i + 1 running from 1 to 11.
+		for (int i = 0; i <= 10; i++)
+		{
+			for (int j = 1; j <= 12; j++)
+			{
+				string text = "HIGH_SCORE_" + (i + 1) + "_" + j;
+				func += localPersStore.GetInt(text);
+			}
+		}
+		// A total of 0 is not reported.
+		if (func > 0)
+		{
+			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			{
+				using (androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+				{
+					new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity").CallStatic("setQuaravelScore", func);
+				}
+			}
+		}
+	}
+
+	private void CheckGameSecurity()
+	{
+		if (PlayerPrefs.HasKey("GameEncrypted"))
+		{
+			return;
+		}
+		// Old keys are copied only when SCORE_1_1 exists in PlayerPrefs.
+		if (PlayerPrefs.HasKey("SCORE_1_1"))
+		{
+			for (int i = 1; i < 12; i++)
+			{
+				for (int j = 1; j < 13; j++)
+				{
+					string text = "SCORE_" + i + "_" + j;
+					if (PlayerPrefs.HasKey(text))
+					{
+						localPersStore.Set(text, PlayerPrefs.GetInt(text));
+					}
+				}
+			}
+			for (int k = 0; k <= 10; k++)
+			{
+				for (int l = 1; l <= 12; l++)
+				{
+					string text2 = "HIGH_SCORE_" + (k + 1) + "_" + l;
+					if (PlayerPrefs.HasKey(text2))
+					{
+						localPersStore.Set(text2, PlayerPrefs.GetInt(text2));
+					}
+				}
+			}
+			string[] array = new string[10]
+			{
+				"First ShibShib",
+				"12 ShibShibs",
+				"36 ShibShibs",
+				"60 ShibShibs",
+				"100 ShibShibs",
+				"150 ShibShibs",
+				"200 ShibShibs",
+				"264 ShibShibs",
+				"330 ShibShibs",
+				"396 ShibShibs"
+			};
+			for (int m = 0; m < array.Length; m++)
+			{
+				if (PlayerPrefs.HasKey(array[m]))
+				{
+					localPersStore.Set(array[m], 1);
+				}
+			}
+			if (PlayerPrefs.GetInt("Bought_Countries_1") == 1)
+			{
+				// A bought pack is stored with its own key name as the value, not as an int.
+				localPersStore.Set("Bought_Countries_1", "Bought_Countries_1");
+			}
+			if (PlayerPrefs.GetInt("Bought_Countries_2") == 1)
+			{
+				localPersStore.Set("Bought_Countries_2", "Bought_Countries_2");
+			}
+		}
+		// This is written whether or not any old data was copied.
+		localPersStore.Set("GameEncrypted", true);
+		localPersStore.Save();
+	}
+}

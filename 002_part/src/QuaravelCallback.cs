@@ -1,0 +1,107 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using SimpleJSON;
+
+
+public class QuaravelCallback : MonoBehaviour {
+
+	public Shader unlitTransparent;
+	public GameObject user;
+
+	/// <summary>
+	/// Expects a "leaderboard" array whose entries carry nickname, score and date strings.
+	/// </summary>
+	public void gotQuaravelLeaderboard(string json) {
+		Debug.Log (json);
+		// Delete old stuffs.
+		Transform users = GameObject.Find("winStuff").GetComponent<QuaravelWinScreen>().users.transform;
+		Transform userp = users.transform;
+		userp.localPosition = new Vector3 (-8300f, userp.localPosition.y,userp.localPosition.z);
+
+		foreach(Transform child in users.transform) {
+			// Destroy is deferred to the end of the frame, so old rows stay children until then.
+			Object.Destroy(child.gameObject);
+		}
+		users.GetComponent<UIGrid>().repositionNow = true;
+		GameObject.Find("LoadingChar").SetActive(false);
+
+		var N = JSON.Parse(json);
+
+		// Create new users.
+		var sizes = N ["leaderboard"] as JSONArray;
+		foreach(JSONNode no in sizes) {
+			GameObject e = Instantiate(user) as GameObject;
+			QuaravelLeaderboard script = e.AddComponent<QuaravelLeaderboard>();
+			script.nickname = no["nickname"];
+			script.score = no["score"];
+			script.date = no["date"];
+
+			e.transform.parent = users.transform;
+			e.layer = 15;
+			e.transform.localScale = new Vector3(9f,11f,9f);
+			e.transform.localPosition = new Vector3(0f,0f,9f);
+			script.gameObject.AddComponent<UIDragScrollView>();
+
+			OTTextSprite ots = script.gameObject.AddComponent<OTTextSprite>();
+
+			string s = no["nickname"];
+			// Nicknames arrive percent-encoded, e.g. "%20" becomes a space.
+			s = System.Uri.UnescapeDataString(s);
+			string newString = ArabicFixerThatIncludesEnglish.Fix(s, false);
+			// Arabic-Indic digits become Western ones; '<' and '>' swap through a placeholder,
+			// since direct replacement would turn both into one character.
+			newString = newString.Replace('٠', '0').Replace('١', '1').Replace('٢', '2').Replace('٣', '3').Replace('٤', '4').Replace('٥', '5').Replace('٦', '6').Replace('٧', '7').Replace('٨', '8').Replace('٩', '9').Replace('<', '\u0001').Replace('>', '<').Replace('\u0001', '>');
+			e.transform
+				.FindChild ("Name")
+					.GetComponent<UILabel>().text = newString;
+			e.transform
+				.FindChild ("Score")
+					.GetComponent<UILabel>().text = script.score;//score text
+			users.GetComponent<UIGrid>().repositionNow = true;
+			// Check if picture was downloaded.
+			string path = Application.persistentDataPath + "/"+no["nickname"];
+			if (File.Exists(path)) {
+				var bytes = File.ReadAllBytes(path);
+				Texture2D texT = new Texture2D(75,75);
+				texT.LoadImage(bytes);
+				// Removed immediately so the sprite is gone before the texture widget is added to
+				// the same object.
+				Object.DestroyImmediate(e.transform
+					.FindChild ("Picutre")
+						.GetComponent<UISprite>());
+				e.transform
+					.FindChild ("Picutre")
+						.gameObject.AddComponent<UITexture>().material = new Material(unlitTransparent);
+				e.transform
+					.FindChild ("Picutre")
+						.gameObject.GetComponent<UITexture>().mainTexture = texT;
+				e.transform
+					.FindChild ("Picutre")
+						.gameObject.GetComponent<UITexture>().depth = 4;
+				e.transform
+					.FindChild ("Picutre")
+						.gameObject.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
+			}
+		}
+	}
+
+	IEnumerator loadImageUrl(WWW www)
+	{
+		yield return www;
+		if(www.error != null) 
+			Debug.LogError("WWW Error: " + www.error);
+	}
+
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
