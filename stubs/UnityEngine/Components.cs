@@ -1,0 +1,236 @@
+// Stand-in for the engine's built-in components and assets: renderers, materials, textures,
+// audio, physics bodies and colliders, GUI elements, particles, cameras. They keep the values
+// the game sets; nothing is drawn or heard.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+	public class Texture : Object
+	{
+		public int width = 1, height = 1;
+	}
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D() { }
+		public byte[] data;
+		public bool LoadImage(byte[] bytes) { data = bytes; return bytes != null && bytes.Length > 0; }
+		public void Apply() { }
+	}
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Shader shader;
+		public Texture mainTexture;
+		public Material() { }
+		public Material(Shader s) { shader = s; }
+	}
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+	public class Mesh : Object { }
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		Material _material;
+		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+		/// <summary>Without a renderer of its own, an enabled object counts as seen by the camera.</summary>
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+	}
+	public class MeshRenderer : Renderer { }
+	public class ParticleRenderer : Renderer { }
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying;
+		public bool loop = true;
+		public float emissionRate = 10;
+		public bool enableEmission = true;
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void Emit(int count) { }
+	}
+	public class ParticleEmitter : Component
+	{
+		public bool emit = true;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f;
+		public bool loop, playOnAwake = true, mute;
+		bool playing;
+		public bool isPlaying { get { return playing; } }
+		/// <summary>How many times Play or PlayOneShot was asked; a test reads it.</summary>
+		public int playCount;
+		public void Play() { playing = true; playCount++; }
+		public void Play(ulong delay) { Play(); }
+		public void PlayOneShot(AudioClip c) { playCount++; }
+		public void PlayOneShot(AudioClip c, float v) { playCount++; }
+		public void Stop() { playing = false; }
+		public void Pause() { playing = false; }
+	}
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public class Camera : Behaviour
+	{
+		public bool orthographic = true;
+		public float orthographicSize = 384, fieldOfView = 60, depth;
+		public Color backgroundColor;
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject g in GameObject.FindGameObjectsWithTag("MainCamera")) { Camera c = g.GetComponent<Camera>(); if (c != null) return c; }
+				return null;
+			}
+		}
+	}
+
+	public class GUIElement : Behaviour
+	{
+		/// <summary>The element's screen rectangle, for hit tests.</summary>
+		public Rect pixelInset;
+		public bool HitTest(Vector3 screenPosition) { return enabled && pixelInset.Contains(screenPosition); }
+	}
+	public class GUIText : GUIElement
+	{
+		public string text = "";
+		public Color color = Color.white;
+	}
+	public class GUITexture : GUIElement
+	{
+		public Texture texture;
+		public Color color = Color.white;
+	}
+
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+	/// <summary>Keeps the body's values; there is no simulation: forces change velocity, which the
+	/// game reads back.</summary>
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity, angularVelocity;
+		public float mass = 1, drag, angularDrag = 0.05f, sleepVelocity = 0.14f, sleepAngularVelocity = 0.14f;
+		public bool useGravity = true, isKinematic, freezeRotation;
+		bool sleeping;
+		public bool IsSleeping() { return sleeping; }
+		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void WakeUp() { sleeping = false; }
+		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
+		{
+			if (isKinematic) return;
+			sleeping = false;
+			float dt = Time.fixedDeltaTime;
+			switch (mode)
+			{
+				case ForceMode.Force: velocity += f * (dt / mass); break;
+				case ForceMode.Acceleration: velocity += f * dt; break;
+				case ForceMode.Impulse: velocity += f / mass; break;
+				default: velocity += f; break;
+			}
+		}
+		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
+		public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * f, mode); }
+		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { if (!isKinematic) { sleeping = false; angularVelocity += t * (Time.fixedDeltaTime / mass); } }
+		public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) { AddTorque(transform.rotation * t, mode); }
+		/// <summary>Pushes the body away from the explosion, weaker with distance; nothing beyond
+		/// the radius.</summary>
+		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier = 0, ForceMode mode = ForceMode.Force)
+		{
+			Vector3 d = transform.position - position;
+			float dist = d.magnitude;
+			if (radius > 0 && dist > radius) return;
+			float fall = radius > 0 ? 1 - dist / radius : 1;
+			Vector3 dir = dist > 1e-4f ? d / dist : Vector3.up;
+			dir.y += upwardsModifier * 0.1f;
+			AddForce(dir.normalized * force * fall, mode);
+		}
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+		/// <summary>Reach of the collider around its object's position, for overlap tests.</summary>
+		public float radius = 0.5f;
+		public Rigidbody attachedRigidbody { get { return rigidbody; } }
+	}
+	public class BoxCollider : Collider { public Vector3 size = Vector3.one; }
+	public class SphereCollider : Collider { }
+	public class MeshCollider : Collider { }
+
+	public class Collision
+	{
+		public Collider collider;
+		public Vector3 relativeVelocity;
+		public Vector3 impactForceSum;
+		public GameObject gameObject { get { return collider.gameObject; } }
+		public Transform transform { get { return collider.transform; } }
+		public Rigidbody rigidbody { get { return collider.rigidbody; } }
+	}
+
+	public class ConstantForce : Behaviour
+	{
+		public Vector3 force, relativeForce, torque, relativeTorque;
+	}
+	public class Joint : Component
+	{
+		public Rigidbody connectedBody;
+		public float breakForce = float.PositiveInfinity, breakTorque = float.PositiveInfinity;
+	}
+	public class HingeJoint : Joint
+	{
+		public bool useMotor, useLimits, useSpring;
+	}
+	public class FixedJoint : Joint { }
+	public class SpringJoint : Joint { public float spring, damper; }
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		/// <summary>The enabled colliders whose reach meets the sphere.</summary>
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
+		{
+			List<Collider> l = new List<Collider>();
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Vector3.Distance(c.transform.position, position) <= radius + c.radius) l.Add(c);
+			return l.ToArray();
+		}
+		/// <summary>Bodies are not simulated; drag slows what was pushed.</summary>
+		internal static void Step(float dt)
+		{
+			foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>())
+				if (r.drag > 0) r.velocity *= Mathf.Clamp01(1 - r.drag * dt);
+		}
+		/// <summary>Delivers a contact the host reports to both sides' scripts.</summary>
+		internal static void Contact(Collider a, Collider b, float force)
+		{
+			Deliver(a, b, force);
+			Deliver(b, a, force);
+		}
+		static void Deliver(Collider self, Collider other, float force)
+		{
+			if (Object.IsNull(self) || Object.IsNull(other) || !self.gameObject.activeInHierarchy) return;
+			bool trigger = self.isTrigger || other.isTrigger;
+			Collision col = new Collision { collider = other, impactForceSum = new Vector3(0, force, 0), relativeVelocity = new Vector3(0, force, 0) };
+			foreach (Component c in self.gameObject.components.ToArray())
+				if (c is MonoBehaviour && !c.destroyed && ((MonoBehaviour)c).enabled)
+				{
+					if (trigger) World.Call(c, "OnTriggerEnter", other);
+					else World.Call(c, "OnCollisionEnter", col);
+				}
+		}
+	}
+}
