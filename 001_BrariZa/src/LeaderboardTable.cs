@@ -137,7 +137,7 @@ public class LeaderboardTable : MonoBehaviour
 					Replace('٦', '6').
 					Replace('٧', '7').
 					Replace('٨', '8').
-					Replace('٩', '9').Replace('<','>').Replace('>','<');
+					Replace('٩', '9').Replace('<','\uFFFF').Replace('>','<').Replace('\uFFFF','>');
 			
 			obj.GetComponent<LeaderboardCell>().name.GetComponent<UILabel>().text=arabicLApp;
 			obj.GetComponent<LeaderboardCell>().score.GetComponent<UILabel>().text=LInfo.score;

@@ -14,11 +14,12 @@ public class empsL : MonoBehaviour {
 	
 		gg = GameObject.Find("bar2");
 		gg.GetComponent<OTSprite>().size = new Vector2(xy * gg.GetComponent<OTSprite>().size.x * 1f,1f * gg.GetComponent<OTSprite>().size.y * 1f);
+		Invoke("LL",0.1f);
 	}
 	
 	void LL()
 	{
-	
+	Application.LoadLevelAsync(PlayerPrefs.GetString("tolev"));
 	
 	}
 	

@@ -53,6 +53,7 @@ public class mainMenuManager : MonoBehaviour
 
     void Start()
     {
+        initGC();
     }
 
     IEnumerator download(string path)
@@ -225,6 +226,7 @@ public class mainMenuManager : MonoBehaviour
     void initGC()
     {
         gcSingleton = GameCenterSingleton.Instance;
+        gcSingleton.Initialize();
         PlayerPrefs.SetFloat("com.Jalbemex.Achievements.start_game", 100);
         if (gcSingleton.IsUserAuthenticated())
         {

@@ -364,6 +364,13 @@ public class GameCenterSingleton
 	}
 
 	public bool ReportAchievementProgress(string achievementID, float progressCompleted)	{
+#if UNITY_GAME_CENTER || UNITY_IOS
+		if (IsUserAuthenticated()) {
+			bool reported = false;
+			Social.ReportProgress(achievementID, progressCompleted, success => reported = success);
+			return reported;
+		}
+#endif
 		return false;
 	}
 

@@ -10,16 +10,17 @@ public class GameInstances : MonoBehaviour
 	public int selectedCountry = 0;
 	public string comingFrom;
 
-	private global::BrariZa.PersistentStore localPersStore;
+	private global::PersistentStore localPersStore;
 
 	private void Start()
 	{
 		// Every store read and write below goes through this instance, so it must be assigned
 		// before CheckGameSecurity runs.
-		localPersStore = global::BrariZa.PersistentStore.GetInstance("shibshib");
+		localPersStore = global::PersistentStore.GetInstance("shibshib");
 		GameInstances.instance = this;
 		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 		CheckGameSecurity();
+		StartCoroutine(CheckInternetConnection());
 	}
 
 	private void Update()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class IAB_Plugin : MonoBehaviour 
+public partial class IAB_Plugin : MonoBehaviour 
 {
 	private int isPurchasing;
 	private static int IS_IDLE 					= 0;

@@ -29,6 +29,7 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Material() { }
 		public Material(Shader s) { shader = s; }
+		internal Material Copy() { return (Material)MemberwiseClone(); }
 	}
 	public class AudioClip : Object
 	{
@@ -51,7 +52,7 @@ namespace UnityEngine
 	{
 		public bool isPlaying;
 		public bool loop = true;
-		public float emissionRate = 10;
+		public float emissionRate = 10, startSize = 1;
 		public bool enableEmission = true;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -67,6 +68,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
 		public bool loop, playOnAwake = true, mute;
+		public int priority = 128;
 		bool playing;
 		public bool isPlaying { get { return playing; } }
 		/// <summary>How many times Play or PlayOneShot was asked; a test reads it.</summary>
@@ -105,10 +107,14 @@ namespace UnityEngine
 		public Rect pixelInset;
 		public bool HitTest(Vector3 screenPosition) { return enabled && pixelInset.Contains(screenPosition); }
 	}
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public class GUIText : GUIElement
 	{
 		public string text = "";
 		public Color color = Color.white;
+		public TextAnchor anchor;
+		public Vector2 pixelOffset;
+		public int fontSize;
 	}
 	public class GUITexture : GUIElement
 	{
@@ -144,6 +150,7 @@ namespace UnityEngine
 		}
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * f, mode); }
+		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
 		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { if (!isKinematic) { sleeping = false; angularVelocity += t * (Time.fixedDeltaTime / mass); } }
 		public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) { AddTorque(transform.rotation * t, mode); }
 		/// <summary>Pushes the body away from the explosion, weaker with distance; nothing beyond

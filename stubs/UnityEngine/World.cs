@@ -347,7 +347,10 @@ namespace UnityEngine
 			{
 				if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null && t.Assembly != typeof(World).Assembly)) continue;
 				if (t.Assembly == typeof(World).Assembly && (f.Name == "go" || f.Name == "awoken" || f.Name == "started" || f.Name == "coroutines" || f.Name == "destroyed")) continue;
-				f.SetValue(to, CopyValue(f.GetValue(from), map));
+				object v = CopyValue(f.GetValue(from), map);
+				// Each renderer gets its own copy of its material, as in the engine.
+				if (v is Material && to is Renderer) v = ((Material)v).Copy();
+				f.SetValue(to, v);
 			}
 		}
 		static object CopyValue(object v, Dictionary<Object, Object> map)

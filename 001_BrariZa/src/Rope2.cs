@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A rope whose joints JointBreaker reports to.
+/// </summary>
+public class Rope2 : MonoBehaviour {
+}
