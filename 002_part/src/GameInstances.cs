@@ -233,7 +233,7 @@ public class GameInstances : MonoBehaviour
 
 	private void CheckGameSecurity()
 	{
-		if (PlayerPrefs.HasKey("GameEncrypted"))
+		if (localPersStore.GetBool("GameEncrypted"))
 		{
 			return;
 		}

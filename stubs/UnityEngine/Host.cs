@@ -85,7 +85,12 @@ namespace UnityEngine
 		{
 			LoadedScenes.Add(name);
 			Action build;
-			if (Scenes.TryGetValue(name, out build) && build != null) build();
+			if (Scenes.TryGetValue(name, out build) && build != null)
+			{
+				World.building = true;
+				try { build(); } finally { World.building = false; }
+				World.AwakeAll();
+			}
 			if (SceneLoaded != null) SceneLoaded(name);
 		}
 

@@ -75,9 +75,15 @@ namespace UnityEngine
 		}
 		static bool IsMessage(string n) { return n == "Start" || n == "Awake" || n.StartsWith("OnCollision") || n.StartsWith("OnTrigger"); }
 
+		/// <summary>While a scene is built, Awake waits until all its objects and their fields are set.</summary>
+		internal static bool building;
+		internal static void AwakeAll()
+		{
+			foreach (MonoBehaviour mb in Scripts()) if (!mb.destroyed && !mb.awoken) Awake(mb);
+		}
 		internal static void Added(Component c)
 		{
-			if (c.go.asset) return;
+			if (c.go.asset || building) return;
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null && c.go.activeInHierarchy) Awake(mb);
 		}
@@ -98,6 +104,7 @@ namespace UnityEngine
 				{
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null || mb.destroyed) continue;
+					if (active && building) continue;
 					if (active) { if (!mb.awoken) Awake(mb); else if (mb.enabled) Call(mb, "OnEnable", null); }
 					else { if (mb.enabled && mb.awoken) Call(mb, "OnDisable", null); mb.StopAllCoroutines(); }
 				}
@@ -105,7 +112,7 @@ namespace UnityEngine
 		}
 		internal static void EnabledChanged(MonoBehaviour mb)
 		{
-			if (mb.go == null || !mb.go.activeInHierarchy || mb.go.asset) return;
+			if (mb.go == null || !mb.go.activeInHierarchy || mb.go.asset || building) return;
 			if (!mb.awoken) { Awake(mb); return; }
 			Call(mb, mb.enabled ? "OnEnable" : "OnDisable", null);
 		}
@@ -307,7 +314,7 @@ namespace UnityEngine
 			copy.transform.lrot = rot ?? src.transform.rotation;
 			copy.transform.lscale = src.transform.lossyScale;
 			foreach (KeyValuePair<Object, Object> kv in map.ToArray()) if (kv.Value is Component && !(kv.Value is Transform)) Remap((Component)kv.Value, kv.Key, map);
-			if (copy.activeInHierarchy)
+			if (copy.activeInHierarchy && !building)
 				foreach (GameObject h in copy.transform.Hierarchy().ToArray())
 					if (h.activeInHierarchy) foreach (Component c in h.components.ToArray()) if (c is MonoBehaviour && !c.destroyed) Awake((MonoBehaviour)c);
 			return map[original];
