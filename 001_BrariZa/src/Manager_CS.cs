@@ -32,7 +32,8 @@ public class Manager_CS : MonoBehaviour {
 		info = FindObjectOfType(typeof(levelInfo)) as levelInfo;
 		body = FindObjectOfType(typeof(BodyLogic)) as BodyLogic;
 		ambMusic();
-		nextWeapon();
+		// Handed over once every Start has run, so levelInfo has laid out the weapon icons.
+		Invoke("nextWeapon", 0);
 	}
 	
 	void Update () {

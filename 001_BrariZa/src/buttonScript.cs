@@ -403,7 +403,9 @@ public class buttonScript : MonoBehaviour {
 				if(isMusic){
 					Debug.Log ("NORMAL MUSIC");
 					UnityEngine.PlayerPrefs.SetInt ("mMusic", 0);
-					// Music is restarted through the manager only when one exists in the scene.
+					GameObject.Find("Main Camera").audio.volume = oMusic;
+					playMusic();
+					// The manager's ambient music is restarted only when a manager exists in the scene.
 					if(GameObject.Find("Manager")){
 						GameObject.Find("Manager").GetComponent<Manager_CS>().ambMusic();
 					}

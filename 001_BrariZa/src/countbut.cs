@@ -467,7 +467,7 @@ void playDaff(){
 
 			// A release after a drag of more than 90 units in either direction, on the 1024-wide
 			// scale, is taken as a swipe and not a tap.
-			if(cc.diff < -90*Screen.width / 1024f || cc.diff > 90*Screen.width / 1024f)
+			if(cc.diff < -90 || cc.diff > 90)
 				return;
 			
 			if(!down)
@@ -475,7 +475,7 @@ void playDaff(){
 			
 			
 			// Drags to the right are also rejected above 30 units.
-			if(cc.diff > 30*Screen.width / 1024f)
+			if(cc.diff > 30)
 				return;
 			
 			

@@ -28,7 +28,7 @@ public class pressPG : MonoBehaviour {
 		if(isTouching)
 		{
 			
-			// A tap on this texture clears externalPerm and closes the pause menu.
+			// A tap on this texture clears externalPerm and opens the pause menu.
 			mm.externalPerm = false;
 			
 			GameObject.Find("pause button2").GetComponent<press_pause>().pullDownPause();

@@ -157,7 +157,7 @@ public class pressPauser : MonoBehaviour {
 					  AndroidJavaClass jc = new AndroidJavaClass("com.mivirix.iab.IAB"); // classes IAB.jar
 					  jc.CallStatic("showTweet", (object)("Check out my score in Level "+url+": " 
 						+(GameObject.Find("Manager").GetComponent<Manager_CS>().getPoints())
-						+" (Best: "+PlayerPrefs.GetInt(score,0)+"). Play ShibShib War now!"));
+						+" (Best: "+localPersStore.GetInt(score)+"). Play ShibShib War now!"));
 				}
 			}
 			else { if(isClose) {

@@ -243,7 +243,7 @@ public class GameCenterSingleton
 			for (int i = 1; i <= 12; i++)
 			{
 				string tmp = "HIGH_SCORE_" + (l + 1).ToString() + "_" +i.ToString();
-				total += PlayerPrefs.GetInt(tmp, 0);
+				total += PersistentStore.GetInstance("shibshib").GetInt(tmp);
 			}
 		}
 		
@@ -265,7 +265,7 @@ public class GameCenterSingleton
 			for (int i = 1; i <= 12; i++)
 			{
 				string tmp = "HIGH_SCORE_" + (z + 1).ToString() + "_" +i.ToString();
-				total2 += PlayerPrefs.GetInt(tmp, 0);
+				total2 += PersistentStore.GetInstance("shibshib").GetInt(tmp);
 			}
 			switch(z + 1) {
 				case 1:

@@ -304,6 +304,7 @@ public class QuaravelWinScreen : MonoBehaviour
 				connectButton.GetComponent<OTSprite>().image = connectedImage;
 				check.SetActive(true);
 				connectButton.transform.localPosition = new Vector3(connectButton.transform.localPosition.x,-294.8393f,connectButton.transform.localPosition.z);
+				Invoke("getLeaders",1f);
 			}else
 			{
 				loadingChar.SetActive(false);

@@ -221,11 +221,27 @@ namespace UnityEngine
 			foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>())
 				if (r.drag > 0) r.velocity *= Mathf.Clamp01(1 - r.drag * dt);
 		}
-		/// <summary>Delivers a contact the host reports to both sides' scripts.</summary>
+		/// <summary>Delivers a contact the host reports to both sides' scripts; a joint on either
+		/// side whose break force the impact exceeds breaks.</summary>
 		internal static void Contact(Collider a, Collider b, float force)
 		{
 			Deliver(a, b, force);
 			Deliver(b, a, force);
+			Break(a, force);
+			Break(b, force);
+		}
+		/// <summary>As the engine does: OnJointBreak with the applied force to the joint's object's
+		/// scripts, then the joint is removed.</summary>
+		static void Break(Collider c, float force)
+		{
+			if (Object.IsNull(c)) return;
+			foreach (Joint j in c.GetComponents<Joint>())
+				if (force > j.breakForce)
+				{
+					foreach (Component m in c.gameObject.components.ToArray())
+						if (m is MonoBehaviour && !m.destroyed) World.Call(m, "OnJointBreak", force);
+					Object.Destroy(j);
+				}
 		}
 		static void Deliver(Collider self, Collider other, float force)
 		{

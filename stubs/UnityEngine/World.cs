@@ -41,7 +41,8 @@ namespace UnityEngine
 		{
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
-				Type t = a.GetType(n, false);
+				// A script's class name, or an engine class by its short name ("AudioSource").
+				Type t = a.GetType(n, false) ?? a.GetType("UnityEngine." + n, false);
 				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
 			}
 			throw new ArgumentException("no component class " + n);
@@ -384,6 +385,8 @@ namespace UnityEngine
 				if (!g.destroyed && g.transform.parent == null && !g.keep) DestroyNow(g);
 			invokes.RemoveAll(i => i.target.destroyed);
 			routines.RemoveAll(c => c.owner.destroyed);
+			// The engine finds a scene by its name in any letter case.
+			name = Host.SceneOrder.Find(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) ?? name;
 			Application.SetLoaded(name);
 			Time.LevelLoaded();
 			Host.SceneWasLoaded(name);
