@@ -70,10 +70,12 @@ namespace UnityEngine
 		public bool loop, playOnAwake = true, mute;
 		public int priority = 128;
 		bool playing;
-		public bool isPlaying { get { return playing; } }
+		float startedAt;
+		/// <summary>A clip plays for its length unless it loops.</summary>
+		public bool isPlaying { get { return playing && (loop || clip == null || Time.realtimeSinceStartup - startedAt < clip.length); } }
 		/// <summary>How many times Play or PlayOneShot was asked; a test reads it.</summary>
 		public int playCount;
-		public void Play() { playing = true; playCount++; }
+		public void Play() { playing = true; startedAt = Time.realtimeSinceStartup; playCount++; }
 		public void Play(ulong delay) { Play(); }
 		public void PlayOneShot(AudioClip c) { playCount++; }
 		public void PlayOneShot(AudioClip c, float v) { playCount++; }
