@@ -98,6 +98,7 @@ public static class Program
 		}
 		Host.Seconds(4);
 		Console.WriteLine("Running: " + Application.loadedLevelName);
+		Host.Quit();
 		return 0;
 	}
 }

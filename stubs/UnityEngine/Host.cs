@@ -115,6 +115,8 @@ namespace UnityEngine
 
 		/// <summary>Reports a contact between two colliders with an impact force, as the physics engine would.</summary>
 		public static void Contact(Collider a, Collider b, float force) { Physics.Contact(a, b, force); }
+		/// <summary>The app closes: the engine writes PlayerPrefs to disk, as on quit.</summary>
+		public static void Quit() { PlayerPrefs.Save(); }
 		public static void Pause() { World.Broadcast("OnApplicationPause", true); }
 		public static void Resume() { World.Broadcast("OnApplicationPause", false); }
 		/// <summary>The full-screen movie ends: the app resumes.</summary>
