@@ -70,7 +70,7 @@ namespace UnityEngine
 			object r;
 			try { r = m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { arg } : null); }
 			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
-			if (r is IEnumerator && c is MonoBehaviour && name != "StartCoroutineTarget" && m.ReturnType == typeof(IEnumerator) && IsMessage(name))
+			if (r is IEnumerator && c is MonoBehaviour && IsMessage(name))
 				return StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 			return r;
 		}
