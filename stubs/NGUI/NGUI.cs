@@ -43,8 +43,8 @@ public class UIScrollView : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public float cellWidth = 200f, cellHeight = 200f;
-	public int maxPerLine = 1;	// cells per row; 1 is a vertical list
+	// Rows are laid out one under another, a cell apart.
+	public float cellHeight = 200f;
 	public bool sorted, repositionNow;
 
 	void LateUpdate()
@@ -54,9 +54,8 @@ public class UIGrid : MonoBehaviour
 		List<Transform> list = new List<Transform>();
 		foreach (Transform t in transform) if (t.gameObject.activeSelf) list.Add(t);
 		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		int per = maxPerLine > 0 ? maxPerLine : list.Count;
 		for (int i = 0; i < list.Count; i++)
-			list[i].localPosition = new Vector3(i % per * cellWidth, -(i / per) * cellHeight, list[i].localPosition.z);
+			list[i].localPosition = new Vector3(0, -i * cellHeight, list[i].localPosition.z);
 	}
 }
 

@@ -20,7 +20,6 @@ namespace UnityEngine
 		public Texture2D() { }
 		public byte[] data;
 		public bool LoadImage(byte[] bytes) { data = bytes; return bytes != null && bytes.Length > 0; }
-		public void Apply() { }
 	}
 	public class Material : Object
 	{
@@ -35,14 +34,12 @@ namespace UnityEngine
 	{
 		public float length = 1f;
 	}
-	public class Mesh : Object { }
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		Material _material;
 		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		/// <summary>Without a renderer of its own, an enabled object counts as seen by the camera.</summary>
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
@@ -52,11 +49,10 @@ namespace UnityEngine
 	{
 		public bool isPlaying;
 		public bool loop = true;
-		public float emissionRate = 10, startSize = 1;
+		public float startSize = 1;
 		public bool enableEmission = true;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Emit(int count) { }
 	}
 	public class ParticleEmitter : Component
 	{
@@ -67,20 +63,16 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, playOnAwake = true, mute;
+		public bool loop, playOnAwake = true;
 		public int priority = 128;
 		bool playing;
 		float startedAt;
 		/// <summary>A clip plays for its length unless it loops.</summary>
 		public bool isPlaying { get { return playing && (loop || clip == null || Time.realtimeSinceStartup - startedAt < clip.length); } }
-		/// <summary>How many times Play or PlayOneShot was asked; a test reads it.</summary>
+		/// <summary>How many times Play was asked; a test reads it.</summary>
 		public int playCount;
 		public void Play() { playing = true; startedAt = Time.realtimeSinceStartup; playCount++; }
-		public void Play(ulong delay) { Play(); }
-		public void PlayOneShot(AudioClip c) { playCount++; }
-		public void PlayOneShot(AudioClip c, float v) { playCount++; }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
 	}
 	public class AudioListener : Behaviour
 	{
@@ -90,9 +82,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
-		public float orthographicSize = 384, fieldOfView = 60, depth;
-		public Color backgroundColor;
+		public float orthographicSize = 384;
 		public static Camera main
 		{
 			get
@@ -131,8 +121,8 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag = 0.05f, sleepVelocity = 0.14f, sleepAngularVelocity = 0.14f;
-		public bool useGravity = true, isKinematic, freezeRotation;
+		public float mass = 1, drag, angularDrag = 0.05f, sleepVelocity = 0.14f;
+		public bool useGravity = true, isKinematic;
 		bool sleeping;
 		public bool IsSleeping() { return sleeping; }
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
@@ -151,7 +141,6 @@ namespace UnityEngine
 			}
 		}
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * f, mode); }
 		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
 		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { if (!isKinematic) { sleeping = false; angularVelocity += t * (Time.fixedDeltaTime / mass); } }
 		public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) { AddTorque(transform.rotation * t, mode); }
@@ -174,11 +163,9 @@ namespace UnityEngine
 		public bool enabled = true, isTrigger;
 		/// <summary>Reach of the collider around its object's position, for overlap tests.</summary>
 		public float radius = 0.5f;
-		public Rigidbody attachedRigidbody { get { return rigidbody; } }
 	}
 	public class BoxCollider : Collider { public Vector3 size = Vector3.one; }
 	public class SphereCollider : Collider { }
-	public class MeshCollider : Collider { }
 
 	public class Collision
 	{
@@ -196,15 +183,12 @@ namespace UnityEngine
 	}
 	public class Joint : Component
 	{
-		public Rigidbody connectedBody;
 		public float breakForce = float.PositiveInfinity, breakTorque = float.PositiveInfinity;
 	}
 	public class HingeJoint : Joint
 	{
-		public bool useMotor, useLimits, useSpring;
+		public bool useMotor;
 	}
-	public class FixedJoint : Joint { }
-	public class SpringJoint : Joint { public float spring, damper; }
 
 	public static class Physics
 	{

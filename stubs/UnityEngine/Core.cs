@@ -15,7 +15,6 @@ namespace UnityEngine
 		readonly int id = nextId++;
 
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -40,7 +39,6 @@ namespace UnityEngine
 		}
 		public static Object Instantiate(Object original) { return World.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return World.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)World.Clone(original, null, null); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = World.FindAll(type);
@@ -49,7 +47,6 @@ namespace UnityEngine
 			return (Object[])arr;
 		}
 		public static Object FindObjectOfType(Type type) { List<Object> f = World.FindAll(type); return f.Count > 0 ? f[0] : null; }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 	}
 
@@ -77,7 +74,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return _active; } }
 		public bool activeInHierarchy { get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value)
 		{
 			if (_active == value) return;
@@ -85,7 +81,6 @@ namespace UnityEngine
 			_active = value;
 			if (was != activeInHierarchy) World.ActiveChanged(this, activeInHierarchy);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component GetComponent(Type type)
 		{
@@ -95,7 +90,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c; return null; }
 		public T[] GetComponents<T>() where T : Component { List<T> l = new List<T>(); foreach (Component c in components) if (!c.destroyed && c is T) l.Add((T)c); return l.ToArray(); }
-		public T GetComponentInChildren<T>() where T : Component { T[] a = GetComponentsInChildren<T>(); return a.Length > 0 ? a[0] : null; }
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			List<T> l = new List<T>();
@@ -113,17 +107,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(string className) { return AddComponent(World.TypeByName(className)); }
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value, SendMessageOptions options)
-		{
-			foreach (Component c in components.ToArray()) if (c is MonoBehaviour && !c.destroyed) World.Call(c, method, value);
-		}
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject g in transform.Hierarchy()) if (g.activeInHierarchy) g.SendMessage(method, value, options);
-		}
-
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -136,8 +119,6 @@ namespace UnityEngine
 		public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
 
 		public static GameObject Find(string name) { return World.Find(name); }
-		public static GameObject FindWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return World.FindTagged(tag); }
 	}
 
@@ -152,11 +133,7 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
-		public bool CompareTag(string t) { return go.tag == t; }
-		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(method, value, options); }
 
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Collider collider { get { return go.collider; } }
@@ -199,11 +176,8 @@ namespace UnityEngine
 		public void InvokeRepeating(string method, float time, float repeatRate) { World.AddInvoke(this, method, time, repeatRate); }
 		public void CancelInvoke() { World.CancelInvoke(this, null); }
 		public void CancelInvoke(string method) { World.CancelInvoke(this, method); }
-		public bool IsInvoking(string method) { return World.IsInvoking(this, method); }
-		public bool IsInvoking() { return World.IsInvoking(this, null); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string method) { return World.StartCoroutine(this, (IEnumerator)World.Call(this, method, null)); }
-		public void StopCoroutine(string method) { foreach (Coroutine c in coroutines) if (c.stack.Count > 0 && c.stack.Peek().GetType().Name.Contains("<" + method + ">")) c.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
 		public static void print(object message) { Debug.Log(message); }
 		public bool useGUILayout = true;
@@ -239,9 +213,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 		}
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 		public void SetParent(Transform p, bool worldPositionStays = true)
@@ -275,12 +246,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string n) { return Find(n); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-		public void Translate(Vector3 v) { position += rotation * v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 e) { lrot = lrot * Quaternion.Euler(e); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		internal IEnumerable<GameObject> Hierarchy()
 		{
@@ -295,15 +260,8 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
 }

@@ -52,12 +52,6 @@ namespace UnityEngine
 		}
 		/// <summary>Lets the stand-ins clear their own state on Reset.</summary>
 		internal static event Action Resetting;
-		/// <summary>Forgets every saved PlayerPref, in memory and on disk.</summary>
-		public static void ClearSaves()
-		{
-			PlayerPrefs.DeleteAll();
-			PlayerPrefs.Save();
-		}
 
 		/// <summary>Registers the builder of a scene's content; the order of registration is the build order.</summary>
 		public static void Scene(string name, Action build)

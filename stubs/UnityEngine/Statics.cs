@@ -11,14 +11,13 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledDeltaTime, timeSinceLevelLoad, realtimeSinceStartup;
+		public static float time, deltaTime, timeSinceLevelLoad, realtimeSinceStartup;
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 		public static float maximumDeltaTime = 0.3333333f;
 		public static int frameCount;
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
 			realtimeSinceStartup += dt;
 			deltaTime = Math.Min(dt, maximumDeltaTime) * timeScale;
 			time += deltaTime;
@@ -26,7 +25,7 @@ namespace UnityEngine
 			frameCount++;
 		}
 		internal static void LevelLoaded() { timeSinceLevelLoad = 0; }
-		internal static void Reset() { time = deltaTime = unscaledDeltaTime = timeSinceLevelLoad = realtimeSinceStartup = 0; timeScale = 1; fixedDeltaTime = 0.02f; maximumDeltaTime = 0.3333333f; frameCount = 0; }
+		internal static void Reset() { time = deltaTime = timeSinceLevelLoad = realtimeSinceStartup = 0; timeScale = 1; fixedDeltaTime = 0.02f; maximumDeltaTime = 0.3333333f; frameCount = 0; }
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android }
@@ -38,7 +37,6 @@ namespace UnityEngine
 	{
 		public bool isDone;
 		public float progress;
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Application
@@ -49,9 +47,6 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get { return Host.Reachability; } }
 		public static string loadedLevelName { get { return loadedName; } }
 		public static int loadedLevel { get { return loadedIndex; } }
-		public static int levelCount { get { return Host.SceneOrder.Count; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static string persistentDataPath { get { return Host.DataPath; } }
 		public static void LoadLevel(string name) { World.LoadScene(name); }
 		public static void LoadLevel(int index) { World.LoadScene(Host.SceneOrder[index]); }
@@ -67,16 +62,6 @@ namespace UnityEngine
 		public static int width { get { return Host.ScreenWidth; } }
 		public static int height { get { return Host.ScreenHeight; } }
 		public static float dpi { get { return Host.ScreenDpi; } }
-		public static bool fullScreen = true;
-		public static int sleepTimeout;
-	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch
-	{
-		public Vector2 position;
-		public TouchPhase phase;
-		public int fingerId;
 	}
 
 	/// <summary>One pointer (mouse button 0, or one touch) and a key, set by the host for a frame.</summary>
@@ -92,11 +77,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode k) { return k == keyDown; }
 		public static bool GetKey(KeyCode k) { return k == keyDown; }
 		public static int touchCount { get { return held || up ? 1 : 0; } }
-		public static Touch GetTouch(int i)
-		{
-			return new Touch { position = pointer, phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : TouchPhase.Moved };
-		}
-		public static bool multiTouchEnabled = true;
 		internal static void EndFrame() { down = false; up = false; keyDown = KeyCode.None; }
 		internal static void Reset() { pointer = Vector3.zero; held = down = up = false; keyDown = KeyCode.None; }
 	}
@@ -114,7 +94,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
 		/// <summary>One line a key: type letter, tab, key, tab, value (strings escaped).</summary>
 		public static void Save()
 		{
@@ -170,7 +149,6 @@ namespace UnityEngine
 			o.name = path;
 			return o;
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class Debug
@@ -178,8 +156,6 @@ namespace UnityEngine
 		public static void Log(object message) { Host.Logs.Add(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log("Error: " + message); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 	}
 
 	public static class QualitySettings
@@ -212,10 +188,6 @@ namespace UnityEngine
 			clicked = null;
 			return true;
 		}
-		public static void Label(Rect r, string text) { }
-		public static void DrawTexture(Rect r, Texture t) { }
-		public static Color color = Color.white;
-		public static int depth;
 		internal static void EndFrame() { clicked = null; }
 	}
 
@@ -223,8 +195,6 @@ namespace UnityEngine
 	{
 		/// <summary>A bundle file that is not there gives null.</summary>
 		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? new AssetBundle { name = path } : null; }
-		public Object Load(string name) { return null; }
-		public void Unload(bool all) { }
 	}
 
 	/// <summary>A download: file:// URLs are read from disk, others fail (no network here).</summary>
@@ -243,8 +213,6 @@ namespace UnityEngine
 		}
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
-		public AssetBundle assetBundle { get { return null; } }
-		public void LoadImageIntoTexture(Texture2D t) { t.LoadImage(bytes); }
 		public void Dispose() { }
 	}
 }

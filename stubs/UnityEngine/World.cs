@@ -161,10 +161,9 @@ namespace UnityEngine
 				if (BeforeUpdate != null) BeforeUpdate();
 				Each("Update");
 				RunInvokes();
-				RunCoroutines(false);
+				RunCoroutines();
 				Each("LateUpdate");
 				Each("OnGUI");
-				RunCoroutines(true);
 				Input.EndFrame();
 				GUI.EndFrame();
 				RunDestroys();
@@ -183,7 +182,6 @@ namespace UnityEngine
 			foreach (Invocation i in invokes) if (i.target == (object)mb && (m == null || i.method == m)) i.cancelled = true;
 			invokes.RemoveAll(i => i.cancelled);
 		}
-		internal static bool IsInvoking(MonoBehaviour mb, string m) { return invokes.Any(i => !i.cancelled && i.target == (object)mb && (m == null || i.method == m)); }
 		static void RunInvokes()
 		{
 			foreach (Invocation i in invokes.OrderBy(i => i.at).ToArray())
@@ -207,23 +205,21 @@ namespace UnityEngine
 			Step(c);
 			return c;
 		}
-		static bool Ready(Coroutine c, bool endOfFrame)
+		static bool Ready(Coroutine c)
 		{
 			object w = c.waitingOn;
-			if (w is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame) return false;
 			if (w is WaitForSeconds) return Time.time >= c.resumeAt - 1e-5f;
 			if (w is Coroutine) return ((Coroutine)w).done;
 			if (w is WWW) return ((WWW)w).isDone;
 			if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
 			return true;
 		}
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine c in routines.ToArray())
 			{
 				if (c.done || c.owner.destroyed) { c.done = true; continue; }
-				if (Ready(c, endOfFrame)) Step(c);
+				if (Ready(c)) Step(c);
 			}
 			routines.RemoveAll(c => c.done);
 		}
