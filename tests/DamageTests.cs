@@ -175,14 +175,17 @@ public class DamageTests : Game
 		Assert.Contains(OTSound.Played, p => p.name == "exploGlass");
 		Assert.Equal(100, Points(s));
 
-		// An alien finished by a tomato earns veggie; one hit by a flake below zero counts a freeze.
+		// An alien finished by a tomato earns veggie; one hit by an ice shard below zero counts a
+		// freeze, though the shard, reported first, goes on the contact.
 		Host.Contact(tomato.collider, al.collider, 2100);
 		Host.Frames(3);
 		Assert.Equal(100, P("veggie"));
 		Assert.Equal(0.2, P("500_fruit"), 3);
-		Collider flake = Solid("flake");
+		GameObject flake = Make("flake", typeof(BoxCollider), typeof(flakesc));
 		flake.tag = "flake";
-		Host.Contact(flake, al2.collider, 1600);
+		flake.GetComponent<flakesc>().explosionPrefab = Host.MakePrefab(Make("flakeBurst"));
+		Host.Contact(flake.collider, al2.collider, 1600);
+		Assert.False(flake);
 		Assert.Equal(1, PlayerPrefs.GetInt("nFreeze"));
 		Assert.Equal(4, P("25_freeze"));
 	}

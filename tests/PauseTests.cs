@@ -156,6 +156,8 @@ public class PauseTests : Game
 		Tap(-300, -200);
 		Assert.Equal(0, PlayerPrefs.GetInt("mMusic"));
 		Assert.Equal(1, music.volume);
+		Assert.Equal(1, s.Hud.audio.volume);
+		Assert.True(s.Hud.audio.isPlaying);
 		Assert.True(m.visible);
 		Assert.False(m.transform.GetChild(0).renderer.enabled);
 

@@ -113,11 +113,18 @@ public class ProgressTests : Game
 	[Fact]
 	public void SpentWeaponsLoseOnlyOnceTheLastThrownOneIsGone()
 	{
-		LevelScene s = Load(1, 200, 500, 2000, W.Normal);
+		LevelScene s = Load(1, 200, 500, 2000, W.Normal, W.Normal);
 		Host.Seconds(1.6f);
 		s.Throw(45, -60);
+		GameObject first = GameObject.Find("weapNormal(Clone)");
+		first.transform.position = Vector3.zero;
+		Host.Seconds(0.5f);
+		Host.Contact(first.collider, Make("rock", typeof(BoxCollider)).collider, 40);
+		Host.Seconds(0.6f);
+		s.Throw(45, -60);
 		Host.Seconds(1.5f);
-		// The weapon is spent but still flying: the level goes on.
+		// The first is gone and the last is spent but still flying: the level goes on.
+		Assert.False(first);
 		Assert.False(s.Manager.isEnd);
 		Rigidbody w = GameObject.Find("weapNormal(Clone)").rigidbody;
 		Host.Contact(w.collider, alien.collider, 40);

@@ -66,7 +66,7 @@ public class ThrowTests : Game
 	}
 
 	[Fact]
-	public void EarlyShortLeftwardAndLockedDragsThrowNothing()
+	public void EarlyShortLeftwardLockedAndSpentDragsThrowNothing()
 	{
 		LevelScene s = Load(W.Normal, W.Normal);
 		Host.Seconds(1);
@@ -89,6 +89,16 @@ public class ThrowTests : Game
 		Host.Seconds(1);
 		s.Throw(45, -60);
 		Assert.Equal(1, PlayerPrefs.GetInt("nThrows"));
+		// The second weapon is the last: once it is thrown, a pull throws nothing more. Each flies
+		// to the middle, so the view following it stays at rest.
+		GameObject.Find("weapNormal(Clone)").transform.position = Vector3.zero;
+		Host.Seconds(1.1f);
+		s.Throw(45, -60);
+		Assert.Equal(2, PlayerPrefs.GetInt("nThrows"));
+		foreach (weaponScript w in Object.FindObjectsOfType<weaponScript>()) w.transform.position = Vector3.zero;
+		Host.Seconds(1.1f);
+		s.Throw(45, -60);
+		Assert.Equal(2, PlayerPrefs.GetInt("nThrows"));
 	}
 
 	[Fact]

@@ -41,8 +41,15 @@ public class Manager_CS : MonoBehaviour {
 		if(GameObject.FindGameObjectsWithTag("alien").Length == 0) {
 			endLevel(true);
 		}
-		else if(nextW > info.Weapons.Length && !inThrowMode) {
-			endLevel(false);
+		else if(nextW > info.Weapons.Length) {
+			// Spent: the joystick stops, as press_pause stops it, and the level is lost once no
+			// thrown weapon is left.
+			if(GameObject.Find("JoyTest")) {
+				GameObject.Find("JoyTest").GetComponent<OTSprite>().draggable = false;
+			}
+			if(!inThrowMode && FindObjectsOfType(typeof(weaponScript)).Length == 0) {
+				endLevel(false);
+			}
 		}
 	}
 	
@@ -93,13 +100,19 @@ public class Manager_CS : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Plays the level's music unless music is muted (mMusic 1).
+	/// The level's music: unless music is muted (mMusic 1), what the mute silenced (the HUD,
+	/// "Stage_Jordan_g", the looping sources and the manager's own) plays again at full volume.
 	/// </summary>
 	public void ambMusic() {
-		if(PlayerPrefs.GetInt("mMusic", 0) == 1 || !audio) { return; }
-		audio.volume = 1;
-		if(!audio.isPlaying) {
-			audio.Play();
+		if(PlayerPrefs.GetInt("mMusic", 0) == 1) { return; }
+		foreach(AudioSource a in FindObjectsOfType(typeof(AudioSource)) as AudioSource[]) {
+			bool music = a == audio || a.name == "HUD" || a.name == "Stage_Jordan_g";
+			if(music || a.loop) {
+				a.volume = 1;
+			}
+			if(music && !a.isPlaying) {
+				a.Play();
+			}
 		}
 	}
 	

@@ -208,13 +208,15 @@ namespace UnityEngine
 				if (r.drag > 0) r.velocity *= Mathf.Clamp01(1 - r.drag * dt);
 		}
 		/// <summary>Delivers a contact the host reports to both sides' scripts; a joint on either
-		/// side whose break force the impact exceeds breaks.</summary>
+		/// side whose break force the impact exceeds breaks. As in the engine's frame, what a side
+		/// destroys goes only after both sides have heard the contact.</summary>
 		internal static void Contact(Collider a, Collider b, float force)
 		{
-			Deliver(a, b, force);
-			Deliver(b, a, force);
-			Break(a, force);
-			Break(b, force);
+			bool outside = !World.inFrame;
+			World.inFrame = true;
+			try { Deliver(a, b, force); Deliver(b, a, force); Break(a, force); Break(b, force); }
+			finally { if (outside) World.inFrame = false; }
+			if (outside) World.RunDestroys();
 		}
 		/// <summary>As the engine does: OnJointBreak with the applied force to the joint's object's
 		/// scripts, then the joint is removed.</summary>

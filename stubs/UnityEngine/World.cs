@@ -241,7 +241,7 @@ namespace UnityEngine
 
 		// Destroy
 		internal static void DestroyLater(Object o, float t) { doomed.Add(new Doom { target = o, at = Time.time + t }); if (!inFrame && t <= 0) RunDestroys(); }
-		static void RunDestroys()
+		internal static void RunDestroys()
 		{
 			foreach (Doom d in doomed.ToArray())
 				if (d.at <= Time.time + 1e-5f) { doomed.Remove(d); if (!Object.IsNull(d.target)) DestroyNow(d.target); }
