@@ -105,6 +105,11 @@ public class SceneryTests : Game
 			Add<fteat>("feat", 0, 0, 1, 1);
 			Add<newscoresc>("news", 0, 0, 1, 1);
 			Add<followcam>("txt", 100, 100, 10, 10);
+			OTAnimatingSprite walker = Scenes.Sprite<OTAnimatingSprite>("walker", 0, -300, 40, 40);
+			walker.animation = Scenes.Animation("walk", 5);
+			walker.looping = false;
+			moveA2B m = walker.gameObject.AddComponent<moveA2B>();
+			m.A = -400; m.B = 200; m.S = 1;
 		});
 		Host.Load("NELevel_1_3");
 		Host.Frame();
@@ -128,5 +133,14 @@ public class SceneryTests : Game
 		Assert.Equal(new Vector3(1.5f, 1.5f, 1), GameObject.Find("feat").transform.localScale);
 		Assert.Equal(new Vector3(400, 0, 0), GameObject.Find("news").transform.position);
 		Assert.Equal(new Vector2(500, 160), GameObject.Find("txt").GetComponent<OTTextSprite>().position);
+
+		// The walker heads from A to B and turns back each time its animation finishes.
+		OTAnimatingSprite w = GameObject.Find("walker").GetComponent<OTAnimatingSprite>();
+		Host.Seconds(1.6f);
+		Assert.Equal(-400, w.position.x, 3);
+		Assert.True(w._flipHorizontal);
+		w.Play();
+		Host.Seconds(1.6f);
+		Assert.Equal(200, w.position.x, 3);
 	}
 }

@@ -37,9 +37,9 @@ public abstract class MenuScene : Game
 		return g;
 	}
 
-	protected void Menu()
+	protected void Menu(string scene = "MainMenu")
 	{
-		Host.Scene("MainMenu", () =>
+		Host.Scene(scene, () =>
 		{
 			mm = Scenes.MainMenu();
 			BodyLogic bl = mm.bodlog;
@@ -59,7 +59,7 @@ public abstract class MenuScene : Game
 			Button("sfx", -450, -330).isSFX = true;
 			Button("music", -450, -330).isMusic = true;
 			Button("mail", -450, -330).isMail = true;
-			Button("vid", -450, -330);
+			Button("vid", -450, -340);
 			S("social", 450, -330, -5).gameObject.AddComponent<pressright>();
 			Button("fb", 450, -330).isFB = true;
 			Button("GC", 450, -330).isGC = true;
@@ -76,7 +76,7 @@ public abstract class MenuScene : Game
 			pressPlay p = Obj("play").AddComponent<pressPlay>();
 			p.buttDown = playDown = S("playDown", 0, -300);
 		});
-		Host.Load("MainMenu");
+		Host.Load(scene);
 	}
 
 	protected static GameObject Alien() { return Obj("alien(Clone)"); }
@@ -89,6 +89,7 @@ public class MenuMainTests : MenuScene
 	{
 		PlayerPrefs.SetInt("First Time", 752);
 		PlayerPrefs.SetInt("FTO", 1);
+		PlayerPrefs.SetInt("mMusic", 1);
 		Host.ScreenWidth = 1136; Host.ScreenHeight = 640; Host.ScreenDpi = 326;
 		Menu();
 		Assert.Null(Host.MoviePlaying);
@@ -99,6 +100,7 @@ public class MenuMainTests : MenuScene
 		Assert.Same(mm.bodlog.weapNormal, mm.bodlog.curW);
 
 		Host.Seconds(3);
+		Assert.Equal(1f, Obj("social").audio.volume);   // music off leaves the clicks on
 		Assert.Equal(new Vector2(-364.1856f, 151.4923f), Alien().GetComponent<OTSprite>().position);
 		Assert.Equal(1, Alien().audio.playCount);
 
@@ -150,6 +152,16 @@ public class MenuMainTests : MenuScene
 		Assert.NotNull(Alien());
 		Assert.Equal(100f, PlayerPrefs.GetFloat("intro"));
 		Assert.Equal(100, GameCenterPlatform.Progress["intro"]);
+
+		// The video button replays the intro; watched from the bought menu it counts at once.
+		PlayerPrefs.DeleteKey("intro");
+		Menu("MainMenuBUY");
+		Obj("vid").GetComponent<buttonScript>().playVid = true;
+		Tap("settings"); Host.Seconds(0.5f);
+		Tap("vid"); Host.Frame();
+		Assert.Equal("Intro_blackTrans_1.mp4", Host.MoviePlaying);
+		Host.EndMovie();
+		Assert.Equal(100f, PlayerPrefs.GetFloat("intro"));
 	}
 
 	[Fact]
@@ -191,6 +203,7 @@ public class MenuMainTests : MenuScene
 		Host.Contact(slipper.collider, trigger, 1);
 		Assert.Equal(1, trigger.audio.playCount);
 		Assert.Equal(0f, Alien().audio.volume);
+		Assert.Equal(0f, Obj("social").audio.volume);
 
 		Host.Contact(slipper.collider, Alien().collider, 10);
 		Host.Frame();
@@ -254,7 +267,7 @@ public class MenuButtonTests : MenuScene
 		Assert.Equal(new Vector2(-350, -330), Spr("sfx").position);
 		Assert.Equal(new Vector2(-250, -330), Spr("music").position);
 		Assert.Equal(new Vector2(-450, -230), Spr("mail").position);
-		Assert.Equal(new Vector2(-450, -130), Spr("vid").position);
+		Assert.Equal(new Vector2(-450, -140), Spr("vid").position);
 		Tap("music");
 		Assert.Equal(1, PlayerPrefs.GetInt("mMusic"));
 		Assert.Equal(0f, music.volume);
@@ -283,7 +296,7 @@ public class MenuButtonTests : MenuScene
 		Tap("settings"); Host.Seconds(0.5f);
 		Tap("settings"); Host.Seconds(0.5f);
 		Assert.Equal(new Vector2(-450, -330), Spr("sfx").position);
-		Assert.Equal(new Vector2(-450, -330), Spr("vid").position);
+		Assert.Equal(new Vector2(-450, -340), Spr("vid").position);
 		Tap("social"); Host.Seconds(0.5f);
 		Assert.True(Spr("fb3").visible);
 		Tap("social"); Host.Seconds(0.5f);

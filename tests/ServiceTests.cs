@@ -296,7 +296,8 @@ public class ServiceAchievementTests : ServiceGame
 	[Fact]
 	public void MenuConnectSyncsMilestonesAndTheScoreTotal()
 	{
-		// 36 stars; "60 ShibShibs" is flagged but not reached; the service holds "36 ShibShibs".
+		// 36 stars; "60 ShibShibs" is flagged but not reached; the service holds "36 ShibShibs"; the
+		// sync flags "12 ShibShibs", reached.
 		for (int j = 1; j <= 12; j++) Store.Set("SCORE_1_" + j, 4);
 		Store.Set("First ShibShib", 1);
 		Store.Set("60 ShibShibs", 1);
@@ -325,7 +326,7 @@ public class ServiceAchievementTests : ServiceGame
 		Assert.True(GameObject.Find("fb3").GetComponent<OTSprite>().visible);
 		Host.Seconds(1);
 		Assert.Equal(1, Store.GetInt("36 ShibShibs"));
-		Assert.Equal(new[] { 0, 2 }, Quaravel.Achievements);
+		Assert.Equal(new[] { 0, 1, 2 }, Quaravel.Achievements);
 		Assert.Equal(1234, Quaravel.Entries.Single().score);
 	}
 

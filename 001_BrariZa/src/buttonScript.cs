@@ -167,7 +167,7 @@ public class buttonScript : MonoBehaviour {
 
 	/// <summary>
 	/// On resume after a movie started from OnGUI, awards the "intro" achievement if more than 49
-	/// seconds passed in MainMenu, or at once in MainMenuBuy.
+	/// seconds passed in MainMenu, or at once in MainMenuBUY.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus)
 	{
@@ -188,7 +188,7 @@ public class buttonScript : MonoBehaviour {
 		
 		GameCenterSingleton instance = GameCenterSingleton.Instance;
 		Debug.Log(Time.realtimeSinceStartup-taime);
-		if ((Time.realtimeSinceStartup - taime > 49 && Application.loadedLevelName.Equals("MainMenu")) || Application.loadedLevelName.Equals("MainMenuBuy")) {
+		if ((Time.realtimeSinceStartup - taime > 49 && Application.loadedLevelName.Equals("MainMenu")) || Application.loadedLevelName.Equals("MainMenuBUY")) {
 			// Saved locally even when the user is not authenticated.
 			PlayerPrefs.SetFloat("intro", 100.0f);
 			if(instance.IsUserAuthenticated()){

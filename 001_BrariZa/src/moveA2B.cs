@@ -22,7 +22,7 @@ public class moveA2B : MonoBehaviour {
 
 	void anf(OTObject aa)
 	{
-		if (sw)
+		if (!sw)
 		{
 			(new OTTween(this.GetComponent<OTAnimatingSprite>(), S, OTEasing.Linear)).Tween("position", new Vector2(A, GetComponent<OTAnimatingSprite>().position.y));
 			GetComponent<OTAnimatingSprite>()._flipHorizontal = true;

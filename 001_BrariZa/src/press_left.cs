@@ -28,8 +28,8 @@ public class press_left : MonoBehaviour {
 		
 		// Resting positions are captured once at Start, so open and close always tween between the
 		// same two points.
-		poy1 = lb.position.y;
-		poy2 = gc.position.y;
+		poy1 = gc.position.y;
+		poy2 = lb.position.y;
         if (!gameObject.GetComponent<AudioSource>())
         {
             gameObject.AddComponent("AudioSource");
@@ -39,7 +39,7 @@ public class press_left : MonoBehaviour {
     }
 	/// <summary>
 	/// p1 and p2 are the x rest positions of sfx and music, poy1 and poy2 the y rest positions of
-	/// lb and gc.
+	/// gc and lb.
 	/// </summary>
 	float p1, p2, poy1, poy2;
     void Update()
@@ -71,8 +71,6 @@ public class press_left : MonoBehaviour {
                 new OTTween(music, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(p2+200, music.position.y));
 				
 				
-				// gc is raised from poy1, which was read from lb, and lb from poy2, read from gc,
-				// so the two swap base heights; the close branch keeps the same pairing.
 				new OTTween(gc, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(gc.position.x, poy1+100));
 				new OTTween(lb, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(lb.position.x, poy2+200));
             }

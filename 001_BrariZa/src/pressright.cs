@@ -21,8 +21,8 @@ public class pressright : MonoBehaviour {
             gameObject.AddComponent("AudioSource");
         }
 		
-		// mMusic set to 1 silences this button's sounds.
-		if(PlayerPrefs.GetInt("mMusic", 0) == 1)
+		// mSFX set to 1 silences this button's sounds.
+		if(PlayerPrefs.GetInt("mSFX", 0) == 1)
 		{
 			audio.volume=0;
 		}

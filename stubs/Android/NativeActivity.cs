@@ -45,7 +45,9 @@ namespace com.quaravel.shibshibwar
 					if (Online) Host.SendMessage("gotQuaravelLeaderboard", Quaravel.LeaderboardJson(member.Contains("Private")));
 					return null;
 				case "SyncAchievements":
-					if (Online) foreach (int id in Quaravel.Achievements.ToArray()) Host.SendMessage("SaveEncryptedAchievement", achievementNames[id]);
+					if (!Online) return null;
+					foreach (int id in Quaravel.Achievements.ToArray()) Host.SendMessage("SaveEncryptedAchievement", achievementNames[id]);
+					Host.SendMessage("submitAchivementObj", "");
 					return null;
 				case "showAchivementAlert":
 				case "showLeaderboardAlert":
