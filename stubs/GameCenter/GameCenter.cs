@@ -24,15 +24,14 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 		public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
 		/// <summary>"achievements" or "leaderboard", each time the game opened that screen.</summary>
 		public static readonly List<string> Screens = new List<string>();
-		public static int Resets;
 		static GameCenterPlatform()
 		{
-			Host.Resetting += () => { Authenticated = CompletionBanner = false; Progress.Clear(); Scores.Clear(); Screens.Clear(); Resets = 0; };
+			Host.Resetting += () => { Authenticated = CompletionBanner = false; Progress.Clear(); Scores.Clear(); Screens.Clear(); };
 		}
 
 		public static void ResetAllAchievements(Action<bool> callback)
 		{
-			if (Authenticated) { Progress.Clear(); Resets++; }
+			if (Authenticated) Progress.Clear();
 			callback(Authenticated);
 		}
 		public static void ShowDefaultAchievementCompletionBanner(bool value) { CompletionBanner = value; }

@@ -50,13 +50,8 @@ namespace UnityEngine
 		public bool isPlaying;
 		public bool loop = true;
 		public float startSize = 1;
-		public bool enableEmission = true;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-	}
-	public class ParticleEmitter : Component
-	{
-		public bool emit = true;
 	}
 
 	public class AudioSource : Behaviour
@@ -73,11 +68,6 @@ namespace UnityEngine
 		public int playCount;
 		public void Play() { playing = true; startedAt = Time.realtimeSinceStartup; playCount++; }
 		public void Stop() { playing = false; }
-	}
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public class Camera : Behaviour
@@ -120,12 +110,12 @@ namespace UnityEngine
 	/// game reads back.</summary>
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
+		public Vector3 velocity;
 		public float mass = 1, drag, angularDrag = 0.05f, sleepVelocity = 0.14f;
 		public bool useGravity = true, isKinematic;
 		bool sleeping;
 		public bool IsSleeping() { return sleeping; }
-		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void Sleep() { sleeping = true; velocity = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
 		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
 		{
@@ -142,7 +132,7 @@ namespace UnityEngine
 		}
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
-		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { if (!isKinematic) { sleeping = false; angularVelocity += t * (Time.fixedDeltaTime / mass); } }
+		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { if (!isKinematic) sleeping = false; }
 		public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) { AddTorque(transform.rotation * t, mode); }
 		/// <summary>Pushes the body away from the explosion, weaker with distance; nothing beyond
 		/// the radius.</summary>
@@ -164,26 +154,22 @@ namespace UnityEngine
 		/// <summary>Reach of the collider around its object's position, for overlap tests.</summary>
 		public float radius = 0.5f;
 	}
-	public class BoxCollider : Collider { public Vector3 size = Vector3.one; }
+	public class BoxCollider : Collider { }
 	public class SphereCollider : Collider { }
 
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public Vector3 impactForceSum;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.rigidbody; } }
 	}
 
 	public class ConstantForce : Behaviour
 	{
-		public Vector3 force, relativeForce, torque, relativeTorque;
+		public Vector3 force, relativeForce;
 	}
 	public class Joint : Component
 	{
-		public float breakForce = float.PositiveInfinity, breakTorque = float.PositiveInfinity;
+		public float breakForce = float.PositiveInfinity;
 	}
 	public class HingeJoint : Joint
 	{
@@ -235,7 +221,7 @@ namespace UnityEngine
 		{
 			if (Object.IsNull(self) || Object.IsNull(other) || !self.gameObject.activeInHierarchy) return;
 			bool trigger = self.isTrigger || other.isTrigger;
-			Collision col = new Collision { collider = other, impactForceSum = new Vector3(0, force, 0), relativeVelocity = new Vector3(0, force, 0) };
+			Collision col = new Collision { collider = other, impactForceSum = new Vector3(0, force, 0) };
 			foreach (Component c in self.gameObject.components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed && ((MonoBehaviour)c).enabled)
 				{

@@ -111,7 +111,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
@@ -139,7 +138,6 @@ namespace UnityEngine
 		public Collider collider { get { return go.collider; } }
 		public Renderer renderer { get { return go.renderer; } }
 		public AudioSource audio { get { return go.audio; } }
-		public Camera camera { get { return go.camera; } }
 		public GUIText guiText { get { return go.guiText; } }
 		public GUITexture guiTexture { get { return go.guiTexture; } }
 		public ParticleSystem particleSystem { get { return go.particleSystem; } }
@@ -180,7 +178,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string method) { return World.StartCoroutine(this, (IEnumerator)World.Call(this, method, null)); }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
 		public static void print(object message) { Debug.Log(message); }
-		public bool useGUILayout = true;
 	}
 
 	public class Transform : Component, IEnumerable

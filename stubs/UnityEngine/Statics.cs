@@ -36,7 +36,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone;
-		public float progress;
 	}
 
 	public static class Application
@@ -50,7 +49,7 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return Host.DataPath; } }
 		public static void LoadLevel(string name) { World.LoadScene(name); }
 		public static void LoadLevel(int index) { World.LoadScene(Host.SceneOrder[index]); }
-		public static AsyncOperation LoadLevelAsync(string name) { World.LoadScene(name); return new AsyncOperation { isDone = true, progress = 1 }; }
+		public static AsyncOperation LoadLevelAsync(string name) { World.LoadScene(name); return new AsyncOperation { isDone = true }; }
 		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(Host.SceneOrder[index]); }
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
 		public static void Quit() { Host.QuitRequested = true; }
@@ -75,7 +74,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int b) { return b == 0 && held; }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && up; }
 		public static bool GetKeyDown(KeyCode k) { return k == keyDown; }
-		public static bool GetKey(KeyCode k) { return k == keyDown; }
 		public static int touchCount { get { return held || up ? 1 : 0; } }
 		internal static void EndFrame() { down = false; up = false; keyDown = KeyCode.None; }
 		internal static void Reset() { pointer = Vector3.zero; held = down = up = false; keyDown = KeyCode.None; }
@@ -154,7 +152,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Logs.Add(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 	}
 
@@ -203,7 +200,6 @@ namespace UnityEngine
 		public string url, error;
 		public byte[] bytes;
 		public bool isDone = true;
-		public float progress = 1;
 		public WWW(string url)
 		{
 			this.url = url;

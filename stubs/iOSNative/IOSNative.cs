@@ -1,15 +1,13 @@
 // Stand-in for the iOS Native plug-in's classes the game names (EventDispathcer, IOSDialog,
-// IOSDialogResult, IOSNative): nothing native runs on this build, so they record what they are asked.
+// IOSDialogResult, IOSNative): nothing native runs on this build; IOSNative records the achievements it
+// is asked to award.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public class EventDispathcer : MonoBehaviour
 {
-	/// <summary>The event names whose listeners were removed.</summary>
-	public static readonly List<string> RemovedListeners = new List<string>();
-	static EventDispathcer() { Host.Resetting += () => RemovedListeners.Clear(); }
-	public void removeEventListner(string eventName, Delegate listener) { RemovedListeners.Add(eventName); }
+	public void removeEventListner(string eventName, Delegate listener) { }
 }
 
 public class IOSDialog : EventDispathcer { }
