@@ -198,11 +198,7 @@ namespace UnityEngine
 		/// destroys goes only after both sides have heard the contact.</summary>
 		internal static void Contact(Collider a, Collider b, float force)
 		{
-			bool outside = !World.inFrame;
-			World.inFrame = true;
-			try { Deliver(a, b, force); Deliver(b, a, force); Break(a, force); Break(b, force); }
-			finally { if (outside) World.inFrame = false; }
-			if (outside) World.RunDestroys();
+			World.AsFrame(() => { Deliver(a, b, force); Deliver(b, a, force); Break(a, force); Break(b, force); });
 		}
 		/// <summary>As the engine does: OnJointBreak with the applied force to the joint's object's
 		/// scripts, then the joint is removed.</summary>

@@ -143,8 +143,7 @@ namespace UnityEngine
 		/// <summary>One frame of dt real seconds.</summary>
 		internal static void Frame(float dt)
 		{
-			inFrame = true;
-			try
+			AsFrame(() =>
 			{
 				Time.Advance(dt);
 				foreach (MonoBehaviour mb in Scripts())
@@ -166,8 +165,16 @@ namespace UnityEngine
 				Each("OnGUI");
 				Input.EndFrame();
 				GUI.EndFrame();
-				RunDestroys();
-			}
+			});
+		}
+
+		/// <summary>Runs work as the engine runs a frame's: what it destroys or loads takes effect at
+		/// the end, after all of it has run. Inside a frame it simply runs.</summary>
+		internal static void AsFrame(Action work)
+		{
+			if (inFrame) { work(); return; }
+			inFrame = true;
+			try { work(); RunDestroys(); }
 			finally { inFrame = false; }
 			if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadScene(s); }
 		}
@@ -241,7 +248,7 @@ namespace UnityEngine
 
 		// Destroy
 		internal static void DestroyLater(Object o, float t) { doomed.Add(new Doom { target = o, at = Time.time + t }); if (!inFrame && t <= 0) RunDestroys(); }
-		internal static void RunDestroys()
+		static void RunDestroys()
 		{
 			foreach (Doom d in doomed.ToArray())
 				if (d.at <= Time.time + 1e-5f) { doomed.Remove(d); if (!Object.IsNull(d.target)) DestroyNow(d.target); }
