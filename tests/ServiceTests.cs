@@ -55,10 +55,10 @@ public abstract class ServiceGame : Game
 	protected static string[] Names(GameObject grid) { return Rows(grid).Select(r => Text(r, "Name")).ToArray(); }
 	protected static string Line(Transform r) { return Text(r, "Rank") + " " + Text(r, "Name") + " " + Text(r, "Score"); }
 
-	// Friends f0.. (f0 "<علي> ١٢") score 1000 down; others 5000 up.
-	protected static void Players(int friends, int others)
+	// Friends f0.. (f0 "<علي> ١٢") score 1000 down, the pictured ones with a picture on the service; others 5000 up.
+	protected static void Players(int friends, int others, params int[] pictured)
 	{
-		for (int i = 0; i < friends; i++) Quaravel.AddEntry("f" + i, i == 0 ? "<علي> ١٢" : "friend " + i, 1000 - i, true);
+		for (int i = 0; i < friends; i++) Quaravel.AddEntry("f" + i, i == 0 ? "<علي> ١٢" : "friend " + i, 1000 - i, true, pictured.Contains(i) ? new byte[] { 137, 80 } : null);
 		for (int i = 0; i < others; i++) Quaravel.AddEntry("o" + i, "other " + i, 5000 + i);
 	}
 	protected static void Picture(string id)
@@ -134,7 +134,7 @@ public class ServiceLeaderboardTests : ServiceGame
 	public void MenuLeaderboardPagesTheFriendsBoardAndSwitchesToGlobal()
 	{
 		PlayerPrefs.SetInt("ConnectedToQuaravel", 1);
-		Players(17, 3);
+		Players(17, 3, 2, 16);
 		Picture("f1");
 		Host.Scene("MainMenu", Menu);
 		Host.Load("MainMenu");
@@ -145,6 +145,8 @@ public class ServiceLeaderboardTests : ServiceGame
 		Assert.Equal("xLoadMore", rows[15].name);
 		Assert.Equal("1. " + Ali + " 1000", Line(rows[0]));
 		Assert.NotNull(rows[1].FindChild("f1").GetComponent<UITexture>().mainTexture);
+		// Downloaded after the answer: f2's row takes its picture, f16's (page 2) stops nothing.
+		Assert.NotNull(rows[2].FindChild("f2").GetComponent<UITexture>().mainTexture);
 		Assert.False(table.loadingChar.activeSelf);
 
 		Click("xLoadMore");
@@ -173,7 +175,7 @@ public class ServiceLeaderboardTests : ServiceGame
 		Assert.Same(Connected, connect.GetComponent<OTSprite>().image);
 		Transform[] rows = Rows(win.users);
 		Assert.Equal(16, rows.Length);
-		Assert.Equal(" " + Ali + " 1000", Line(rows[0]));
+		Assert.Equal("1. " + Ali + " 1000", Line(rows[0]));
 		Click("xLoadMore");
 		Assert.Equal(new[] { "Previous", "friend 15", "friend 16" }, Names(win.users));
 		Click("0LoadMore");
@@ -185,7 +187,7 @@ public class ServiceLeaderboardTests : ServiceGame
 		Tap(world);
 		Assert.True(Down(world).visible && !Down(friends).visible);
 		Host.Seconds(0.6f);
-		Assert.Equal(" other 2 5002", Line(Rows(win.users)[0]));
+		Assert.Equal("1. other 2 5002", Line(Rows(win.users)[0]));
 	}
 
 	[Fact]

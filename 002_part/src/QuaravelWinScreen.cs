@@ -164,6 +164,7 @@ public class QuaravelWinScreen : MonoBehaviour
 
 			nn.transform.FindChild("Name").GetComponent<UILabel>().text = fixedText;
 			nn.transform.FindChild("Score").GetComponent<UILabel>().text = pl.score;
+			nn.transform.FindChild("Rank").GetComponent<UILabel>().text = l.rank + ".";
 
 			users.GetComponent<UIGrid>().repositionNow = true;
 

@@ -1,8 +1,10 @@
 // Stand-in for the app's native Android activity (com.quaravel.shibshibwar.UnityPlayerNativeActivity):
 // its Quaravel calls go to the Quaravel service stand-in, its dialogs are recorded for the host to
-// answer, and its answers reach the game as UnitySendMessage would.
+// answer, and its answers reach the game as UnitySendMessage would; the pictures of a leaderboard's
+// players are saved after its answer and named to the game (LoadedImage) one frame later.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using QuaravelIntegration;
 using UnityEngine;
@@ -26,7 +28,16 @@ namespace com.quaravel.shibshibwar
 		/// <summary>Every dialog shown, in order; OpenDialog is the one waiting for an answer.</summary>
 		public static readonly List<string> Dialogs = new List<string>();
 		public static string OpenDialog;
-		static UnityPlayerNativeActivity() { Host.Resetting += () => { Dialogs.Clear(); OpenDialog = null; }; }
+		// Downloaded pictures: the player's identifier and the frame its picture was saved in.
+		static readonly List<KeyValuePair<string, int>> downloads = new List<KeyValuePair<string, int>>();
+		static UnityPlayerNativeActivity()
+		{
+			Host.Resetting += () => { Dialogs.Clear(); OpenDialog = null; downloads.Clear(); };
+			World.BeforeUpdate += () =>
+			{
+				foreach (var d in downloads.Where(d => d.Value < Time.frameCount).ToArray()) { downloads.Remove(d); Host.SendMessage("LoadedImage", d.Key); }
+			};
+		}
 
 		static bool Online { get { return Host.Reachability != NetworkReachability.NotReachable; } }
 
@@ -42,7 +53,14 @@ namespace com.quaravel.shibshibwar
 				case "awardQuaravelAchievement": Submit("ErrorSubmittingAchievement", () => Quaravel.Achievements.Add(Convert.ToInt32(a[0]))); return null;
 				case "requestQuaravelGlobalLeaderboards":
 				case "requestQuaravelPrivateLeaderboards":
-					if (Online) Host.SendMessage("gotQuaravelLeaderboard", Quaravel.LeaderboardJson(member.Contains("Private")));
+					if (!Online) return null;
+					Host.SendMessage("gotQuaravelLeaderboard", Quaravel.LeaderboardJson(member.Contains("Private")));
+					foreach (Quaravel.Entry e in Quaravel.Listed(member.Contains("Private")).Where(e => e.picture != null))
+					{
+						Directory.CreateDirectory(Application.persistentDataPath);
+						File.WriteAllBytes(Application.persistentDataPath + "/" + e.identifier + ".PNG", e.picture);
+						downloads.Add(new KeyValuePair<string, int>(e.identifier, Time.frameCount));
+					}
 					return null;
 				case "SyncAchievements":
 					if (!Online) return null;

@@ -116,7 +116,7 @@ namespace UnityEngine
 		/// <summary>The full-screen movie ends: the app resumes.</summary>
 		public static void EndMovie() { MoviePlaying = null; Resume(); }
 		/// <summary>Sends a message to every active script that has the method, as a native plug-in's
-		/// UnitySendMessage reaches the game.</summary>
-		public static void SendMessage(string method, object arg) { World.Broadcast(method, arg); }
+		/// UnitySendMessage reaches the game; what a receiver throws is logged in Logs.</summary>
+		public static void SendMessage(string method, object arg) { World.Broadcast(method, arg, true); }
 	}
 }

@@ -127,10 +127,13 @@ namespace UnityEngine
 						if (c is MonoBehaviour && !c.destroyed) l.Add((MonoBehaviour)c);
 			return l;
 		}
-		/// <summary>Sends a message to every active script that has the method.</summary>
-		internal static void Broadcast(string method, object arg)
+		/// <summary>Sends a message to every active script that has the method; with logErrors, what a
+		/// receiver throws is logged (Host.Logs) and the others still get it, as the engine does.</summary>
+		internal static void Broadcast(string method, object arg, bool logErrors = false)
 		{
-			foreach (MonoBehaviour mb in Scripts()) if (!mb.destroyed && mb.enabled && Has(mb, method)) Call(mb, method, arg);
+			foreach (MonoBehaviour mb in Scripts())
+				if (!mb.destroyed && mb.enabled && Has(mb, method))
+					try { Call(mb, method, arg); } catch (Exception e) when (logErrors) { Host.Logs.Add(e.ToString()); }
 		}
 		static void Each(string method)
 		{
