@@ -1,7 +1,7 @@
 // Stand-in for the app's native Android activity (com.quaravel.shibshibwar.UnityPlayerNativeActivity):
 // its Quaravel calls go to the Quaravel service stand-in, its dialogs are recorded for the host to
-// answer, and its answers reach the game as UnitySendMessage would; the pictures of a leaderboard's
-// players are saved after its answer and named to the game (LoadedImage) one frame later.
+// answer, and its answers reach the game as UnitySendMessage would; a frame after a leaderboard's
+// answer, its players' pictures are saved and named to the game (LoadedImage).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,14 +28,20 @@ namespace com.quaravel.shibshibwar
 		/// <summary>Every dialog shown, in order; OpenDialog is the one waiting for an answer.</summary>
 		public static readonly List<string> Dialogs = new List<string>();
 		public static string OpenDialog;
-		// Downloaded pictures: the player's identifier and the frame its picture was saved in.
-		static readonly List<KeyValuePair<string, int>> downloads = new List<KeyValuePair<string, int>>();
+		// Pictures to download: the listed player and the frame of the board's answer.
+		static readonly List<KeyValuePair<Quaravel.Entry, int>> downloads = new List<KeyValuePair<Quaravel.Entry, int>>();
 		static UnityPlayerNativeActivity()
 		{
 			Host.Resetting += () => { Dialogs.Clear(); OpenDialog = null; downloads.Clear(); };
 			World.BeforeUpdate += () =>
 			{
-				foreach (var d in downloads.Where(d => d.Value < Time.frameCount).ToArray()) { downloads.Remove(d); Host.SendMessage("LoadedImage", d.Key); }
+				foreach (var d in downloads.Where(d => d.Value < Time.frameCount).ToArray())
+				{
+					downloads.Remove(d);
+					Directory.CreateDirectory(Application.persistentDataPath);
+					File.WriteAllBytes(Application.persistentDataPath + "/" + d.Key.identifier + ".PNG", d.Key.picture);
+					Host.SendMessage("LoadedImage", d.Key.identifier);
+				}
 			};
 		}
 
@@ -56,11 +62,7 @@ namespace com.quaravel.shibshibwar
 					if (!Online) return null;
 					Host.SendMessage("gotQuaravelLeaderboard", Quaravel.LeaderboardJson(member.Contains("Private")));
 					foreach (Quaravel.Entry e in Quaravel.Listed(member.Contains("Private")).Where(e => e.picture != null))
-					{
-						Directory.CreateDirectory(Application.persistentDataPath);
-						File.WriteAllBytes(Application.persistentDataPath + "/" + e.identifier + ".PNG", e.picture);
-						downloads.Add(new KeyValuePair<string, int>(e.identifier, Time.frameCount));
-					}
+						downloads.Add(new KeyValuePair<Quaravel.Entry, int>(e, Time.frameCount));
 					return null;
 				case "SyncAchievements":
 					if (!Online) return null;
