@@ -60,8 +60,9 @@ namespace com.quaravel.shibshibwar
 				case "requestQuaravelGlobalLeaderboards":
 				case "requestQuaravelPrivateLeaderboards":
 					if (!Online) return null;
-					Host.SendMessage("gotQuaravelLeaderboard", Quaravel.LeaderboardJson(member.Contains("Private")));
-					foreach (Quaravel.Entry e in Quaravel.Listed(member.Contains("Private")).Where(e => e.picture != null))
+					bool friendsOnly = member.Contains("Private");
+					Host.SendMessage("gotQuaravelLeaderboard", Quaravel.LeaderboardJson(friendsOnly));
+					foreach (Quaravel.Entry e in Quaravel.Listed(friendsOnly).Where(e => e.picture != null))
 						downloads.Add(new KeyValuePair<Quaravel.Entry, int>(e, Time.frameCount));
 					return null;
 				case "SyncAchievements":
