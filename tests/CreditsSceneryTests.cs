@@ -110,6 +110,7 @@ public class SceneryTests : Game
 			walker.looping = false;
 			moveA2B m = walker.gameObject.AddComponent<moveA2B>();
 			m.A = -400; m.B = 200; m.S = 1;
+			new GameObject("blink", typeof(GUIText), typeof(blinking));
 		});
 		Host.Load("NELevel_1_3");
 		Host.Frame();
@@ -142,5 +143,12 @@ public class SceneryTests : Game
 		w.Play();
 		Host.Seconds(1.6f);
 		Assert.Equal(200, w.position.x, 3);
+
+		// The label stays hidden while time runs and blinks while the game is paused.
+		GUIText label = GameObject.Find("blink").guiText;
+		Assert.False(label.enabled);
+		Time.timeScale = 0;
+		Host.Frame();
+		Assert.True(label.enabled);
 	}
 }

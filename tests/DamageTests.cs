@@ -34,7 +34,8 @@ public class DamageTests : Game
 		Hit(ground, crate, 700);        // ground: 700 / 7, two stages at once
 		Assert.Equal(40, crate.curHealth, 3);
 		Assert.Equal(3, crate.GetComponent<OTSprite>().frameIndex);
-		Hit(rock, crate, 500);          // anything else: 500 / 10
+		Host.Contact(rock, crate.collider, 500);   // anything else: 500 / 10
+		Host.Frame(0.05f);              // two physics steps in one frame break it once
 		Assert.False(crate);
 		GameObject popup = GameObject.Find("poi500(Clone)");
 		Assert.Equal(new Vector2(0, -200), popup.GetComponent<OTSprite>().position);

@@ -156,6 +156,11 @@ public class MenuMainTests : MenuScene
 		// The video button replays the intro; watched from the bought menu it counts at once.
 		PlayerPrefs.DeleteKey("intro");
 		Menu("MainMenuBUY");
+		// Another button's press plays no movie, so returning to the app after it counts nothing.
+		Tap("social"); Host.Seconds(0.5f);
+		Tap("fb");
+		Host.Pause(); Host.Resume();
+		Assert.False(PlayerPrefs.HasKey("intro"));
 		Obj("vid").GetComponent<buttonScript>().playVid = true;
 		Tap("settings"); Host.Seconds(0.5f);
 		Tap("vid"); Host.Frame();

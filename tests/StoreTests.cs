@@ -36,6 +36,19 @@ public class StoreTests : Game
 		Store.Set("a", 1);
 		Store.Save();
 		Assert.NotEqual("untouched", PlayerPrefs.GetString("com.quaravel.shibshibwar.shibshib"));
+
+		// A Clear alone is saved too, in both stores.
+		Store.Clear();
+		Store.Save();
+		Restart();
+		Assert.Equal(0, Store.GetInt("a"));
+		BrariZa.PersistentStore other = BrariZa.PersistentStore.GetInstance("other");
+		other.Set("a", 1);
+		other.Save();
+		other.Clear();
+		other.Save();
+		other.Load();
+		Assert.Equal(0, other.GetInt("a"));
 	}
 
 	[Fact]

@@ -149,6 +149,14 @@ public class ThrowTests : Game
 		});
 		Host.Seconds(0.6f);
 		Vector3 p = OT.WorldToScreen(new Vector2(380, 0)), t = OT.WorldToScreen(new Vector2(425, -60));
+		// Aimed, then pulled left of the rest point: the release throws nothing.
+		Host.Press(p.x, p.y);
+		Host.Drag(t.x, t.y);
+		p = OT.WorldToScreen(new Vector2(335, -60));
+		Host.Drag(p.x, p.y);
+		Host.Release();
+		Host.Frames(2);
+		Assert.Equal(0, PlayerPrefs.GetInt("nThrows"));
 		Host.Press(p.x, p.y);
 		Host.Drag(t.x, t.y);
 		Host.Seconds(0.4f);

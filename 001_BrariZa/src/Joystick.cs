@@ -51,9 +51,9 @@ public class Joystick : MonoBehaviour {
 			if (inFalse) { fTime = true; inFalse = false; }
 			
 			// Drags to the left of or above the rest point are ignored for aiming, so ang stays
-			// within (-pi/2, 0].
+			// within (-pi/2, 0]; power is cleared, so releasing there throws nothing.
 			if (js.position.x - defPos.x < 0 || js.position.y > defPos.y) {
-				
+				power = 0;
 				mainArm.looping = false;
 				mainChar.looping = false;
 				return;

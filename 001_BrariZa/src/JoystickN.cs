@@ -316,8 +316,9 @@ public class JoystickN : MonoBehaviour
 			
 			
 			
-			if(!inMainMenu) {if(blurL) {
+			if(!inMainMenu) {
 				redDots[0].transform.parent.gameObject.SetActive(false);
+			if(blurL) {
 				blurCam.GetComponent<BlurEffect>().enabled = false;
 			
 			blurL.visible = false; }}
@@ -458,6 +459,7 @@ public class JoystickN : MonoBehaviour
 		
 		
 		if(Perg) {
+			isDragging = false;
 			return;
 		}
 		

@@ -27,7 +27,7 @@ public class LeaderboardTable : MonoBehaviour
 		{
 			using (AndroidJavaObject currentActivity = mc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{			
-				AndroidJavaClass cls = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity");			
+				using (AndroidJavaClass cls = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
 				cls.CallStatic("requestQuaravelGlobalLeaderboards");
 			}
 		}
@@ -253,7 +253,7 @@ public class LeaderboardTable : MonoBehaviour
 		{
 			using (AndroidJavaObject currentActivity = mc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{			
-				AndroidJavaClass cls = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity");			
+				using (AndroidJavaClass cls = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
 				cls.CallStatic("requestQuaravelGlobalLeaderboards");
 			}
 		}
@@ -267,7 +267,7 @@ public class LeaderboardTable : MonoBehaviour
 		{
 			using (AndroidJavaObject currentActivity = mc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{			
-				AndroidJavaClass cls = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity");			
+				using (AndroidJavaClass cls = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
 				cls.CallStatic("requestQuaravelPrivateLeaderboards");
 			}
 		}

@@ -62,8 +62,7 @@ internal class PersistentStore : MonoBehaviour
 	}
 	
     /// <summary>
-    /// Writes nothing unless a Set has happened since the last save. Clear alone does not mark the
-    /// store dirty.
+    /// Writes nothing unless a Set or Clear has happened since the last save.
     /// </summary>
     public void Save()
     {
@@ -249,6 +248,7 @@ internal class PersistentStore : MonoBehaviour
 	public void Clear()
 	{
 		_values.Clear();
+		_isDirty = true;
 	}
 	
 	public object Get(string pKey)

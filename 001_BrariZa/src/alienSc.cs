@@ -105,9 +105,9 @@ public class alienSc : MonoBehaviour {
 			movee1.onTweenFinish = psleep;
             Invoke("HH", 0.5f);
 			bluefire=Instantiate(Resources.Load ("bluefire")) as GameObject;
-            bluefire.GetComponent<OTSprite>().position = new Vector2(GetComponent<OTSprite>().position.x - Mathf.Sin(transform.rotation.eulerAngles.z) * 50,
+            bluefire.GetComponent<OTSprite>().position = new Vector2(GetComponent<OTSprite>().position.x - Mathf.Sin(transform.rotation.eulerAngles.z * Mathf.Deg2Rad) * 50,
                                                                     GetComponent<OTSprite>().position.y);
-			bluefire.transform.position=new Vector3(transform.position.x-Mathf.Sin(57.295776f*transform.rotation.eulerAngles.z)*60,transform.position.y+20-60*Mathf.Cos(57.295776f*transform.rotation.eulerAngles.z),transform.position.z);
+			bluefire.transform.position=new Vector3(transform.position.x-Mathf.Sin(Mathf.Deg2Rad*transform.rotation.eulerAngles.z)*60,transform.position.y+20-60*Mathf.Cos(Mathf.Deg2Rad*transform.rotation.eulerAngles.z),transform.position.z);
 			bluefire.transform.parent=this.transform;
 	bluefire.GetComponent<OTSprite>().depth=GetComponent<OTSprite>().depth+1000;
 			OTSprite sp1 = bluefire.GetComponent<OTSprite>();
@@ -202,7 +202,7 @@ public class alienSc : MonoBehaviour {
 			{
 				movee = new OTTween(mybar.transform.GetChild(0).GetComponent<OTSprite>(), 0.25f, OTEasing.StrongInOut)
 						.Tween("size",new Vector2(GetComponent<assetScript>().curHealth/GetComponent<assetScript>().maxHealth, mybar.transform.GetChild(0).GetComponent<OTSprite>().size.y));
-				mybar.transform.GetChild(0).transform.rotation=new Quaternion(0,0,0,0);
+				mybar.transform.GetChild(0).transform.rotation=Quaternion.identity;
 			}
 		}
 	}

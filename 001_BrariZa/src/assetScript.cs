@@ -19,6 +19,8 @@ public class assetScript : MonoBehaviour {
     public float curHealth;
     private bool onceonly = true; //makes sure things can't be called more than once
     private bool oncS = true;
+    private bool frozen = false; //an alien counts once towards 25_freeze
+    private bool removed = false; //desDIS's sound, explosion, popup and score run once; Destroy waits for the frame's end
     public int curState = 0;
 
     public AudioClip hitSound;
@@ -675,7 +677,8 @@ public class assetScript : MonoBehaviour {
         // counters above run only on the first pass, while explosive is still true.
         if (explosive) {
             exploPhy();
-        } else {
+        } else if (!removed) {
+            removed = true;
             
             // mSFX of 0 means sound effects are on. wasexp keeps the explosive flag captured in
             // Start, because explosive has already been cleared on the second pass.
@@ -858,9 +861,9 @@ public class assetScript : MonoBehaviour {
 
 
 
-        // This counts on every flake collision while health is below zero, not only on the one
-        // that crosses zero.
-        if (isAlien && curHealth < 0 && collision.collider.tag == "flake") {
+        // This counts on the first flake collision while health is below zero, once per alien.
+        if (isAlien && curHealth < 0 && collision.collider.tag == "flake" && !frozen) {
+            frozen = true;
             PlayerPrefs.SetInt("nFreeze", PlayerPrefs.GetInt("nFreeze", 0) + 1);
             int nClouds = PlayerPrefs.GetInt("nFreeze", 0);
 

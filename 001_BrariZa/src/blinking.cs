@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class blinking : MonoBehaviour {
 
+	float nextBlink;
+
 	// Use this for initialization
 	void Start () {
         // Toggles every 25 ms.
@@ -22,6 +24,10 @@ public class blinking : MonoBehaviour {
     }
 	// Update is called once per frame
 	void Update () {
-	
+		// Invoke stops with time, so while the game is paused the toggle follows real time.
+		if (Time.timeScale == 0 && Time.realtimeSinceStartup >= nextBlink) {
+			nextBlink = Time.realtimeSinceStartup + 0.025f;
+			inv();
+		}
 	}
 }

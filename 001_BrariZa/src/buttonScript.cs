@@ -277,7 +277,7 @@ public class buttonScript : MonoBehaviour {
 			pV = true;
 			buttDown.visible = false;
 			audio.clip = soundUp;
-			didMov = true;
+			didMov = playVid;
 			taime = Time.realtimeSinceStartup;
 			if(isFB){
 				audio.Play();

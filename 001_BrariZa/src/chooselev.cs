@@ -39,6 +39,7 @@ public class chooselev : MonoBehaviour {
 			return;
 		if(Input.GetMouseButtonDown(0)) {
 
+			enabledS = false;
 			audio.clip = soundDown;
 			buttDown.visible = true;
 			audio.clip = soundDown;

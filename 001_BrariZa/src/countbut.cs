@@ -340,7 +340,7 @@ void playDaff(){
 				{
 					using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 					{
-						AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity");
+						using (AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
 						androidJavaObject.CallStatic("awardQuaravelAchievement",i);
 					}
 				}

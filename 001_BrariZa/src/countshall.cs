@@ -40,8 +40,8 @@ public class countshall : MonoBehaviour {
 			string key = "SCORE_"+(id+1) + "_" + i;
 			int stars  = 0;
 			
-			// Scores of 0 or 1 are added whole, so a finished level with no stars adds 1 here.
-			if(((int)localPersStore.GetInt(key) - 1) <=0)
+			// A missing score (0) adds nothing; stored values are stars plus one.
+			if(((int)localPersStore.GetInt(key) - 1) <0)
 			{
 				stars+= ((int)localPersStore.GetInt(key));
 			}

@@ -23,7 +23,7 @@ public class press_pause : MonoBehaviour {
 
     /// <summary>
     /// noPer blocks further pause requests from the moment one starts until pause_TS runs after the
-    /// overlay tween.
+    /// overlay tween, or allowPause after a refused one.
     /// </summary>
     bool noPer;
 	
@@ -185,6 +185,11 @@ public class press_pause : MonoBehaviour {
 
     }
 
+    void allowPause()
+    {
+        noPer = false;
+    }
+
     void pause_TS()
     {
         noPer = false;
@@ -216,6 +221,8 @@ public class press_pause : MonoBehaviour {
 		// Prvi Level z Loop boomerang se ne pot. ustavit, drugace ne deluje.
 		if(Time.timeScale < 1 && Application.loadedLevelName == "NELevel_11_12") // Prvi Level z Loop boomerang se ne pot. ustavit, drugace ne deluje. not even I know why :_(
 		{
+			// Refused: the caller's noPer is cleared again, so a later request can pause.
+			Invoke("allowPause", 0);
 			return;
 		}
         pauser_black.GetComponent<OTSprite>().alpha = 0;

@@ -111,7 +111,8 @@ public class GameInstances : MonoBehaviour
 					{
 						using (androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 						{
-							new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity").CallStatic("awardQuaravelAchievement", k);
+							using (AndroidJavaClass nativeClass = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
+								nativeClass.CallStatic("awardQuaravelAchievement", k);
 						}
 					}
 				}
@@ -225,7 +226,8 @@ public class GameInstances : MonoBehaviour
 			{
 				using (androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity").CallStatic("setQuaravelScore", func);
+					using (AndroidJavaClass nativeClass = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
+						nativeClass.CallStatic("setQuaravelScore", func);
 				}
 			}
 		}

@@ -61,7 +61,7 @@ public class QuaravelCallback : MonoBehaviour {
 					.GetComponent<UILabel>().text = script.score;//score text
 			users.GetComponent<UIGrid>().repositionNow = true;
 			// Check if picture was downloaded.
-			string path = Application.persistentDataPath + "/"+no["nickname"];
+			string path = Application.persistentDataPath + "/"+no["identifier"]+".PNG";
 			if (File.Exists(path)) {
 				var bytes = File.ReadAllBytes(path);
 				Texture2D texT = new Texture2D(75,75);

@@ -38,7 +38,7 @@ public class QuaravelWinScreen : MonoBehaviour
 		using( var pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		using( var activityClass = pluginClass.GetStatic<AndroidJavaObject>("currentActivity") )
 		{
-			var activityClass2 = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity");
+			using( var activityClass2 = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity") )
 			activityClass2.CallStatic("requestQuaravelPrivateLeaderboards");
 		}
 	}
@@ -345,7 +345,7 @@ public class QuaravelWinScreen : MonoBehaviour
 			using( var pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			using( var activityClass = pluginClass.GetStatic<AndroidJavaObject>("currentActivity") )
 			{
-				var activityClass2 = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity");
+				using( var activityClass2 = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity") )
 				activityClass2.CallStatic("requestQuaravelPrivateLeaderboards");
 			}
 		}else if(PlayerPrefs.GetInt("ConnectedToQuaravel",0) == 0)

@@ -169,6 +169,7 @@ namespace BrariZa
 
 		public void Clear() {
 			_values.Clear();
+			_isDirty = true;
 		}
 
 		public object Get(string pKey) {
