@@ -357,7 +357,7 @@ void playDaff(){
 		{
 			using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity");
+				using (AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
 				androidJavaObject.CallStatic("SyncAchievements");
 			}
 		}
@@ -385,7 +385,7 @@ void playDaff(){
 			{
 				using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity");
+					using (AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
 					androidJavaObject.CallStatic("setQuaravelScore",total);
 				}
 			}
@@ -420,7 +420,7 @@ void playDaff(){
 			{
 				using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity");
+					using (AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
 					androidJavaObject.CallStatic("requesQuaraveltToken");
 				}
 			}
