@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J1: boot from the first scene to the menu.
+// Boot from the first scene to the menu.
 public class BootTests : Game
 {
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms.GameCenter;
 using Xunit;
 
-// J16: end screen, credits, back button.
+// End screen, credits, back button.
 public class CreditsTests : Game
 {
 	static OTSprite Slide(string name)
@@ -80,7 +80,7 @@ public class CreditsTests : Game
 	}
 }
 
-// J17: the layout scripts follow OT.view's zoom and the camera.
+// The layout scripts follow OT.view's zoom and the camera.
 public class SceneryTests : Game
 {
 	static T Add<T>(string name, float x, float y, float w, float h, Transform parent = null) where T : MonoBehaviour

@@ -3,7 +3,7 @@ using UnityEngine.SocialPlatforms.GameCenter;
 using Xunit;
 using W = levelInfo.wepTypes;
 
-// J9: damage, destruction and score.
+// Damage, destruction and score.
 public class DamageTests : Game
 {
 	static double P(string id) { return GameCenterPlatform.Progress[id]; }

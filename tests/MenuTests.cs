@@ -4,7 +4,7 @@ using UnityEngine.SocialPlatforms.GameCenter;
 using Xunit;
 using Native = com.quaravel.shibshibwar.UnityPlayerNativeActivity;
 
-// J3 and J4: the main menu, its alien, its throw and its buttons. The scene is the example's menu
+// The main menu, its alien, its throw and its buttons. The scene is the example's menu
 // plus the objects the buttons and the joystick look up.
 public abstract class MenuScene : Game
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using W = levelInfo.wepTypes;
 
-// J12: the pause menu.
+// The pause menu.
 public class PauseTests : Game
 {
 	static press_pause pp;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using W = levelInfo.wepTypes;
 
-// J11: level end, stars and saved progress.
+// Level end, stars and saved progress.
 public class ProgressTests : Game
 {
 	static alienSc alien;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms.GameCenter;
 using Xunit;
 
-// J5-J7: country selection, level selection and the loading chain into a level.
+// Country selection, level selection and the loading chain into a level.
 public abstract class Selection : Game
 {
 	protected static countrysel sel;

@@ -8,7 +8,7 @@ using Xunit;
 using GC = UnityEngine.SocialPlatforms.GameCenter.GameCenterPlatform;
 using Native = com.quaravel.shibshibwar.UnityPlayerNativeActivity;
 
-// J13-J15 and the service parts of J3-J6 and J12: leaderboards, achievements, the store.
+// Leaderboards, achievements and the store, with the service parts of the menus and the pause menu.
 public abstract class ServiceGame : Game
 {
 	// "<علي> ١٢" as shown: shaped, in display order, brackets mirrored, digits Western.
@@ -68,7 +68,7 @@ public abstract class ServiceGame : Game
 	}
 }
 
-// J13: the menu's leaderboard table and the win screen's rankings; J12 connect and tabs.
+// The menu's leaderboard table and the win screen's rankings; the pause menu's connect and tabs.
 public class ServiceLeaderboardTests : ServiceGame
 {
 	static LeaderboardTable table;
@@ -236,7 +236,7 @@ public class ServiceLeaderboardTests : ServiceGame
 	}
 }
 
-// J14 with J3 and J4/J5: Game Center sync and the Quaravel milestones.
+// Game Center sync and the Quaravel milestones.
 public class ServiceAchievementTests : ServiceGame
 {
 	[Fact]
@@ -404,7 +404,7 @@ public class ServiceAchievementTests : ServiceGame
 	}
 }
 
-// J15 with the J6 rate-us answers: the store.
+// The store, with the rate-us answers.
 public class ServiceStoreTests : ServiceGame
 {
 	static IAB_Plugin iab;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J2: the encrypted save store.
+// The encrypted save store.
 public class StoreTests : Game
 {
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine.SocialPlatforms.GameCenter;
 using Xunit;
 using W = levelInfo.wepTypes;
 
-// J8: aim and throw.
+// Aim and throw.
 public class ThrowTests : Game
 {
 	static LevelScene Load(params W[] weapons)

@@ -3,7 +3,7 @@ using UnityEngine.SocialPlatforms.GameCenter;
 using Xunit;
 using W = levelInfo.wepTypes;
 
-// J10: special weapons and hazards.
+// Special weapons and hazards.
 public class WeaponTests : Game
 {
 	static LevelScene Load(W[] weapons, System.Action extra = null)
