@@ -33,8 +33,8 @@ public class GameCenterSingleton
 
 	public string getTitle(string id) {
 		int i = 0;
-		foreach (string a in achievementsAllID) {
-			if (a == id) {
+		foreach (string achievementId in achievementsAllID) {
+			if (achievementId == id) {
 				return achievementsAllTITLE[i];
 			}
 			i++;
@@ -48,7 +48,7 @@ public class GameCenterSingleton
 		LoadAchievements();
 
 		// Sync all available game center achievements locally, as well as local progress, score, etc.
-		int fa = 0;
+		int completedCount = 0;
 		achievementsAllTITLE = new string[] {
 			"Let's Save the World!",
 			"I'll Be Here",
@@ -217,12 +217,12 @@ public class GameCenterSingleton
 				}
 				else if (IsAchievementComplete(id))
 				{
-					fa++;
+					completedCount++;
 				}
 			}
 		}
 		Debug.Log("FINISHED PART A");
-		if (fa == 74)
+		if (completedCount == 74)
 		{
 			string id = "fin_all";
 			PlayerPrefs.SetFloat(id, 100);
@@ -242,8 +242,8 @@ public class GameCenterSingleton
 		{
 			for (int i = 1; i <= 12; i++)
 			{
-				string tmp = "HIGH_SCORE_" + (l + 1).ToString() + "_" +i.ToString();
-				total += PersistentStore.GetInstance("shibshib").GetInt(tmp);
+				string key = "HIGH_SCORE_" + (l + 1).ToString() + "_" +i.ToString();
+				total += PersistentStore.GetInstance("shibshib").GetInt(key);
 			}
 		}
 		
@@ -261,11 +261,11 @@ public class GameCenterSingleton
 
 		for (int z = 0; z <= 9; z++)
 		{
-			int total2 = 0;
+			int countryTotal = 0;
 			for (int i = 1; i <= 12; i++)
 			{
-				string tmp = "HIGH_SCORE_" + (z + 1).ToString() + "_" +i.ToString();
-				total2 += PersistentStore.GetInstance("shibshib").GetInt(tmp);
+				string key = "HIGH_SCORE_" + (z + 1).ToString() + "_" +i.ToString();
+				countryTotal += PersistentStore.GetInstance("shibshib").GetInt(key);
 			}
 			switch(z + 1) {
 				case 1:
@@ -299,13 +299,13 @@ public class GameCenterSingleton
 					lb_id = "com.quaravel.shibshibwar.Leaderboards.Yemen";
 					break;
 			}
-			if (total2 > 0) 
+			if (countryTotal > 0) 
 			{
-				ILeaderboard lb2 = Social.CreateLeaderboard();
-				lb2.id = lb_id;
-				if (lb2.localUserScore.value < total2)
+				ILeaderboard countryLeaderboard = Social.CreateLeaderboard();
+				countryLeaderboard.id = lb_id;
+				if (countryLeaderboard.localUserScore.value < countryTotal)
 				{
-					Social.ReportScore (total2, lb_id, success => {
+					Social.ReportScore (countryTotal, lb_id, success => {
 						Debug.Log(success ? "Reported score to leaderboard successfully" : "Failed to report score");
 					});
 				}

@@ -10,15 +10,15 @@ public class GameInstances : MonoBehaviour
 	public int selectedCountry = 0;
 	public string comingFrom;
 
-	private global::PersistentStore localPersStore;
+	private PersistentStore localPersStore;
 
 	private void Start()
 	{
 		// Every store read and write below goes through this instance, so it must be assigned
 		// before CheckGameSecurity runs.
-		localPersStore = global::PersistentStore.GetInstance("shibshib");
-		GameInstances.instance = this;
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		localPersStore = PersistentStore.GetInstance("shibshib");
+		instance = this;
+		DontDestroyOnLoad(gameObject);
 		CheckGameSecurity();
 		StartCoroutine(CheckInternetConnection());
 	}
@@ -49,9 +49,9 @@ public class GameInstances : MonoBehaviour
 
 	private void SubmitQuaravelAchievements()
 	{
-		// Each threshold pairs by index with a name in array2. Index k is also the achievement id
+		// Each threshold pairs by index with a name in achievementNames. Index k is also the achievement id
 		// sent to both platforms.
-		int[] array = new int[10]
+		int[] achievementTotals = new int[10]
 		{
 			1,
 			12,
@@ -64,7 +64,7 @@ public class GameInstances : MonoBehaviour
 			330,
 			396
 		};
-		string[] array2 = new string[10]
+		string[] achievementNames = new string[10]
 		{
 			"First ShibShib",
 			"12 ShibShibs",
@@ -77,35 +77,35 @@ public class GameInstances : MonoBehaviour
 			"330 ShibShibs",
 			"396 ShibShibs"
 		};
-		int num = 0;
+		int total = 0;
 		// This walks keys SCORE_1_1 through SCORE_11_12, which is 132 levels.
 		for (int i = 1; i < 12; i++)
 		{
 			for (int j = 1; j < 13; j++)
 			{
-				string text = "SCORE_" + i + "_" + j;
+				string key = "SCORE_" + i + "_" + j;
 				// A stored value above 1 counts one less, so 3 adds 2. A value of 1 adds 1 and 0
 				// adds 0.
-				if (localPersStore.GetInt(text) - 1 <= 0)
+				if (localPersStore.GetInt(key) - 1 <= 0)
 				{
-					num += localPersStore.GetInt(text);
+					total += localPersStore.GetInt(key);
 				}
 				else
 				{
-					num += localPersStore.GetInt(text) - 1;
+					total += localPersStore.GetInt(key) - 1;
 				}
 			}
 		}
-		for (int k = 0; k < array2.Length; k++)
+		for (int k = 0; k < achievementNames.Length; k++)
 		{
-			if (num >= array[k])
+			if (total >= achievementTotals[k])
 			{
 				// Every milestone reached is sent here on each call. The local flag and the
 				// Android award follow only when the name is not yet stored.
 				IOSNative.quaravelAwarAchievement(k);
-				if (localPersStore.GetInt(array2[k].ToString()) == 0)
+				if (localPersStore.GetInt(achievementNames[k]) == 0)
 				{
-					localPersStore.Set(array2[k], 1);
+					localPersStore.Set(achievementNames[k], 1);
 					localPersStore.Save();
 					using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 					{
@@ -122,7 +122,7 @@ public class GameInstances : MonoBehaviour
 
 	private void submitAchivementObj(string val)
 	{
-		int[] array = new int[10]
+		int[] achievementTotals = new int[10]
 		{
 			1,
 			12,
@@ -135,7 +135,7 @@ public class GameInstances : MonoBehaviour
 			330,
 			396
 		};
-		string[] array2 = new string[10]
+		string[] achievementNames = new string[10]
 		{
 			"First ShibShib",
 			"12 ShibShibs",
@@ -148,30 +148,30 @@ public class GameInstances : MonoBehaviour
 			"330 ShibShibs",
 			"396 ShibShibs"
 		};
-		int num = 0;
+		int total = 0;
 		for (int i = 1; i < 12; i++)
 		{
 			for (int j = 1; j < 13; j++)
 			{
-				string text = "SCORE_" + i + "_" + j;
-				if (localPersStore.GetInt(text) - 1 <= 0)
+				string key = "SCORE_" + i + "_" + j;
+				if (localPersStore.GetInt(key) - 1 <= 0)
 				{
-					num += localPersStore.GetInt(text);
+					total += localPersStore.GetInt(key);
 				}
 				else
 				{
-					num += localPersStore.GetInt(text) - 1;
+					total += localPersStore.GetInt(key) - 1;
 				}
 			}
 		}
-		for (int k = 0; k < array2.Length; k++)
+		for (int k = 0; k < achievementNames.Length; k++)
 		{
-			if (num >= array[k])
+			if (total >= achievementTotals[k])
 			{
 				IOSNative.quaravelAwarAchievement(k);
-				if (localPersStore.GetInt(array2[k].ToString()) == 0)
+				if (localPersStore.GetInt(achievementNames[k]) == 0)
 				{
-					localPersStore.Set(array2[k], 1);
+					localPersStore.Set(achievementNames[k], 1);
 					localPersStore.Save();
 				}
 			}
@@ -182,9 +182,9 @@ public class GameInstances : MonoBehaviour
 	/// Only a name matching one of the ten milestones is flagged, but the store is saved either
 	/// way.
 	/// </summary>
-	private void SaveEncryptedAchievement(string val)
+	private void SaveEncryptedAchievement(string achievementName)
 	{
-		string[] array = new string[10]
+		string[] achievementNames = new string[10]
 		{
 			"First ShibShib",
 			"12 ShibShibs",
@@ -197,11 +197,11 @@ public class GameInstances : MonoBehaviour
 			"330 ShibShibs",
 			"396 ShibShibs"
 		};
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < achievementNames.Length; i++)
 		{
-			if (array[i] == val)
+			if (achievementNames[i] == achievementName)
 			{
-				localPersStore.Set(array[i], 1);
+				localPersStore.Set(achievementNames[i], 1);
 			}
 		}
 		localPersStore.Save();
@@ -209,25 +209,25 @@ public class GameInstances : MonoBehaviour
 
 	private void SubmitQuaravelScore()
 	{
-		int func = 0;
+		int total = 0;
 		// This uses the same 11 by 12 grid as the SCORE keys, with i + 1 running from 1 to 11.
 		for (int i = 0; i <= 10; i++)
 		{
 			for (int j = 1; j <= 12; j++)
 			{
-				string text = "HIGH_SCORE_" + (i + 1) + "_" + j;
-				func += localPersStore.GetInt(text);
+				string key = "HIGH_SCORE_" + (i + 1) + "_" + j;
+				total += localPersStore.GetInt(key);
 			}
 		}
 		// A total of 0 is not reported.
-		if (func > 0)
+		if (total > 0)
 		{
 			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
 				using (androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
 					using (AndroidJavaClass nativeClass = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
-						nativeClass.CallStatic("setQuaravelScore", func);
+						nativeClass.CallStatic("setQuaravelScore", total);
 				}
 			}
 		}
@@ -246,10 +246,10 @@ public class GameInstances : MonoBehaviour
 			{
 				for (int j = 1; j < 13; j++)
 				{
-					string text = "SCORE_" + i + "_" + j;
-					if (PlayerPrefs.HasKey(text))
+					string scoreKey = "SCORE_" + i + "_" + j;
+					if (PlayerPrefs.HasKey(scoreKey))
 					{
-						localPersStore.Set(text, PlayerPrefs.GetInt(text));
+						localPersStore.Set(scoreKey, PlayerPrefs.GetInt(scoreKey));
 					}
 				}
 			}
@@ -257,14 +257,14 @@ public class GameInstances : MonoBehaviour
 			{
 				for (int l = 1; l <= 12; l++)
 				{
-					string text2 = "HIGH_SCORE_" + (k + 1) + "_" + l;
-					if (PlayerPrefs.HasKey(text2))
+					string highScoreKey = "HIGH_SCORE_" + (k + 1) + "_" + l;
+					if (PlayerPrefs.HasKey(highScoreKey))
 					{
-						localPersStore.Set(text2, PlayerPrefs.GetInt(text2));
+						localPersStore.Set(highScoreKey, PlayerPrefs.GetInt(highScoreKey));
 					}
 				}
 			}
-			string[] array = new string[10]
+			string[] achievementNames = new string[10]
 			{
 				"First ShibShib",
 				"12 ShibShibs",
@@ -277,11 +277,11 @@ public class GameInstances : MonoBehaviour
 				"330 ShibShibs",
 				"396 ShibShibs"
 			};
-			for (int m = 0; m < array.Length; m++)
+			for (int m = 0; m < achievementNames.Length; m++)
 			{
-				if (PlayerPrefs.HasKey(array[m]))
+				if (PlayerPrefs.HasKey(achievementNames[m]))
 				{
-					localPersStore.Set(array[m], 1);
+					localPersStore.Set(achievementNames[m], 1);
 				}
 			}
 			if (PlayerPrefs.GetInt("Bought_Countries_1") == 1)

@@ -44,11 +44,11 @@ public class LeaderboardTable : MonoBehaviour
 		GetComponent<UIScrollView>().ResetPosition();
 		Debug.Log(json);
 		
-		JSONNode jSON = JSON.Parse (json);
-		JSONArray fests = jSON ["leaderboard"].AsArray;
+		JSONNode root = JSON.Parse (json);
+		JSONArray entries = root ["leaderboard"].AsArray;
 		
 		int rank = 1;
-		foreach (JSONNode f in fests){			
+		foreach (JSONNode f in entries){			
 			LeadersInfo LInfo = new LeadersInfo ();
 			LInfo.rank = rank.ToString();
 			LInfo.identifier = f ["identifier"]; 
@@ -115,20 +115,20 @@ public class LeaderboardTable : MonoBehaviour
 		}
 			
 			LeadersInfo LInfo = leadersArray [i];			
-			GameObject obj = Instantiate (cell) as GameObject;
-			obj.name = "cell" + string.Format ("{0:00000}", i);;
-			obj.transform.parent = transform;
-			obj.GetComponent<LeaderboardCell>().rank.GetComponent<UILabel>().text=LInfo.rank+".";
+			GameObject cellObj = Instantiate (cell) as GameObject;
+			cellObj.name = "cell" + string.Format ("{0:00000}", i);;
+			cellObj.transform.parent = transform;
+			cellObj.GetComponent<LeaderboardCell>().rank.GetComponent<UILabel>().text=LInfo.rank+".";
 			
 
 			
 			if (i % 2 == 0)
-				obj.GetComponent<LeaderboardCell>().background.GetComponent<UISprite>().color=new Color(1,1,1);		
+				cellObj.GetComponent<LeaderboardCell>().background.GetComponent<UISprite>().color=new Color(1,1,1);		
 		
-			string arabicLApp1 = LInfo.nickname;
-			arabicLApp1 = Uri.UnescapeDataString (arabicLApp1);
-			string arabicLApp = ArabicFixerThatIncludesEnglish.Fix(arabicLApp1, false);
-				arabicLApp = arabicLApp.Replace('٠', '0').
+			string nickname = LInfo.nickname;
+			nickname = Uri.UnescapeDataString (nickname);
+			string displayName = ArabicFixerThatIncludesEnglish.Fix(nickname, false);
+				displayName = displayName.Replace('٠', '0').
 					Replace('١', '1').
 					Replace('٢', '2').
 					Replace('٣', '3').
@@ -139,30 +139,30 @@ public class LeaderboardTable : MonoBehaviour
 					Replace('٨', '8').
 					Replace('٩', '9').Replace('<','\uFFFF').Replace('>','<').Replace('\uFFFF','>');
 			
-			obj.GetComponent<LeaderboardCell>().name.GetComponent<UILabel>().text=arabicLApp;
-			obj.GetComponent<LeaderboardCell>().score.GetComponent<UILabel>().text=LInfo.score;
+			cellObj.GetComponent<LeaderboardCell>().name.GetComponent<UILabel>().text=displayName;
+			cellObj.GetComponent<LeaderboardCell>().score.GetComponent<UILabel>().text=LInfo.score;
 				
 			string picturePath = Application.persistentDataPath+"/" + LInfo.identifier + ".PNG";
-			obj.GetComponent<LeaderboardCell>().picture.name = LInfo.identifier;
+			cellObj.GetComponent<LeaderboardCell>().picture.name = LInfo.identifier;
 			
 			if (System.IO.File.Exists (picturePath)) {   
 			byte[] fileData = System.IO.File.ReadAllBytes(picturePath);
 			Texture2D tex = new Texture2D(75, 75);
 			tex.LoadImage(fileData);
-				DestroyImmediate(obj.GetComponent<LeaderboardCell>().picture.GetComponent<UISprite>());
-				obj.GetComponent<LeaderboardCell>().picture.AddComponent<UITexture>().material = new Material(unlitTransparent);
-				obj.GetComponent<LeaderboardCell>().picture.GetComponent<UITexture>().mainTexture = tex;
+				DestroyImmediate(cellObj.GetComponent<LeaderboardCell>().picture.GetComponent<UISprite>());
+				cellObj.GetComponent<LeaderboardCell>().picture.AddComponent<UITexture>().material = new Material(unlitTransparent);
+				cellObj.GetComponent<LeaderboardCell>().picture.GetComponent<UITexture>().mainTexture = tex;
 				
-				obj.GetComponent<LeaderboardCell>().picture.GetComponent<UITexture>().depth=4;
-				obj.GetComponent<LeaderboardCell>().picture.transform.localScale = new Vector3 (0.75f, 0.75f, 0.75f);
+				cellObj.GetComponent<LeaderboardCell>().picture.GetComponent<UITexture>().depth=4;
+				cellObj.GetComponent<LeaderboardCell>().picture.transform.localScale = new Vector3 (0.75f, 0.75f, 0.75f);
 
 			}
 	
 
 			
-			obj.transform.localScale = new Vector3 (1f, 1f, 1f);
+			cellObj.transform.localScale = new Vector3 (1f, 1f, 1f);
 			
-			obj.transform.localPosition = new Vector3 (1f, 1f, 5f);
+			cellObj.transform.localPosition = new Vector3 (1f, 1f, 5f);
 			
 			
 			if (i == to - 1 && to < leadersArray.Count) {			
@@ -212,21 +212,21 @@ public class LeaderboardTable : MonoBehaviour
 	
 	void LoadedImage (string id)
 	{
-		GameObject cellObj = GameObject.Find (id);
+		GameObject pictureObj = GameObject.Find (id);
 		string picturePath = Application.persistentDataPath + "/" + id + ".PNG";
-		cellObj.name = id;
+		pictureObj.name = id;
 		if (System.IO.File.Exists (picturePath)) {   
 			byte[] fileData = System.IO.File.ReadAllBytes (picturePath);
 			Texture2D tex = new Texture2D (75, 75);
 			tex.LoadImage (fileData);
 			
-			DestroyImmediate (cellObj.GetComponent<UISprite> ());
-			cellObj.AddComponent<UITexture>().material = new Material (unlitTransparent);				
-			cellObj.GetComponent<UITexture> ().mainTexture = tex;				
-			cellObj.GetComponent<UITexture>().depth=4;
+			DestroyImmediate (pictureObj.GetComponent<UISprite> ());
+			pictureObj.AddComponent<UITexture>().material = new Material (unlitTransparent);				
+			pictureObj.GetComponent<UITexture> ().mainTexture = tex;				
+			pictureObj.GetComponent<UITexture>().depth=4;
 
 
-			cellObj.transform.localScale = new Vector3 (0.75f, 0.75f, 0.75f);
+			pictureObj.transform.localScale = new Vector3 (0.75f, 0.75f, 0.75f);
 			
 		}
 		

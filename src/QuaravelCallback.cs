@@ -22,7 +22,7 @@ public class QuaravelCallback : MonoBehaviour {
 
 		foreach(Transform child in users.transform) {
 			// Destroy is deferred to the end of the frame, so old rows stay children until then.
-			Object.Destroy(child.gameObject);
+			Destroy(child.gameObject);
 		}
 		users.GetComponent<UIGrid>().repositionNow = true;
 		GameObject.Find("LoadingChar").SetActive(false);
@@ -30,57 +30,57 @@ public class QuaravelCallback : MonoBehaviour {
 		var N = JSON.Parse(json);
 
 		// Create new users.
-		var sizes = N ["leaderboard"] as JSONArray;
-		foreach(JSONNode no in sizes) {
-			GameObject e = Instantiate(user) as GameObject;
-			QuaravelLeaderboard script = e.AddComponent<QuaravelLeaderboard>();
-			script.nickname = no["nickname"];
-			script.score = no["score"];
-			script.date = no["date"];
+		var entries = N ["leaderboard"] as JSONArray;
+		foreach(JSONNode entry in entries) {
+			GameObject row = Instantiate(user) as GameObject;
+			QuaravelLeaderboard script = row.AddComponent<QuaravelLeaderboard>();
+			script.nickname = entry["nickname"];
+			script.score = entry["score"];
+			script.date = entry["date"];
 
-			e.transform.parent = users.transform;
-			e.layer = 15;
-			e.transform.localScale = new Vector3(9f,11f,9f);
-			e.transform.localPosition = new Vector3(0f,0f,9f);
+			row.transform.parent = users.transform;
+			row.layer = 15;
+			row.transform.localScale = new Vector3(9f,11f,9f);
+			row.transform.localPosition = new Vector3(0f,0f,9f);
 			script.gameObject.AddComponent<UIDragScrollView>();
 
 			OTTextSprite ots = script.gameObject.AddComponent<OTTextSprite>();
 
-			string s = no["nickname"];
+			string nickname = entry["nickname"];
 			// Nicknames arrive percent-encoded, e.g. "%20" becomes a space.
-			s = System.Uri.UnescapeDataString(s);
-			string newString = ArabicFixerThatIncludesEnglish.Fix(s, false);
+			nickname = System.Uri.UnescapeDataString(nickname);
+			string fixedNickname = ArabicFixerThatIncludesEnglish.Fix(nickname, false);
 			// Arabic-Indic digits become Western ones; '<' and '>' swap through a placeholder,
 			// since direct replacement would turn both into one character.
-			newString = newString.Replace('٠', '0').Replace('١', '1').Replace('٢', '2').Replace('٣', '3').Replace('٤', '4').Replace('٥', '5').Replace('٦', '6').Replace('٧', '7').Replace('٨', '8').Replace('٩', '9').Replace('<', '\u0001').Replace('>', '<').Replace('\u0001', '>');
-			e.transform
+			fixedNickname = fixedNickname.Replace('٠', '0').Replace('١', '1').Replace('٢', '2').Replace('٣', '3').Replace('٤', '4').Replace('٥', '5').Replace('٦', '6').Replace('٧', '7').Replace('٨', '8').Replace('٩', '9').Replace('<', '\u0001').Replace('>', '<').Replace('\u0001', '>');
+			row.transform
 				.FindChild ("Name")
-					.GetComponent<UILabel>().text = newString;
-			e.transform
+					.GetComponent<UILabel>().text = fixedNickname;
+			row.transform
 				.FindChild ("Score")
 					.GetComponent<UILabel>().text = script.score;//score text
 			users.GetComponent<UIGrid>().repositionNow = true;
 			// Check if picture was downloaded.
-			string path = Application.persistentDataPath + "/"+no["identifier"]+".PNG";
+			string path = Application.persistentDataPath + "/"+entry["identifier"]+".PNG";
 			if (File.Exists(path)) {
 				var bytes = File.ReadAllBytes(path);
-				Texture2D texT = new Texture2D(75,75);
-				texT.LoadImage(bytes);
+				Texture2D pictureTexture = new Texture2D(75,75);
+				pictureTexture.LoadImage(bytes);
 				// Removed immediately so the sprite is gone before the texture widget is added to
 				// the same object.
-				Object.DestroyImmediate(e.transform
+				DestroyImmediate(row.transform
 					.FindChild ("Picutre")
 						.GetComponent<UISprite>());
-				e.transform
+				row.transform
 					.FindChild ("Picutre")
 						.gameObject.AddComponent<UITexture>().material = new Material(unlitTransparent);
-				e.transform
+				row.transform
 					.FindChild ("Picutre")
-						.gameObject.GetComponent<UITexture>().mainTexture = texT;
-				e.transform
+						.gameObject.GetComponent<UITexture>().mainTexture = pictureTexture;
+				row.transform
 					.FindChild ("Picutre")
 						.gameObject.GetComponent<UITexture>().depth = 4;
-				e.transform
+				row.transform
 					.FindChild ("Picutre")
 						.gameObject.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
 			}

@@ -38,8 +38,8 @@ public class QuaravelWinScreen : MonoBehaviour
 		using( var pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		using( var activityClass = pluginClass.GetStatic<AndroidJavaObject>("currentActivity") )
 		{
-			using( var activityClass2 = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity") )
-			activityClass2.CallStatic("requestQuaravelPrivateLeaderboards");
+			using( var nativeClass = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity") )
+			nativeClass.CallStatic("requestQuaravelPrivateLeaderboards");
 		}
 	}
 
@@ -59,13 +59,13 @@ public class QuaravelWinScreen : MonoBehaviour
 		int rank = 1;
 		foreach (JSONNode leader in leaders)
 		{
-			LeadersInfo l = new LeadersInfo();
-			l.rank = rank.ToString();
-			l.identifier = leader["identifier"];
-			l.nickname = leader["nickname"];
-			l.score = leader["score"];
-			l.date = leader["date"];
-			leadersArray.Add(l);
+			LeadersInfo leaderInfo = new LeadersInfo();
+			leaderInfo.rank = rank.ToString();
+			leaderInfo.identifier = leader["identifier"];
+			leaderInfo.nickname = leader["nickname"];
+			leaderInfo.score = leader["score"];
+			leaderInfo.date = leader["date"];
+			leadersArray.Add(leaderInfo);
 			rank++;
 		}
 		
@@ -129,32 +129,32 @@ public class QuaravelWinScreen : MonoBehaviour
 			// Pages after the first get a "Previous" row placed before their first entry.
 			if(n==from && from !=0)
 			{
-				GameObject obj = Instantiate(user) as GameObject;
-				obj.name = "0LoadMore";
-				obj.transform.FindChild("Rank").gameObject.SetActive(false);
-				obj.transform.FindChild("Picture").GetComponent<UISprite>().spriteName = "out_bound_icon";
-				obj.transform.FindChild("Picture").transform.eulerAngles = new Vector3(0,0,180);
-				obj.transform.FindChild("Name").GetComponent<UILabel>().text = "Previous";
-				obj.transform.FindChild("Score").GetComponent<UILabel>().text = ArabicSupport.ArabicFixer.Fix("السابق");
-				obj.AddComponent<UIButton>().onClick.Add(new EventDelegate(this, "loadLessButton"));
-				obj.transform.parent = users.transform;
-				obj.layer = 15;
-				obj.transform.localScale = new Vector3(9,9,9);
-				obj.transform.localPosition = new Vector3(0,0,9);
-				obj.GetComponent<UIButton>().enabled = true;
-				obj.GetComponent<UIButton>().tweenTarget = obj.transform.FindChild("Picture").gameObject;
+				GameObject previousRow = Instantiate(user) as GameObject;
+				previousRow.name = "0LoadMore";
+				previousRow.transform.FindChild("Rank").gameObject.SetActive(false);
+				previousRow.transform.FindChild("Picture").GetComponent<UISprite>().spriteName = "out_bound_icon";
+				previousRow.transform.FindChild("Picture").transform.eulerAngles = new Vector3(0,0,180);
+				previousRow.transform.FindChild("Name").GetComponent<UILabel>().text = "Previous";
+				previousRow.transform.FindChild("Score").GetComponent<UILabel>().text = ArabicSupport.ArabicFixer.Fix("السابق");
+				previousRow.AddComponent<UIButton>().onClick.Add(new EventDelegate(this, "loadLessButton"));
+				previousRow.transform.parent = users.transform;
+				previousRow.layer = 15;
+				previousRow.transform.localScale = new Vector3(9,9,9);
+				previousRow.transform.localPosition = new Vector3(0,0,9);
+				previousRow.GetComponent<UIButton>().enabled = true;
+				previousRow.GetComponent<UIButton>().tweenTarget = previousRow.transform.FindChild("Picture").gameObject;
 			}
-			LeadersInfo l = leadersArray[n];
-			GameObject nn = Instantiate(user) as GameObject; 
-			QuaravelLeaderboard pl = nn.AddComponent<QuaravelLeaderboard>();
-			pl.nickname = l.nickname;
-			pl.score = l.score;
-			pl.date = l.date;
-			nn.transform.parent = users.transform; 
-			nn.layer = 15;
-			nn.transform.localScale = new Vector3(9,9,9);
-			nn.transform.localPosition = new Vector3(0,0,9);
-			string name = l.nickname;
+			LeadersInfo leaderInfo = leadersArray[n];
+			GameObject row = Instantiate(user) as GameObject; 
+			QuaravelLeaderboard entry = row.AddComponent<QuaravelLeaderboard>();
+			entry.nickname = leaderInfo.nickname;
+			entry.score = leaderInfo.score;
+			entry.date = leaderInfo.date;
+			row.transform.parent = users.transform; 
+			row.layer = 15;
+			row.transform.localScale = new Vector3(9,9,9);
+			row.transform.localPosition = new Vector3(0,0,9);
+			string name = leaderInfo.nickname;
 			// Nicknames arrive percent-encoded and are decoded before Arabic shaping.
 			name = System.Uri.UnescapeDataString(name);
 			string fixedText = ArabicFixerThatIncludesEnglish.Fix(name, false);
@@ -162,18 +162,18 @@ public class QuaravelWinScreen : MonoBehaviour
 			fixedText = fixedText.Replace('٠','0').Replace('١','1').Replace('٢','2').Replace('٣','3').Replace('٤','4').Replace('٥','5').Replace('٦','6').Replace('٧','7').Replace('٨','8').Replace('٩','9');
 			fixedText = fixedText.Replace('<','\uFFFF').Replace('>','<').Replace('\uFFFF','>');
 
-			nn.transform.FindChild("Name").GetComponent<UILabel>().text = fixedText;
-			nn.transform.FindChild("Score").GetComponent<UILabel>().text = pl.score;
-			nn.transform.FindChild("Rank").GetComponent<UILabel>().text = l.rank + ".";
+			row.transform.FindChild("Name").GetComponent<UILabel>().text = fixedText;
+			row.transform.FindChild("Score").GetComponent<UILabel>().text = entry.score;
+			row.transform.FindChild("Rank").GetComponent<UILabel>().text = leaderInfo.rank + ".";
 
 			users.GetComponent<UIGrid>().repositionNow = true;
 
 			// Profile pictures are cached as <identifier>.PNG. LoadedImage reads the same path.
-			string location = Application.persistentDataPath + "/" + l.identifier + ".PNG";
+			string location = Application.persistentDataPath + "/" + leaderInfo.identifier + ".PNG";
 
 			// The picture child is renamed to the player identifier so LoadedImage can later find
 			// it with GameObject.Find(id).
-			nn.transform.FindChild("Picture").name = l.identifier;
+			row.transform.FindChild("Picture").name = leaderInfo.identifier;
 			if(System.IO.File.Exists(location))
 			{
 				var readBytes = System.IO.File.ReadAllBytes(location);
@@ -181,30 +181,30 @@ public class QuaravelWinScreen : MonoBehaviour
 				photo.LoadImage(readBytes);
 				// The placeholder sprite is removed at once, not at frame end, before a texture
 				// widget is added to the same object.
-				DestroyImmediate(nn.transform.FindChild(l.identifier).GetComponent<UISprite>());
-				nn.transform.FindChild(l.identifier).gameObject.AddComponent<UITexture>().material = new Material(unlitTransparent);
-				nn.transform.FindChild(l.identifier).gameObject.GetComponent<UITexture>().mainTexture = photo;
-				nn.transform.FindChild(l.identifier).gameObject.GetComponent<UITexture>().depth = 4;
-				nn.transform.FindChild(l.identifier).gameObject.transform.localScale = new Vector3(.1f,.1f,.1f);
+				DestroyImmediate(row.transform.FindChild(leaderInfo.identifier).GetComponent<UISprite>());
+				row.transform.FindChild(leaderInfo.identifier).gameObject.AddComponent<UITexture>().material = new Material(unlitTransparent);
+				row.transform.FindChild(leaderInfo.identifier).gameObject.GetComponent<UITexture>().mainTexture = photo;
+				row.transform.FindChild(leaderInfo.identifier).gameObject.GetComponent<UITexture>().depth = 4;
+				row.transform.FindChild(leaderInfo.identifier).gameObject.transform.localScale = new Vector3(.1f,.1f,.1f);
 			}
 
 
 			// A "Next" row follows the last entry only when more entries remain beyond this page.
 			if(n==to-1 && to < leadersArray.Count)
 			{
-				GameObject obj = Instantiate(user) as GameObject; 
-				obj.name = "xLoadMore";
-				obj.transform.FindChild("Rank").gameObject.SetActive(false);
-				obj.transform.FindChild("Picture").GetComponent<UISprite>().spriteName = "out_bound_icon";
-				obj.transform.FindChild("Name").GetComponent<UILabel>().text = "Next";
-				obj.transform.FindChild("Score").GetComponent<UILabel>().text = ArabicSupport.ArabicFixer.Fix("التالي");
-				obj.AddComponent<UIButton>().onClick.Add(new EventDelegate(this, "loadMoreButton"));
-				obj.transform.parent = users.transform; 
-				obj.layer = 15;
-				obj.transform.localScale = new Vector3(9,9,9);
-				obj.transform.localPosition = new Vector3(0,0,9);
-				obj.GetComponent<UIButton>().enabled = true;
-				obj.GetComponent<UIButton>().tweenTarget = obj.transform.FindChild("Picture").gameObject;
+				GameObject nextRow = Instantiate(user) as GameObject; 
+				nextRow.name = "xLoadMore";
+				nextRow.transform.FindChild("Rank").gameObject.SetActive(false);
+				nextRow.transform.FindChild("Picture").GetComponent<UISprite>().spriteName = "out_bound_icon";
+				nextRow.transform.FindChild("Name").GetComponent<UILabel>().text = "Next";
+				nextRow.transform.FindChild("Score").GetComponent<UILabel>().text = ArabicSupport.ArabicFixer.Fix("التالي");
+				nextRow.AddComponent<UIButton>().onClick.Add(new EventDelegate(this, "loadMoreButton"));
+				nextRow.transform.parent = users.transform; 
+				nextRow.layer = 15;
+				nextRow.transform.localScale = new Vector3(9,9,9);
+				nextRow.transform.localPosition = new Vector3(0,0,9);
+				nextRow.GetComponent<UIButton>().enabled = true;
+				nextRow.GetComponent<UIButton>().tweenTarget = nextRow.transform.FindChild("Picture").gameObject;
 			}
 		}
 		users.GetComponent<UIScrollView>().ResetPosition();
@@ -234,18 +234,18 @@ public class QuaravelWinScreen : MonoBehaviour
 		{
 			return;
 		}
-		GameObject obj = GameObject.Find(id);
+		GameObject picture = GameObject.Find(id);
 		string location = Application.persistentDataPath + "/" + id + ".PNG";
 		if(System.IO.File.Exists(location))
 		{
 			var readBytes = System.IO.File.ReadAllBytes(location);
 			Texture2D photo = new Texture2D(75,75);
 			photo.LoadImage(readBytes);
-			DestroyImmediate(obj.GetComponent<UISprite>());
-			obj.gameObject.AddComponent<UITexture>().material = new Material(unlitTransparent);
-			obj.gameObject.GetComponent<UITexture>().mainTexture = photo;
-			obj.gameObject.GetComponent<UITexture>().depth = 4;
-			obj.gameObject.transform.localScale = new Vector3(.1f,.1f,.1f);
+			DestroyImmediate(picture.GetComponent<UISprite>());
+			picture.gameObject.AddComponent<UITexture>().material = new Material(unlitTransparent);
+			picture.gameObject.GetComponent<UITexture>().mainTexture = photo;
+			picture.gameObject.GetComponent<UITexture>().depth = 4;
+			picture.gameObject.transform.localScale = new Vector3(.1f,.1f,.1f);
 		}
 	}
 
@@ -345,8 +345,8 @@ public class QuaravelWinScreen : MonoBehaviour
 			using( var pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			using( var activityClass = pluginClass.GetStatic<AndroidJavaObject>("currentActivity") )
 			{
-				using( var activityClass2 = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity") )
-				activityClass2.CallStatic("requestQuaravelPrivateLeaderboards");
+				using( var nativeClass = new AndroidJavaClass("com.quaravel.shibshibwar.UnityPlayerNativeActivity") )
+				nativeClass.CallStatic("requestQuaravelPrivateLeaderboards");
 			}
 		}else if(PlayerPrefs.GetInt("ConnectedToQuaravel",0) == 0)
 		{

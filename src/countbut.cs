@@ -7,18 +7,18 @@ using System;
 /// </summary>
 public class countbut : MonoBehaviour
 {
-	private bool FT = true;
+	private bool firstTap = true;
 	public int purchaseID = 0;
 	public int countryID = 0;
 	public bool unlocked = false;
 	public OTSprite buttDown;
 	public OTSprite background;
 	public Texture unlockBG;
-	countrysel cc;
+	countrysel countrySelect;
 	PersistentStore localPersStore;
 	bool allowedEntry = false;
 	
-	float ffg;
+	float aspectScale;
 
 	public AudioClip soundDown;
 	public AudioClip soundUp;
@@ -113,19 +113,19 @@ public class countbut : MonoBehaviour
 		
 		// Width-to-height ratio against a 1024x768 layout; on a 1024x768 screen this is 1.0, on
 		// 1280x720 about 1.33.
-		ffg = (float)Screen.width/(float)Screen.height*768/1024;
+		aspectScale = (float)Screen.width/(float)Screen.height*768/1024;
 
 		// Child 1 of the page is the balloon; only its width is scaled, so it keeps its look on
 		// wider screens.
 		GameObject balloon = transform.parent.GetChild(1).gameObject;
-		balloon.GetComponent<OTSprite>().size = new Vector2(ffg*balloon.GetComponent<OTSprite>().size.x*1, 1*balloon.GetComponent<OTSprite>().size.y*1);
+		balloon.GetComponent<OTSprite>().size = new Vector2(aspectScale*balloon.GetComponent<OTSprite>().size.x, balloon.GetComponent<OTSprite>().size.y);
 
 		GetComponent<OTSprite>().onInput = OnInput;
 		buttDown.visible = false;
 		
 		// Depends on a "Main Camera" object carrying countrysel; the swipe state read on release
 		// lives there.
-		cc = GameObject.Find ("Main Camera").GetComponent<countrysel> ();
+		countrySelect = GameObject.Find ("Main Camera").GetComponent<countrysel> ();
 
 		GetComponent<OTSprite>().onMouseExitOT = onDragEnd;
 
@@ -158,12 +158,12 @@ public class countbut : MonoBehaviour
 
 	}
 	
-int nn;
-Transform tt;
+int shakeCount;
+Transform shakeTarget;
 Vector3 tpos;
 void playDaff(){
-		string oname="daff";
-		OTSound s = new OTSound(oname);
+		string soundName="daff";
+		OTSound s = new OTSound(soundName);
 		s.Idle ();
 		s.Volume(1);
 		
@@ -177,11 +177,11 @@ void playDaff(){
 		// child, and only past page 0.
 		if(transform.parent.childCount > 3)
 		{
-			 tt =  transform.parent.GetChild(3);
+			 shakeTarget =  transform.parent.GetChild(3);
 		}
 		else if(GameObject.Find ("Main Camera").GetComponent<countrysel>().curpage > 0)
 		{
-			tt = transform.parent.FindChild ("lock");
+			shakeTarget = transform.parent.FindChild ("lock");
 		}
 		if (GameObject.Find ("Main Camera").GetComponent<countrysel>().curpage > 0)
 		shake ();
@@ -191,15 +191,15 @@ void playDaff(){
 		
 		// Called again every 0.01 s for 19 steps with a random tilt of up to 11 degrees, then the
 		// rotation is reset.
-		nn++;
+		shakeCount++;
 		float amount = 2.5f;
-		if (nn<20){
-			tt.localEulerAngles = new Vector3(tt.localEulerAngles.x, tt.localEulerAngles.y,0+UnityEngine.Random.Range(-11f, 11f));
+		if (shakeCount<20){
+			shakeTarget.localEulerAngles = new Vector3(shakeTarget.localEulerAngles.x, shakeTarget.localEulerAngles.y,0+UnityEngine.Random.Range(-11f, 11f));
 			Invoke ("shake", 0.01f);
 		}else{
 			
-			nn = 0;
-			tt.localEulerAngles = new Vector3(0,0,0);
+			shakeCount = 0;
+			shakeTarget.localEulerAngles = new Vector3(0,0,0);
 			CancelInvoke("shake");
 			
 			
@@ -212,7 +212,7 @@ void playDaff(){
 		// Page 0 and every page outside the levelSelect scene choose the level scene by the
 		// "bought" flag; in levelSelect a locked page opens the store and records where it came
 		// from.
-		if (cc.curpage < 1) {
+		if (countrySelect.curpage < 1) {
 			if (PlayerPrefs.GetInt("bought",0) == 1) {
 				Application.LoadLevelAsync ("levelSelect2BUY");
 			}else{
@@ -246,7 +246,7 @@ void playDaff(){
 
 
 
-	void fintw(OTTween tween)
+	void fadeFinished(OTTween tween)
 	{
 
 	}
@@ -333,15 +333,15 @@ void playDaff(){
 		// computed above is not used here.
 		for(int i=0; i < achievement_val_list.Length; i++)
 		{
-			if(localPersStore.GetInt(achievement_val_list[i].ToString())==1)
+			if(localPersStore.GetInt(achievement_val_list[i])==1)
 			{
 				//do thing to report achievement	
 				using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 				{
 					using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 					{
-						using (AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
-						androidJavaObject.CallStatic("awardQuaravelAchievement",i);
+						using (AndroidJavaClass nativeClass = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
+						nativeClass.CallStatic("awardQuaravelAchievement",i);
 					}
 				}
 			}
@@ -357,8 +357,8 @@ void playDaff(){
 		{
 			using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				using (AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
-				androidJavaObject.CallStatic("SyncAchievements");
+				using (AndroidJavaClass nativeClass = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
+				nativeClass.CallStatic("SyncAchievements");
 			}
 		}
 
@@ -385,8 +385,8 @@ void playDaff(){
 			{
 				using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					using (AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
-					androidJavaObject.CallStatic("setQuaravelScore",total);
+					using (AndroidJavaClass nativeClass = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
+					nativeClass.CallStatic("setQuaravelScore",total);
 				}
 			}
 		}
@@ -404,7 +404,7 @@ void playDaff(){
 	
 	void onDragEnd(OTObject owner) 
 	{
-     	cc.allow = true;
+     	countrySelect.allow = true;
 		if(!unlocked)
 			buttDown.visible = false;
 
@@ -420,8 +420,8 @@ void playDaff(){
 			{
 				using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					using (AndroidJavaClass androidJavaObject = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
-					androidJavaObject.CallStatic("requesQuaraveltToken");
+					using (AndroidJavaClass nativeClass = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity"))
+					nativeClass.CallStatic("requesQuaraveltToken");
 				}
 			}
 			
@@ -447,7 +447,7 @@ void playDaff(){
 			{
 				buttDown.visible = true;
 			}
-			cc.allow = false;
+			countrySelect.allow = false;
 			
 			audio.clip = soundDown;
 			if (!allowedEntry) {
@@ -467,7 +467,7 @@ void playDaff(){
 
 			// A release after a drag of more than 90 units in either direction, on the 1024-wide
 			// scale, is taken as a swipe and not a tap.
-			if(cc.diff < -90 || cc.diff > 90)
+			if(countrySelect.diff < -90 || countrySelect.diff > 90)
 				return;
 			
 			if(!down)
@@ -475,7 +475,7 @@ void playDaff(){
 			
 			
 			// Drags to the right are also rejected above 30 units.
-			if(cc.diff > 30)
+			if(countrySelect.diff > 30)
 				return;
 			
 			
@@ -488,22 +488,22 @@ void playDaff(){
 
 
 			down = false;
-			cc.allow = true;
+			countrySelect.allow = true;
 			if(unlocked == false)
 				buttDown.visible = false;
 
-			GameInstances.instance.selectedCountry = cc.curpage;
-			PlayerPrefs.SetInt("stage_sel",cc.curpage);
-			// FT lets only one tap start the fade and the scene load, so a second tap cannot queue
+			GameInstances.instance.selectedCountry = countrySelect.curpage;
+			PlayerPrefs.SetInt("stage_sel",countrySelect.curpage);
+			// firstTap lets only one tap start the fade and the scene load, so a second tap cannot queue
 			// another load.
-			if(FT){FT = false;
+			if(firstTap){firstTap = false;
 				
 				// Fades the "blapla" overlay to opaque over 0.5 s, which matches the delay before
 				// the load.
 				OTTween tween = new OTTween(GameObject.Find ("blapla").renderer.material, 0.5f,OTEasing.Linear).Tween("color", new Color(1,1,1,1));
 				Invoke("lod", 0.5f);
 				
-				tween.onTweenFinish = fintw;
+				tween.onTweenFinish = fadeFinished;
 			}
 			
 		}else{}

@@ -243,8 +243,7 @@ namespace BrariZa
 			if (PlayerPrefs.HasKey (pKey)) {
 				string base64str = PlayerPrefs.GetString(pKey);
 				if (!string.IsNullOrEmpty(base64str)) {
-					byte[] storeData = Convert.FromBase64String(base64str);
-					return storeData;
+					return Convert.FromBase64String(base64str);
 				}
 			}
 			
