@@ -71,12 +71,12 @@ public class alienMM : MonoBehaviour {
 		mm.ins();
 		Instantiate(explo1,new Vector3(transform.position.x,transform.position.y,-407.3687f),Quaternion.Euler(-90.0f,0.0f,0.0f));
 	
-		OTSound ssfx = new OTSound("exploGlass");
-		ssfx.Idle();
-		ssfx.Pan(-0.5f);
+		OTSound glassSound = new OTSound("exploGlass");
+		glassSound.Idle();
+		glassSound.Pan(-0.5f);
 		// Both clips are skipped when muted, though the explosion object still spawns.
 		if (PlayerPrefs.GetInt("mSFX", 0) != 1) {
-						ssfx.PlayClone ();
+						glassSound.PlayClone ();
 		
 						OTSound man_laugh = new OTSound ("man_laugh");
 						man_laugh.Idle ();

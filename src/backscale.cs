@@ -16,9 +16,9 @@ public class backscale : MonoBehaviour
         // Wide screens also shrink height by 0.9; size is multiplied in place, so this must run
         // once per sprite.
         if (Screen.height / (1.0f * Screen.width) < 0.65f)
-            background.GetComponent<OTSprite>().size = new Vector2(scale * background.GetComponent<OTSprite>().size.x * 1f, 1f * background.GetComponent<OTSprite>().size.y * scale*0.9f);
+            background.GetComponent<OTSprite>().size = new Vector2(scale * background.GetComponent<OTSprite>().size.x, background.GetComponent<OTSprite>().size.y * scale*0.9f);
         else
-            background.GetComponent<OTSprite>().size = new Vector2(scale * background.GetComponent<OTSprite>().size.x * 1f, 1f * background.GetComponent<OTSprite>().size.y * scale*1f);
+            background.GetComponent<OTSprite>().size = new Vector2(scale * background.GetComponent<OTSprite>().size.x, background.GetComponent<OTSprite>().size.y * scale);
     }
 
     // Update is called once per frame

@@ -7,7 +7,7 @@ public class buttonBackCountry : MonoBehaviour
 {
     public OTSprite buttDown;
     Vector3 pos;
-    Vector3 poc;
+    Vector3 cameraPos;
 
 	public AudioClip soundDown;
 	public AudioClip soundUp;
@@ -18,7 +18,7 @@ public class buttonBackCountry : MonoBehaviour
 
 		buttDown.visible = false;
 		pos = transform.position;
-		poc = Camera.main.transform.position;
+		cameraPos = Camera.main.transform.position;
 
 
 	}
@@ -28,7 +28,7 @@ public class buttonBackCountry : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			// Back fades blapla to opaque white over 0.5 s, then fintw loads the menu.
+			// Back fades blapla to opaque white over 0.5 s, then fadeFinished loads the menu.
 			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				didIN = true;
@@ -37,11 +37,11 @@ public class buttonBackCountry : MonoBehaviour
 				audio.clip = soundDown;
 				audio.Play();
 				didIN = false;
-				if (fT)
+				if (canLeave)
 				{
 					OTTween tween = new OTTween(GameObject.Find("blapla").renderer.material, 0.5f, OTEasing.Linear).Tween("color", new Color(1f, 1f, 1f, 1f));
-					tween.onTweenFinish = fintw;
-					fT = false;
+					tween.onTweenFinish = fadeFinished;
+					canLeave = false;
 				audio.clip = soundUp;
 				audio.Play();
 				}
@@ -75,7 +75,7 @@ public class buttonBackCountry : MonoBehaviour
 
             // A tap skips the fade: it stores the target under emp and tolev and loads emptyScene
             // straight away.
-            if (fT)
+            if (canLeave)
             {
 				PlayerPrefs.SetString("emp", "emptySceneLoading3");
                 if (PlayerPrefs.GetInt("bought", 0) == 1)
@@ -94,7 +94,7 @@ public class buttonBackCountry : MonoBehaviour
 				Application.LoadLevel("emptyScene");
 
 
-                fT = false;
+                canLeave = false;
 				audio.clip = soundUp;
 				audio.Play();
             }
@@ -102,10 +102,10 @@ public class buttonBackCountry : MonoBehaviour
         }
     }
 	/// <summary>
-	/// fT is shared by tap and Back key, so whichever triggers first blocks the other.
+	/// canLeave is shared by tap and Back key, so whichever triggers first blocks the other.
 	/// </summary>
-	bool fT = true;
-    private void fintw(OTTween tween)
+	bool canLeave = true;
+    private void fadeFinished(OTTween tween)
     {
         // stage_sel is reset to 0 before the menu loads.
         PlayerPrefs.SetInt("stage_sel", 0);

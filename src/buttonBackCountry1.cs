@@ -7,7 +7,7 @@ public class buttonBackCountry1 : MonoBehaviour
 {
     public OTSprite buttDown;
     Vector3 pos;
-    Vector3 poc;
+    Vector3 cameraPos;
     Renderer man;
     public GameObject aaa;
 	public AudioClip soundUp;
@@ -35,7 +35,7 @@ public class buttonBackCountry1 : MonoBehaviour
 
 		buttDown.visible = false;
         pos = transform.position;
-        poc = Camera.main.transform.position;
+        cameraPos = Camera.main.transform.position;
         // Click sounds use audio, so a source is added when missing.
         if (!GetComponent<AudioSource>())
         {
@@ -53,12 +53,12 @@ public class buttonBackCountry1 : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			// Back ignores FT and may start several fades; once in fintw keeps the level load to
+			// Back ignores FT and may start several fades; once in fadeFinished keeps the level load to
 			// one.
 			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				OTTween tween = new OTTween(GameObject.Find("blapla").renderer.material, 0.5f, OTEasing.Linear).Tween("color", new Color(1f, 1f, 1f, 1f));
-				tween.onTweenFinish = fintw;
+				tween.onTweenFinish = fadeFinished;
 				FT = false;
 			}
 		}
@@ -107,7 +107,7 @@ public class buttonBackCountry1 : MonoBehaviour
 			if (!bRESTORE)
 			{
 				OTTween tween = new OTTween(GameObject.Find("blapla").renderer.material, 0.5f, OTEasing.Linear).Tween("color", new Color(1f, 1f, 1f, 1f));
-				tween.onTweenFinish = fintw;
+				tween.onTweenFinish = fadeFinished;
 				FT = false;
 			}
             }
@@ -115,7 +115,7 @@ public class buttonBackCountry1 : MonoBehaviour
         }
       }
 
-    private void fintw(OTTween tween)
+    private void fadeFinished(OTTween tween)
 	{
 		if (once)
 		{

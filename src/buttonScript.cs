@@ -19,7 +19,7 @@ public class buttonScript : MonoBehaviour {
 	GameObject quaravelA;
 	GameObject quaravelL;
 	GameObject check;
-	float taime;
+	float movieStartTime;
 	WWW www = null;
 	PersistentStore localPersStore;
 	public bool playVid = false;
@@ -96,12 +96,12 @@ public class buttonScript : MonoBehaviour {
 		
 		if(isSFX){
 			if(PlayerPrefs.GetInt ("mSFX", 0) == 1) {
-				foreach(AudioSource asdasdasdas in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[]){
+				foreach(AudioSource source in FindObjectsOfType(typeof(AudioSource)) as AudioSource[]){
 					// Looping sources and the camera or "amb" objects count as music, so the SFX
 					// mute leaves them alone.
-					if(asdasdasdas.loop == false){
-						if(asdasdasdas.transform.name != "Main Camera" && asdasdasdas.transform.name != "amb"){
-							asdasdasdas.volume = 0;
+					if(source.loop == false){
+						if(source.transform.name != "Main Camera" && source.transform.name != "amb"){
+							source.volume = 0;
 						}
 					}
 				}
@@ -187,8 +187,8 @@ public class buttonScript : MonoBehaviour {
 
 		
 		GameCenterSingleton instance = GameCenterSingleton.Instance;
-		Debug.Log(Time.realtimeSinceStartup-taime);
-		if ((Time.realtimeSinceStartup - taime > 49 && Application.loadedLevelName.Equals("MainMenu")) || Application.loadedLevelName.Equals("MainMenuBUY")) {
+		Debug.Log(Time.realtimeSinceStartup-movieStartTime);
+		if ((Time.realtimeSinceStartup - movieStartTime > 49 && Application.loadedLevelName.Equals("MainMenu")) || Application.loadedLevelName.Equals("MainMenuBUY")) {
 			// Saved locally even when the user is not authenticated.
 			PlayerPrefs.SetFloat("intro", 100.0f);
 			if(instance.IsUserAuthenticated()){
@@ -207,7 +207,7 @@ public class buttonScript : MonoBehaviour {
 		if (playVid == true && pV == true) {
 			pV = false;
 			didMov = true;
-			taime = Time.realtimeSinceStartup;
+			movieStartTime = Time.realtimeSinceStartup;
 			buttDown.visible = false;
 
 			StartCoroutine (CoroutinePlayMovie ());
@@ -278,7 +278,7 @@ public class buttonScript : MonoBehaviour {
 			buttDown.visible = false;
 			audio.clip = soundUp;
 			didMov = playVid;
-			taime = Time.realtimeSinceStartup;
+			movieStartTime = Time.realtimeSinceStartup;
 			if(isFB){
 				audio.Play();
 				Debug.Log("OFB");
@@ -370,7 +370,7 @@ public class buttonScript : MonoBehaviour {
 			if (buttDown != GetComponent<OTSprite> ()) {
 				if(isMusic){
 					Debug.Log ("MUTE MUSIC");
-					UnityEngine.PlayerPrefs.SetInt ("mMusic", 1);
+					PlayerPrefs.SetInt ("mMusic", 1);
 					GameObject.Find("Main Camera").audio.volume = 0;
 					if(GameObject.Find("Stage_Jordan_g")){
 						GameObject.Find("Stage_Jordan_g").audio.volume = 0;
@@ -382,13 +382,13 @@ public class buttonScript : MonoBehaviour {
 				
 				if(isSFX){
 					Debug.Log ("MUTE SFX");
-					UnityEngine.PlayerPrefs.SetInt ("mSFX", 1);
-					foreach(AudioSource asdasdasdas in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[]){
+					PlayerPrefs.SetInt ("mSFX", 1);
+					foreach(AudioSource source in FindObjectsOfType(typeof(AudioSource)) as AudioSource[]){
 						
-						Debug.Log(asdasdasdas.transform.name);
-						if(asdasdasdas.loop == false){
-							if(asdasdasdas.transform.name != "Main Camera" && asdasdasdas.transform.name != "amb"){
-								asdasdasdas.volume = 0;
+						Debug.Log(source.transform.name);
+						if(source.loop == false){
+							if(source.transform.name != "Main Camera" && source.transform.name != "amb"){
+								source.volume = 0;
 							}
 						}
 					}
@@ -402,7 +402,7 @@ public class buttonScript : MonoBehaviour {
 			} else {
 				if(isMusic){
 					Debug.Log ("NORMAL MUSIC");
-					UnityEngine.PlayerPrefs.SetInt ("mMusic", 0);
+					PlayerPrefs.SetInt ("mMusic", 0);
 					GameObject.Find("Main Camera").audio.volume = oMusic;
 					playMusic();
 					// The manager's ambient music is restarted only when a manager exists in the scene.
@@ -412,13 +412,13 @@ public class buttonScript : MonoBehaviour {
 				}
 				
 				if(isSFX){
-					UnityEngine.PlayerPrefs.SetInt ("mSFX", 0);
+					PlayerPrefs.SetInt ("mSFX", 0);
 					Debug.Log ("NORMAL SFX");
-					foreach(AudioSource asdasdasdas in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)) as AudioSource[]){
+					foreach(AudioSource source in FindObjectsOfType(typeof(AudioSource)) as AudioSource[]){
 						
-						if(asdasdasdas.loop == false){
-							if(asdasdasdas.transform.name != "Main Camera" && asdasdasdas.transform.name != "amb"){
-								asdasdasdas.volume = 1;
+						if(source.loop == false){
+							if(source.transform.name != "Main Camera" && source.transform.name != "amb"){
+								source.volume = 1;
 							}
 						}
 					}
@@ -481,7 +481,7 @@ public class buttonScript : MonoBehaviour {
 		for (int x = 0; x < achievementNames.Length; x++) {
 			// Awards index x only when the total reaches its threshold and that name is stored as
 			// 1, so with total 40 the first three thresholds qualify.
-			if (total >= achievementTotals [x] && localPersStore.GetInt(achievementNames [x].ToString()) == 1) {
+			if (total >= achievementTotals [x] && localPersStore.GetInt(achievementNames [x]) == 1) {
 				using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")){
 					using (AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity")){
 						AndroidJavaClass juc = new AndroidJavaClass ("com.quaravel.shibshibwar.UnityPlayerNativeActivity");

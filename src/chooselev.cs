@@ -45,14 +45,14 @@ public class chooselev : MonoBehaviour {
 			audio.clip = soundDown;
 			audio.Play();
 			
-			String hlevel;
+			String levelName;
 
 			// Both branches build the same name, for example stage_sel 2 and L 5 give
 			// "NELevel_3_5".
 			if(PlayerPrefs.GetInt("stage_sel")+1 < 9999){
-				hlevel = "NELevel_" + (PlayerPrefs.GetInt("stage_sel")+1) + "_" +L;
+				levelName = "NELevel_" + (PlayerPrefs.GetInt("stage_sel")+1) + "_" +L;
 			}else{
-				hlevel = "NELevel_" + (PlayerPrefs.GetInt("stage_sel")+1) + "_" + L;
+				levelName = "NELevel_" + (PlayerPrefs.GetInt("stage_sel")+1) + "_" + L;
 			}
 
 			OTTween tweenA = new OTTween(GameObject.Find("blapla").renderer.material, 0.5f, OTEasing.Linear)
@@ -60,7 +60,7 @@ public class chooselev : MonoBehaviour {
 
 			PlayerPrefs.SetString("emp", "emptySceneLoading2");
 			PlayerPrefs.SetInt ("curlev", L);
-			PlayerPrefs.SetString("tolev", hlevel);
+			PlayerPrefs.SetString("tolev", levelName);
 
 			Invoke("lod", 0.5f);
 

@@ -11,8 +11,8 @@ public class countrysel : MonoBehaviour {
 
 	public GameObject[] cs;
 
-	int nn;
-	Transform tt;
+	int shakeCount;
+	Transform shakeTarget;
 	Vector3 tpos;
 
 	float initX;
@@ -30,7 +30,7 @@ public class countrysel : MonoBehaviour {
 	/// <summary>
 	/// One tween slot per page, so pages beyond 11 would overflow it.
 	/// </summary>
-	OTTween[] pgs = new OTTween[11];
+	OTTween[] pageTweens = new OTTween[11];
 
 
 	public int countriesCount = 10;
@@ -84,7 +84,7 @@ public class countrysel : MonoBehaviour {
 
 
 
-		int a =PlayerPrefs.GetInt("stage_sel");
+		int savedPage =PlayerPrefs.GetInt("stage_sel");
 
 		Invoke ("A",0.1f);
 		{
@@ -92,9 +92,9 @@ public class countrysel : MonoBehaviour {
 		isDragging = false;
 		}
 
-		// Each stored page is worth 1000 units, so any page past 0 takes the forward branch; a is
+		// Each stored page is worth 1000 units, so any page past 0 takes the forward branch; savedPage is
 		// 0 for page 0.
-		float dif = -a * 1000;
+		float dif = -savedPage * 1000;
 		moving = true;
 			Invoke ("nomov", 1);
 			if(dif < -65)
@@ -102,8 +102,8 @@ public class countrysel : MonoBehaviour {
 				if(curpage < countriesCount)
 				{  
 					
-					// Reduces to a, so the start page jumps straight to the stored page.
-					inc = 1*(a + 1) - 1;
+					// Reduces to savedPage, so the start page jumps straight to the stored page.
+					inc = (savedPage + 1) - 1;
 
 					curpage += inc;
 					
@@ -123,21 +123,21 @@ public class countrysel : MonoBehaviour {
 				}
 				else
 				{
-					GameObject ccs;
-					ccs = cs[countriesCount];
-					new OTTween (ccs.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((ccs.transform.position.x)/1024) * 1024, 0,785.2034f));
+					GameObject page;
+					page = cs[countriesCount];
+					new OTTween (page.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((page.transform.position.x)/1024) * 1024, 0,785.2034f));
 				}
 			}
 			
 			else if(dif > 65)
 			{
-			Debug.Log(a);
+			Debug.Log(savedPage);
 				if(curpage >= 0)
 				{
 					
 					
 					// Unreachable from the start value, since dif is never positive.
-					inc = -1 * (a + 1);
+					inc = -1 * (savedPage + 1);
 
 					curpage += inc;
 					GameObject.Find ("bigdot").transform.position = new Vector3(GameObject.Find ("bigdot").transform.position.x + inc * 50, GameObject.Find ("bigdot").transform.position.y,  GameObject.Find ("bigdot").transform.position.z); 
@@ -152,9 +152,9 @@ public class countrysel : MonoBehaviour {
 				}
 				else
 				{
-					GameObject ccs;
-					ccs = cs[0];
-					new OTTween (ccs.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((ccs.transform.position.x)/1024) * 1024, 0,785.2034f));
+					GameObject page;
+					page = cs[0];
+					new OTTween (page.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((page.transform.position.x)/1024) * 1024, 0,785.2034f));
 				}
 
 			}
@@ -183,15 +183,15 @@ public class countrysel : MonoBehaviour {
 
 	void shake(){
 		
-		nn++;
+		shakeCount++;
 		float amount = 2.5f;
-		if (nn<150){
-			tt.position = new Vector3(tt.position.x + UnityEngine.Random.Range(-amount, amount), tt.position.y + UnityEngine.Random.Range(-amount, amount), tt.position.z);
+		if (shakeCount<150){
+			shakeTarget.position = new Vector3(shakeTarget.position.x + Random.Range(-amount, amount), shakeTarget.position.y + Random.Range(-amount, amount), shakeTarget.position.z);
 			Invoke ("shake", 0.01f);
 		}else{
 			
-			nn = 0;
-			tt.localPosition= new Vector3(0,0,-99);
+			shakeCount = 0;
+			shakeTarget.localPosition= new Vector3(0,0,-99);
 			CancelInvoke("shake");
 			
 			
@@ -213,7 +213,7 @@ public class countrysel : MonoBehaviour {
 		newvar = 0;
 	}
 
-	private int optT;
+	private int lastRelease;
 	private Vector3 twPOS;
 	private int newvar;
 	void Update () {
@@ -221,13 +221,13 @@ public class countrysel : MonoBehaviour {
 		// Multi-touch is ignored so a pinch cannot drag pages.
 		if (Input.touchCount > 1) return;
 
-		float xxx=0;
+		float pageX=0;
 		if(curpage >= 0 && curpage <= countriesCount)
 		{
-			xxx = cs[curpage].transform.position.x;
+			pageX = cs[curpage].transform.position.x;
 		}
 
-		if (xxx != 0)
+		if (pageX != 0)
 		{
 		if (curpage >= 0 && curpage <= countriesCount) {
 
@@ -237,14 +237,14 @@ public class countrysel : MonoBehaviour {
 			
 			// Background opacity falls from 1 at the centre to 0 at 512 units off; at x=256 it is
 			// 0.5.
-			cs[curpage].transform.GetChild (1).GetComponent <OTSprite>().alpha = (512 - Mathf.Abs(xxx/1))*1/512;
+			cs[curpage].transform.GetChild (1).GetComponent <OTSprite>().alpha = (512 - Mathf.Abs(pageX))/512;
 			
 		}
 		
 		if(curpage < countriesCount)
 		{
 			
-			if(xxx < -512)
+			if(pageX < -512)
 			{
 
 				if(cs[curpage+1].name == "lebanon" ) {
@@ -252,11 +252,11 @@ public class countrysel : MonoBehaviour {
 				
 				// The next page's background fades in once the current one passes -512; at -768 it
 				// is 0.5.
-				cs[curpage + 1].transform.GetChild (1).GetComponent <OTSprite>().alpha =  (-Mathf.Abs(xxx+1024) + 512)*1/512;
+				cs[curpage + 1].transform.GetChild (1).GetComponent <OTSprite>().alpha =  (-Mathf.Abs(pageX+1024) + 512)/512;
 			}
 			else
 			{
-				cs[curpage + 1].transform.GetChild (1).GetComponent <OTSprite>().alpha =  ((Mathf.Abs(xxx+1024))*1/512f)*0;
+				cs[curpage + 1].transform.GetChild (1).GetComponent <OTSprite>().alpha =  ((Mathf.Abs(pageX+1024))/512f)*0;
 			}
 		} 
 		
@@ -264,14 +264,14 @@ public class countrysel : MonoBehaviour {
 		if(curpage > 0)
 		{
 			
-			if(xxx > 512)
+			if(pageX > 512)
 			{
-				cs[curpage - 1].transform.GetChild (1).GetComponent <OTSprite>().alpha = (Mathf.Abs(xxx) - 512)*1/512;
+				cs[curpage - 1].transform.GetChild (1).GetComponent <OTSprite>().alpha = (Mathf.Abs(pageX) - 512)/512;
 
 			}
 			else
 			{
-				cs[curpage - 1].transform.GetChild (1).GetComponent <OTSprite>().alpha = (Mathf.Abs(xxx) - 512)*1/512f*0;
+				cs[curpage - 1].transform.GetChild (1).GetComponent <OTSprite>().alpha = (Mathf.Abs(pageX) - 512)/512f*0;
 
 			}
 			
@@ -288,52 +288,52 @@ public class countrysel : MonoBehaviour {
 			}
 			
 			CancelInvoke("newPP");
-			int a = -1;
+			int tweenIndex = -1;
 			
-			// optT records which tweens the last release started, so a new press stops exactly
+			// lastRelease records which tweens the last release started, so a new press stops exactly
 			// those before dragging.
-			if(optT == 1)
+			if(lastRelease == 1)
 			{
 				foreach(GameObject c in pages){
-					a++;
+					tweenIndex++;
 					
-					if(pgs[a] !=null && pgs[a].isRunning)
-						pgs[a].Stop();
+					if(pageTweens[tweenIndex] !=null && pageTweens[tweenIndex].isRunning)
+						pageTweens[tweenIndex].Stop();
 				}
 			}
-			else if(optT == 2)
+			else if(lastRelease == 2)
 			{
-				a = 0;
-				GameObject ccs;
-				ccs = cs[countriesCount];
-				if(pgs[a] !=null && pgs[a].isRunning)
-					pgs[a].Stop();
+				tweenIndex = 0;
+				GameObject page;
+				page = cs[countriesCount];
+				if(pageTweens[tweenIndex] !=null && pageTweens[tweenIndex].isRunning)
+					pageTweens[tweenIndex].Stop();
 				
 			}
-			else if(optT == 3)
+			else if(lastRelease == 3)
 			{
 				foreach(GameObject c in pages){
-					a++;
+					tweenIndex++;
 					
-					if(pgs[a] !=null && pgs[a].isRunning)
-						pgs[a].Stop();
-					optT = 3;
+					if(pageTweens[tweenIndex] !=null && pageTweens[tweenIndex].isRunning)
+						pageTweens[tweenIndex].Stop();
+					lastRelease = 3;
 				}
 			}
-			else if(optT == 4)
+			else if(lastRelease == 4)
 			{
-				a = 0;
-				GameObject ccs;
-				ccs = cs[0];
-				if(pgs[a] !=null && pgs[a].isRunning)
-					pgs[a].Stop();
+				tweenIndex = 0;
+				GameObject page;
+				page = cs[0];
+				if(pageTweens[tweenIndex] !=null && pageTweens[tweenIndex].isRunning)
+					pageTweens[tweenIndex].Stop();
 			}
-			else if(optT == 5)
+			else if(lastRelease == 5)
 			{
-				GameObject ccs = cs[curpage];
-				a = 0;
-				if(pgs[a] !=null && pgs[a].isRunning)
-					pgs[a].Stop();
+				GameObject page = cs[curpage];
+				tweenIndex = 0;
+				if(pageTweens[tweenIndex] !=null && pageTweens[tweenIndex].isRunning)
+					pageTweens[tweenIndex].Stop();
 				
 			}
 			
@@ -349,14 +349,14 @@ public class countrysel : MonoBehaviour {
 		{
 			isDragging = false;
 			
-			float difff = Input.mousePosition.x*1024/Screen.width - initX;
+			float releaseDiff = Input.mousePosition.x*1024/Screen.width - initX;
 
 			moving = true;
 			Invoke ("nomov", 1);
-			int a = -1;
+			int tweenIndex = -1;
 			
 			// A drag must exceed 65 units to change page; shorter ones snap back.
-			if(difff < -65)
+			if(releaseDiff < -65)
 			{
 				
 
@@ -373,12 +373,12 @@ public class countrysel : MonoBehaviour {
 					Invoke ("newPP", 1);
 					
 					GameObject.Find ("bigdot").transform.position = new Vector3(GameObject.Find ("bigdot").transform.position.x + inc * 50, GameObject.Find ("bigdot").transform.position.y,  GameObject.Find ("bigdot").transform.position.z);
-					optT = 1;
+					lastRelease = 1;
 					foreach(GameObject c in pages)
 					{
-						a++;
+						tweenIndex++;
 						// Adding half a page before rounding snaps every page one slot left.
-						pgs[a] = new OTTween (c.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((c.transform.position.x + 512 - 1024)/1024) * 1024, 0,785.2034f));
+						pageTweens[tweenIndex] = new OTTween (c.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((c.transform.position.x + 512 - 1024)/1024) * 1024, 0,785.2034f));
 						dis();
 						
 					}
@@ -389,12 +389,12 @@ public class countrysel : MonoBehaviour {
 
 				
 
-					GameObject ccs;
-					ccs = cs[countriesCount];
+					GameObject page;
+					page = cs[countriesCount];
 					
 					// At the last page a forward swipe just snaps it back into place.
-					pgs[0] = new OTTween (ccs.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((512+ccs.transform.position.x)/1024) * 1024, 0,785.2034f));
-					optT = 2;
+					pageTweens[0] = new OTTween (page.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((512+page.transform.position.x)/1024) * 1024, 0,785.2034f));
+					lastRelease = 2;
 				}
 
 
@@ -402,7 +402,7 @@ public class countrysel : MonoBehaviour {
 
 			}
 			
-			else if(difff > 65)
+			else if(releaseDiff > 65)
 			{
 				if(curpage > 0)
 				{
@@ -418,34 +418,34 @@ public class countrysel : MonoBehaviour {
 					
 					foreach(GameObject c in pages)
 					{
-						a++;
-						pgs[a] = new OTTween (c.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((-512 + c.transform.position.x + 1024)/1024) * 1024, 0,785.2034f));
+						tweenIndex++;
+						pageTweens[tweenIndex] = new OTTween (c.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((-512 + c.transform.position.x + 1024)/1024) * 1024, 0,785.2034f));
 						
 						dis();
 						
-						optT = 3;
+						lastRelease = 3;
 					}
 					
 				}
 				else
 				{
-					GameObject ccs;
-					ccs = cs[0];
+					GameObject page;
+					page = cs[0];
 					
-					pgs[0] = new OTTween (ccs.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((-512+ccs.transform.position.x)/1024) * 1024, 0,785.2034f));
+					pageTweens[0] = new OTTween (page.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((-512+page.transform.position.x)/1024) * 1024, 0,785.2034f));
 					
-					optT = 4;
+					lastRelease = 4;
 				}
 				
 			}
 			else
 			{
-				GameObject ccs;
-				ccs = cs[curpage];
+				GameObject page;
+				page = cs[curpage];
 				
-				pgs[0] = new OTTween (ccs.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((ccs.transform.position.x - (Screen.width*0))/1024) * 1024, 0,785.2034f));
+				pageTweens[0] = new OTTween (page.transform, 1, OTEasing.StrongOut).Tween ("position", new Vector3(Mathf.Round((page.transform.position.x - (Screen.width*0))/1024) * 1024, 0,785.2034f));
 				
-				optT = 5;
+				lastRelease = 5;
 			}
 			
 			

@@ -34,32 +34,32 @@ public class countshall : MonoBehaviour {
 			GetComponent<OTTextSprite> ().text = gstars.ToString() + "/396";
 			return;
 		}
-	int stars2 = 0;
+	int countryStars = 0;
 	for(int i =1; i <= 12; i++)
 	{
 			string key = "SCORE_"+(id+1) + "_" + i;
 			int stars  = 0;
 			
 			// A missing score (0) adds nothing; stored values are stars plus one.
-			if(((int)localPersStore.GetInt(key) - 1) <0)
+			if((localPersStore.GetInt(key) - 1) <0)
 			{
-				stars+= ((int)localPersStore.GetInt(key));
+				stars+= (localPersStore.GetInt(key));
 			}
 			else
 			{
-				stars+= ((int)localPersStore.GetInt(key)-1) ;
+				stars+= (localPersStore.GetInt(key)-1) ;
 			}
 			
 			if(stars >= 0)
 			{
-				stars2+=stars;
+				countryStars+=stars;
 			}
 		
 	}
 
 		
 				// 12 levels at up to 3 stars each gives 36.
-				GetComponent<OTTextSprite> ().text = stars2.ToString() + "/36";
+				GetComponent<OTTextSprite> ().text = countryStars.ToString() + "/36";
 	}
 
 	void Update () {

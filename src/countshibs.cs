@@ -7,7 +7,7 @@ public class countshibs : MonoBehaviour {
 	void Start ()
 	{
 		localPersStore = PersistentStore.GetInstance("shibshib");
-		int stars2 = 0;
+		int totalStars = 0;
 		for(int i =1; i <= 12; i++)
 		{
 			// Reads the country saved as "stage_sel" when a country was opened, which is
@@ -18,11 +18,11 @@ public class countshibs : MonoBehaviour {
 			
 			if(stars >= 0)
 			{
-				stars2+=stars;
+				totalStars+=stars;
 			}
 			
 		}
-		GetComponent<OTTextSprite> ().text = stars2.ToString() + "/36";
+		GetComponent<OTTextSprite> ().text = totalStars.ToString() + "/36";
 	}
 
 	void Update () {

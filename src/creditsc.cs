@@ -11,32 +11,32 @@ public class creditsc : MonoBehaviour {
 			{
 				GameObject.Find("Main Camera").audio.volume = 0f;
 			}
-			OTTween OasisTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
-			OasisTween.Tween("alpha", 1);
+			OTTween fadeTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
+			fadeTween.Tween("alpha", 1);
 			Invoke("aa",3f);
 
 		}
 
 		// Scale factor is the screen aspect against a 1024x768 reference; e.g. 1136x640 gives
 		// 1.775 * 0.75 ≈ 1.33.
-		float xy = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
-		float xy2 = 1f;
+		float xScale = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
+		float yScale = 1f;
 
 		// Wide screens (height/width below 0.65, e.g. 640/1136 ≈ 0.56) get a fixed 0.8 scale on
 		// both axes instead.
 		if(Screen.height / (1f*Screen.width) < 0.65f)
 		{
-			xy = 0.8f;
-			xy2 = 0.8f;
+			xScale = 0.8f;
+			yScale = 0.8f;
 		}
 		else
 		{
-			xy = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
+			xScale = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
 			OT.view.alwaysPixelPerfect = false;
 		}
 		
-		GameObject gg = this.gameObject;
-		gg.GetComponent<OTSprite>().size = new Vector2(xy * gg.GetComponent<OTSprite>().size.x * 1f,xy2 * gg.GetComponent<OTSprite>().size.y * 1f);
+		GameObject slide = this.gameObject;
+		slide.GetComponent<OTSprite>().size = new Vector2(xScale * slide.GetComponent<OTSprite>().size.x,yScale * slide.GetComponent<OTSprite>().size.y);
 	}
 	/// <summary>
 	/// Called after the fade-out. Each slide starts the next (sc1 to sc5) and then destroys itself.
@@ -92,8 +92,8 @@ public class creditsc : MonoBehaviour {
 	void aa()
 	{
 		CancelInvoke("aa");
-		OTTween OasisTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
-		OasisTween.Tween("alpha", 0);
+		OTTween fadeTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
+		fadeTween.Tween("alpha", 0);
 		Invoke("aa2",0.5f);
 	}
 	// Update is called once per frame
@@ -111,8 +111,8 @@ public class creditsc : MonoBehaviour {
 
 	public void dost()
 	{
-	OTTween OasisTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
-		OasisTween.Tween("alpha", 1);
+	OTTween fadeTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
+		fadeTween.Tween("alpha", 1);
 		Invoke("aa",3f);		
 	}
 }

@@ -8,12 +8,12 @@ public class empsL : MonoBehaviour {
 		OT.view.zoom = 0.0f;
 		
 		// Backgrounds are stretched horizontally by aspect against 1024x768; height is unchanged.
-		float xy = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
-		GameObject gg = GameObject.Find("back");
-		gg.GetComponent<OTSprite>().size = new Vector2(xy * gg.GetComponent<OTSprite>().size.x * 1f,1f * gg.GetComponent<OTSprite>().size.y * 1f);
+		float aspectScale = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
+		GameObject element = GameObject.Find("back");
+		element.GetComponent<OTSprite>().size = new Vector2(aspectScale * element.GetComponent<OTSprite>().size.x, element.GetComponent<OTSprite>().size.y);
 	
-		gg = GameObject.Find("bar2");
-		gg.GetComponent<OTSprite>().size = new Vector2(xy * gg.GetComponent<OTSprite>().size.x * 1f,1f * gg.GetComponent<OTSprite>().size.y * 1f);
+		element = GameObject.Find("bar2");
+		element.GetComponent<OTSprite>().size = new Vector2(aspectScale * element.GetComponent<OTSprite>().size.x, element.GetComponent<OTSprite>().size.y);
 		Invoke("LL",0.1f);
 	}
 	

@@ -8,15 +8,15 @@ public class endScreensc : MonoBehaviour {
 		{
 			OT.view.zoom = 0.0f;
 			OT.view.position = Vector2.zero;	
-			OTTween OasisTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
-			OasisTween.Tween("alpha", 1);
-			float xy = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
+			OTTween fadeTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
+			fadeTween.Tween("alpha", 1);
+			float aspectScale = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
 			if(PlayerPrefs.GetInt("mMusic",0) == 1)
 			{
 				GameObject.Find("Main Camera").audio.volume = 0f;
 			}
-			GameObject gg2 = GameObject.Find("background");
-			gg2.GetComponent<OTSprite>().size = new Vector2(xy * gg2.GetComponent<OTSprite>().size.x * 1f,1f * gg2.GetComponent<OTSprite>().size.y * 1f);
+			GameObject background = GameObject.Find("background");
+			background.GetComponent<OTSprite>().size = new Vector2(aspectScale * background.GetComponent<OTSprite>().size.x, background.GetComponent<OTSprite>().size.y);
 			// The achievement is reported only in the scene named endScreen.
 			if(Application.loadedLevelName == "endScreen")
 			{
@@ -32,10 +32,10 @@ public class endScreensc : MonoBehaviour {
 		}
 	}
 	
-	void aa()
+	void startFadeOut()
 	{
-		OTTween OasisTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
-		OasisTween.Tween("alpha", 0);
+		OTTween fadeTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.Linear);
+		fadeTween.Tween("alpha", 0);
 		// The news sprites fade twice as fast, so they are gone before the main fade ends.
 		OTTween Tnews = new OTTween(GameObject.Find("news1").GetComponent<OTSprite>(), 0.25f, OTEasing.Linear);
 		Tnews.Tween("alpha", 0);
@@ -81,7 +81,7 @@ public class endScreensc : MonoBehaviour {
 			
 			once = false;
 			CancelInvoke();
-			aa();
+			startFadeOut();
 		}
 	}
 }

@@ -20,54 +20,54 @@ public class levelindsc : MonoBehaviour {
 		}
 		
 		
-		string st = string.Empty;
+		string countryName = string.Empty;
 		
 		if(PlayerPrefs.GetInt("stage_sel") + 1 == 1)
 		{
-			st = "Jordan";
+			countryName = "Jordan";
 		}
 		if(PlayerPrefs.GetInt("stage_sel") + 1 == 2)
 		{
-			st = "Lebanon";	
+			countryName = "Lebanon";	
 		}
 		if(PlayerPrefs.GetInt("stage_sel") + 1 == 3)
 		{
-			st = "Egypt";	
+			countryName = "Egypt";	
 		}
 			if(PlayerPrefs.GetInt("stage_sel") + 1 == 4)
 		{
-			st = "Sudan";	
+			countryName = "Sudan";	
 		}
 			if(PlayerPrefs.GetInt("stage_sel") + 1 == 5)
 		{
-			st = "Syria";	
+			countryName = "Syria";	
 		}
 			if(PlayerPrefs.GetInt("stage_sel") + 1 == 6)
 		{
-			st = "UAE";	
+			countryName = "UAE";	
 		}
 			if(PlayerPrefs.GetInt("stage_sel") + 1 == 7)
 		{
-			st = "Saudi Arabia";	
+			countryName = "Saudi Arabia";	
 		}
 			if(PlayerPrefs.GetInt("stage_sel") + 1 == 8)
 		{
-			st = "Kuwait";	
+			countryName = "Kuwait";	
 		}
 			if(PlayerPrefs.GetInt("stage_sel") + 1 == 9)
 		{
-			st = "Morocco";	
+			countryName = "Morocco";	
 		}
 			if(PlayerPrefs.GetInt("stage_sel") + 1 == 10)
 		{
-			st = "Yemen";	
+			countryName = "Yemen";	
 		}
 		// Label is "stage-level" with a 1-based stage; stage_sel 2 and curlev 5 give "3-5".
-		string ss = string.Empty + (PlayerPrefs.GetInt("stage_sel") + 1).ToString() + "-" + PlayerPrefs.GetInt("curlev").ToString();
-		GetComponent<OTTextSprite>().text = ss;
+		string label = string.Empty + (PlayerPrefs.GetInt("stage_sel") + 1).ToString() + "-" + PlayerPrefs.GetInt("curlev").ToString();
+		GetComponent<OTTextSprite>().text = label;
 		{
-			float cz = 1.25f;
-			GetComponent<OTTextSprite>().size = new Vector2(GetComponent<OTTextSprite>().size.x*cz,GetComponent<OTTextSprite>().size.y*cz);	
+			float scale = 1.25f;
+			GetComponent<OTTextSprite>().size = new Vector2(GetComponent<OTTextSprite>().size.x*scale,GetComponent<OTTextSprite>().size.y*scale);	
 		}
 		// With fewer than three siblings the label moves down slightly; otherwise it draws
 		// additively.

@@ -20,9 +20,9 @@ public class levelsel : MonoBehaviour {
 		localPersStore = PersistentStore.GetInstance("shibshib");	
 		
 		AndroidJavaClass jc = new AndroidJavaClass("com.mivirix.iab.IAB");
-		float xy = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
-		GameObject gg2 = GameObject.Find("jordan_back");
-		gg2.GetComponent<OTSprite>().size = new Vector2(xy * gg2.GetComponent<OTSprite>().size.x * 1f,1f * gg2.GetComponent<OTSprite>().size.y * 1f);
+		float aspectScale = ( (float)Screen.width / (float)Screen.height ) * 768f / 1024f;
+		GameObject background = GameObject.Find("jordan_back");
+		background.GetComponent<OTSprite>().size = new Vector2(aspectScale * background.GetComponent<OTSprite>().size.x,background.GetComponent<OTSprite>().size.y);
 	
 	if(PlayerPrefs.GetInt("mMusic",0) == 1)
     {
@@ -32,34 +32,34 @@ public class levelsel : MonoBehaviour {
     {
 		// Mutes only one-shot sources; looping sources, the camera and amb keep their volume.
 		AudioSource[] objects = FindObjectsOfType( typeof(AudioSource) ) as AudioSource[];
-	    foreach( AudioSource go in objects )
+	    foreach( AudioSource source in objects )
 	    {
-	    	if(go.loop == false && go.transform.name != "Main Camera" && go.transform.name != "amb")
+	    	if(source.loop == false && source.transform.name != "Main Camera" && source.transform.name != "amb")
 			{
-			go.volume = 0f;
+			source.volume = 0f;
 			}
 	    }
     }
 	
-	int cr = PlayerPrefs.GetInt("stage_sel");
+	int stage = PlayerPrefs.GetInt("stage_sel");
 	// On the first stage, sums stored scores for levels 1-12. A stored score s counts as s-1, and
 	// zero or missing counts nothing.
-	if(cr == 0)
+	if(stage == 0)
 	{
-		int us = 0;
+		int total = 0;
 		for(int i = 0;i <= 0;i++)
 		{
 			for(int d = 1;d <= 12;d++)
 			{
-				string ss = "SCORE_" + (i + 1).ToString() + "_" + d.ToString();
-				int ms = localPersStore.GetInt(ss) - 1;
-				if(ms >= 0)
+				string key = "SCORE_" + (i + 1).ToString() + "_" + d.ToString();
+				int score = localPersStore.GetInt(key) - 1;
+				if(score >= 0)
 				{
-				us += ms;
+				total += score;
 				}
 			}
 		}
-		if(us > 5)
+		if(total > 5)
 		{
 		// In that branch the 75% roll does nothing for unpaid players; bought players always fall
 		// through.
@@ -89,7 +89,7 @@ public class levelsel : MonoBehaviour {
 	else if(Random.Range(0f,1f) < 0.35f)
 	{
 		// Other stages record a 1-based stage in RATEME with a 35% chance per visit.
-		PlayerPrefs.SetInt("RATEME",cr + 1);
+		PlayerPrefs.SetInt("RATEME",stage + 1);
 		if(PlayerPrefs.GetInt("ALLOWRATE",0) == 1)
 		{
 			using(AndroidJavaClass jc2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
@@ -103,7 +103,7 @@ public class levelsel : MonoBehaviour {
 		}
 	}
 	// levs must have an entry for every stage_sel value.
-	GameObject.Find("jordan_back").GetComponent<OTSprite>().texture = levs[cr];
+	GameObject.Find("jordan_back").GetComponent<OTSprite>().texture = levs[stage];
 	}
 	
 	public void gotoNOT(string aa)

@@ -13,9 +13,9 @@ public class mainMenuManager : MonoBehaviour
     public AudioClip song;
 
     GameObject unlockm;
-    alienScream mm;
+    alienScream screamTrigger;
 
-    float taime;
+    float movieStartTime;
     bool didMov;
     GameCenterSingleton gcSingleton;
 
@@ -35,9 +35,9 @@ public class mainMenuManager : MonoBehaviour
             StartCoroutine(CoroutinePlayMovie());
             PlayerPrefs.SetInt("First Time", 752);
             didMov = true;
-            // taime marks the movie start so the resume handler can time how long the intro
+            // movieStartTime marks the movie start so the resume handler can time how long the intro
             // lasted.
-            taime = Time.realtimeSinceStartup;
+            movieStartTime = Time.realtimeSinceStartup;
         }
         else
         {
@@ -92,34 +92,34 @@ public class mainMenuManager : MonoBehaviour
 
         GameObject bk = GameObject.Find("background");
 
-        mm = GameObject.Find("Trigger").GetComponent<alienScream>();
+        screamTrigger = GameObject.Find("Trigger").GetComponent<alienScream>();
 
         // Scales the background width by the aspect ratio relative to 1024x768. Example: 1136x640
         // gives 1.775 * 0.75 = 1.33, so it widens by a third; 1024x768 gives 1.
         float amount = (float)Screen.width / (float)Screen.height * 768f / 1024f;
 
-        bk.GetComponent<OTSprite>().size = new Vector2(amount * bk.GetComponent<OTSprite>().size.x * 1f, 1f * bk.GetComponent<OTSprite>().size.y * 1f);
+        bk.GetComponent<OTSprite>().size = new Vector2(amount * bk.GetComponent<OTSprite>().size.x, bk.GetComponent<OTSprite>().size.y);
 
-        bool isPad = false;
-        if (UnityEngine.Application.platform == RuntimePlatform.Android || false)
+        bool isAndroid = false;
+        if (Application.platform == RuntimePlatform.Android || false)
         {
-            isPad = true;
+            isAndroid = true;
         }
-        // isPad here means Android. It enlarges panels and the play button by 1.5 on wide
+        // This enlarges panels and the play button by 1.5 on wide
         // non-Android screens (height/width under 0.7), or on Android devices under 6 inches.
-        if (((float)Screen.height / (1f * Screen.width) < 0.7f && !isPad) || (isPad && !isTablet()))
+        if (((float)Screen.height / (1f * Screen.width) < 0.7f && !isAndroid) || (isAndroid && !isTablet()))
         {
             Debug.Log("AA");
-            float spaceView = 1.5f;
-            GameObject.Find("right part").transform.localScale = new Vector3(GameObject.Find("right part").transform.localScale.x * spaceView, GameObject.Find("right part").transform.localScale.y * spaceView, GameObject.Find("right part").transform.localScale.z);
-            GameObject.Find("left part").transform.localScale = new Vector3(GameObject.Find("left part").transform.localScale.x * spaceView, GameObject.Find("left part").transform.localScale.y * spaceView, GameObject.Find("left part").transform.localScale.z);
-            GameObject.Find("play").transform.localScale = new Vector3(GameObject.Find("play").transform.localScale.x * spaceView, GameObject.Find("play").transform.localScale.y * spaceView, GameObject.Find("play").transform.localScale.z);
+            float panelScale = 1.5f;
+            GameObject.Find("right part").transform.localScale = new Vector3(GameObject.Find("right part").transform.localScale.x * panelScale, GameObject.Find("right part").transform.localScale.y * panelScale, GameObject.Find("right part").transform.localScale.z);
+            GameObject.Find("left part").transform.localScale = new Vector3(GameObject.Find("left part").transform.localScale.x * panelScale, GameObject.Find("left part").transform.localScale.y * panelScale, GameObject.Find("left part").transform.localScale.z);
+            GameObject.Find("play").transform.localScale = new Vector3(GameObject.Find("play").transform.localScale.x * panelScale, GameObject.Find("play").transform.localScale.y * panelScale, GameObject.Find("play").transform.localScale.z);
         }
         // Below 0.65, for example 16:9 at 0.5625, the side panels move outward: to 421.7 on
         // Android and 521.7 elsewhere.
         if((float)Screen.height / (1f * Screen.width) < 0.65f)
         {
-            if (isPad)
+            if (isAndroid)
             {
                 GameObject.Find("right part").transform.localPosition = new Vector3(421.7f, -354.4386f, -48.61391f);
                 GameObject.Find("left part").transform.localPosition = new Vector3(-421.7f, -354.4386f, -48.61391f);
@@ -149,10 +149,10 @@ public class mainMenuManager : MonoBehaviour
             return;
         }
 
-        // oncec limits the report and both syncs to one run per instance.
-        if (oncec)
+        // firstSync limits the report and both syncs to one run per instance.
+        if (firstSync)
         {
-            oncec = false;
+            firstSync = false;
             Debug.Log("WILL SYNC NOW");
 
             if (!gcSingleton.IsAchievementComplete("com.Jalbemex.Achievements.start_game"))
@@ -164,7 +164,7 @@ public class mainMenuManager : MonoBehaviour
         }
     }
 
-    bool oncec = true;
+    bool firstSync = true;
 
     /// <summary>
     /// Only a resume after the intro movie matters; clearing didMov stops later resumes from
@@ -185,10 +185,10 @@ public class mainMenuManager : MonoBehaviour
         Start2();
         didMov = false;
         gcSingleton = GameCenterSingleton.Instance;
-        Debug.Log(Time.realtimeSinceStartup - taime);
+        Debug.Log(Time.realtimeSinceStartup - movieStartTime);
         // The intro achievement needs more than 49 s of real, unscaled time between movie start
         // and resume.
-        if (Time.realtimeSinceStartup - taime > 49.0f)
+        if (Time.realtimeSinceStartup - movieStartTime > 49.0f)
         {
             // Saved locally even when not signed in; reported only when authenticated.
             PlayerPrefs.SetFloat("intro", 100);
@@ -241,7 +241,7 @@ public class mainMenuManager : MonoBehaviour
 
     void iiiper()
     {
-        mm.per = true;
+        screamTrigger.per = true;
     }
 
     void iii()
@@ -254,7 +254,7 @@ public class mainMenuManager : MonoBehaviour
     {
         Debug.Log("IN INS");
 
-        // iiiper fires 0.5 s before iii spawns the alien. mm is set in Start2, so Start2 must have
+        // iiiper fires 0.5 s before iii spawns the alien. screamTrigger is set in Start2, so Start2 must have
         // run first.
         Invoke("iii", 3);
         Invoke("iiiper", 2.5f);

@@ -27,10 +27,10 @@ public class nzh : MonoBehaviour {
 		if(star==0 && num>1)
 		{
 			
-			int star2 = localPersStore.GetInt("SCORE_"+(PlayerPrefs.GetInt("stage_sel")+1)+"_"+((num)-1));
+			int previousStar = localPersStore.GetInt("SCORE_"+(PlayerPrefs.GetInt("stage_sel")+1)+"_"+((num)-1));
 			
 			
-			if(star2 == 0)
+			if(previousStar == 0)
 			{
 				
 				

@@ -6,21 +6,21 @@ public class playm2 : MonoBehaviour {
 	
 	GameObject ddObject;
 	
-	bool once = false;
+	bool ddWasHidden = false;
 	void Awake()
 	{
 		ddObject = GameObject.Find("dd");
 	}
 	
-	bool ro = false;
+	bool loadStarted = false;
 	// Update is called once per frame
 	void Update () {
 	
-		// Loads the menu only after dd has gone invisible and become visible again, and ro keeps
+		// Loads the menu only after dd has gone invisible and become visible again, and loadStarted keeps
 		// it to a single load.
-		if(ddObject.renderer.isVisible && once==true && ro==false)
+		if(ddObject.renderer.isVisible && ddWasHidden==true && loadStarted==false)
 		{
-			ro=true;
+			loadStarted=true;
 			// A stored bought flag of 1 selects the MainMenuBUY scene.
 			if(PlayerPrefs.GetInt("bought",0)==1)
 			{
@@ -39,7 +39,7 @@ public class playm2 : MonoBehaviour {
 		if(ddObject.renderer.isVisible == false)
 		{
 		
-			once = true;
+			ddWasHidden = true;
 		}
 		
 	}

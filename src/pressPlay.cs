@@ -12,7 +12,7 @@ public class pressPlay : MonoBehaviour {
     public AudioClip soundDown = null;
     public AudioClip soundUp = null;
 	
-	bool fT = true;
+	bool firstTap = true;
 
     void Start()
     {
@@ -48,11 +48,11 @@ public class pressPlay : MonoBehaviour {
 			return;
 		}
 
-		// fT is cleared after the first tap, so a second tap during the 0.5 s fade cannot start
+		// firstTap is cleared after the first tap, so a second tap during the 0.5 s fade cannot start
 		// another load.
-		if(Input.GetMouseButtonDown(0) && fT)
+		if(Input.GetMouseButtonDown(0) && firstTap)
 		{
-		    GameCenterSingleton _gcs = (GameCenterSingleton) GameCenterSingleton.Instance;
+		    GameCenterSingleton _gcs = GameCenterSingleton.Instance;
 			
             buttDown.visible = false;
             buttDown.visible = true;
@@ -69,7 +69,7 @@ public class pressPlay : MonoBehaviour {
 				PlayerPrefs.SetInt("First Time", 752);
 			}
 			
-			fT = false;
+			firstTap = false;
 			
 			// lod runs through Invoke, so it only fires if Time.timeScale is above zero here.
 			Invoke("lod", 0.5f);

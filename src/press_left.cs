@@ -5,7 +5,7 @@ using UnityEngine;
 /// tap slides them back.
 /// </summary>
 public class press_left : MonoBehaviour {
-	OTSprite cog, music,sfx,gc,lb;
+	OTSprite cog, music,sfx,mail,vid;
 	bool open = false;
 	
 	
@@ -23,25 +23,25 @@ public class press_left : MonoBehaviour {
         cog = transform.FindChild("cog").GetComponent<OTSprite>();
         sfx = GameObject.Find("sfx").GetComponent<OTSprite>();
         music = GameObject.Find("music").GetComponent<OTSprite>();
-		gc = GameObject.Find("mail").GetComponent<OTSprite>();
-		lb = GameObject.Find("vid").GetComponent<OTSprite>();
+		mail = GameObject.Find("mail").GetComponent<OTSprite>();
+		vid = GameObject.Find("vid").GetComponent<OTSprite>();
 		
 		// Resting positions are captured once at Start, so open and close always tween between the
 		// same two points.
-		poy1 = gc.position.y;
-		poy2 = lb.position.y;
+		mailRestY = mail.position.y;
+		vidRestY = vid.position.y;
         if (!gameObject.GetComponent<AudioSource>())
         {
             gameObject.AddComponent("AudioSource");
         }
-		p1 = sfx.position.x;
-		p2 = music.position.x;
+		sfxRestX = sfx.position.x;
+		musicRestX = music.position.x;
     }
 	/// <summary>
-	/// p1 and p2 are the x rest positions of sfx and music, poy1 and poy2 the y rest positions of
-	/// gc and lb.
+	/// sfxRestX and musicRestX are the x rest positions of sfx and music, mailRestY and vidRestY
+	/// the y rest positions of mail and vid.
 	/// </summary>
-	float p1, p2, poy1, poy2;
+	float sfxRestX, musicRestX, mailRestY, vidRestY;
     void Update()
     {
 
@@ -67,12 +67,12 @@ public class press_left : MonoBehaviour {
                 // way.
                 new OTTween(cog, 0.3f, OTEasing.StrongOut).Tween("rotation", -720);
 				
-                new OTTween(sfx, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(p1+100, sfx.position.y));
-                new OTTween(music, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(p2+200, music.position.y));
+                new OTTween(sfx, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(sfxRestX+100, sfx.position.y));
+                new OTTween(music, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(musicRestX+200, music.position.y));
 				
 				
-				new OTTween(gc, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(gc.position.x, poy1+100));
-				new OTTween(lb, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(lb.position.x, poy2+200));
+				new OTTween(mail, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(mail.position.x, mailRestY+100));
+				new OTTween(vid, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(vid.position.x, vidRestY+200));
             }
             else
             {
@@ -82,12 +82,12 @@ public class press_left : MonoBehaviour {
                 open = false;
                 new OTTween(cog, 0.3f, OTEasing.StrongOut).Tween("rotation", 720);
 				
-                new OTTween(sfx, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(p1, sfx.position.y));
-                new OTTween(music, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(p2, music.position.y));
+                new OTTween(sfx, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(sfxRestX, sfx.position.y));
+                new OTTween(music, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(musicRestX, music.position.y));
 				
 				
-				new OTTween(gc, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(gc.position.x, poy1));
-				new OTTween(lb, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(lb.position.x, poy2));
+				new OTTween(mail, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(mail.position.x, mailRestY));
+				new OTTween(vid, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(vid.position.x, vidRestY));
             }
         }
 

@@ -14,8 +14,8 @@ public class pressright : MonoBehaviour {
 		quaravelL = GameObject.Find("QuaravelLeaderboards");
 		
         fb = GameObject.Find("fb").GetComponent<OTSprite>();
-		em = GameObject.Find("GC").GetComponent<OTSprite>();
-		vd = GameObject.Find("LB").GetComponent<OTSprite>();
+		gc = GameObject.Find("GC").GetComponent<OTSprite>();
+		lb = GameObject.Find("LB").GetComponent<OTSprite>();
         if (!gameObject.GetComponent<AudioSource>())
         {
             gameObject.AddComponent("AudioSource");
@@ -27,14 +27,14 @@ public class pressright : MonoBehaviour {
 			audio.volume=0;
 		}
 		
-		pox1 = fb.position.x;
-		poy3 = em.position.y;
-		poy4 = vd.position.y;
+		fbRestX = fb.position.x;
+		gcRestY = gc.position.y;
+		lbRestY = lb.position.y;
     }
 
-    OTSprite fb, tw, em,vd;
+    OTSprite fb, tw, gc,lb;
 	
-	float pox1, pox2,poy3,poy4;
+	float fbRestX, pox2,gcRestY,lbRestY;
 	
 	bool open = false;
 
@@ -70,9 +70,9 @@ public class pressright : MonoBehaviour {
                 open = true;
                 // The fb button slides 100 left, GC rises 200 and LB rises 100 from the rest
                 // positions taken at Start.
-                new OTTween(fb, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(pox1 - 100, fb.position.y));
-                new OTTween(em, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(em.position.x, poy3 +200));
-				new OTTween(vd, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(vd.position.x, poy4 + 100));
+                new OTTween(fb, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(fbRestX - 100, fb.position.y));
+                new OTTween(gc, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(gc.position.x, gcRestY +200));
+				new OTTween(lb, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(lb.position.x, lbRestY + 100));
             }
             else
             {
@@ -81,9 +81,9 @@ public class pressright : MonoBehaviour {
                 audio.clip = soundUp;
                 audio.Play();
                 open = false;
-                new OTTween(fb, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(pox1, fb.position.y));
-                new OTTween(em, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(em.position.x, poy3));
-				new OTTween(vd, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(vd.position.x, poy4));
+                new OTTween(fb, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(fbRestX, fb.position.y));
+                new OTTween(gc, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(gc.position.x, gcRestY));
+				new OTTween(lb, 0.3f, OTEasing.StrongOut).Tween("position", new Vector2(lb.position.x, lbRestY));
             }
         }
 

@@ -7,9 +7,9 @@ public class qualitySET : MonoBehaviour {
 	
 	void Start () {
 	
-		string name = "iPad2";
+		string qualityName = "iPad2";
 		for (var i = 0; i < QualitySettings.names.Length; i++) {   
-			if (QualitySettings.names[i] == name){
+			if (QualitySettings.names[i] == qualityName){
             QualitySettings.SetQualityLevel(i, true);
 			}
 		} 
