@@ -5,7 +5,7 @@ public class BirdManager : MonoBehaviour {
 	public int numBirdsFlying; 
 	private int cNumBirdsFlying; 
 
-	private bird_script bb; 
+	private bird_script birdScript; 
 	// Use this for initialization
 	void Start () {
 	
@@ -20,11 +20,11 @@ public class BirdManager : MonoBehaviour {
 			foreach(GameObject b in birds)
 			{
 				// Every object tagged "bird" must carry a bird_script, or the cast fails.
-				bb = (bird_script) b.GetComponent("bird_script"); 
-				if(bb.state==0)
+				birdScript = (bird_script) b.GetComponent("bird_script"); 
+				if(birdScript.state==0)
 				{
 					num_to_birds--; 
-					bb.state++; 
+					birdScript.state++; 
 				}
 				if(num_to_birds==0)
 				{

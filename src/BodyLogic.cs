@@ -69,10 +69,10 @@ public class BodyLogic : MonoBehaviour {
 	}
 	
 	public void restChar() {
-		GameObject[] allrdds = GameObject.FindGameObjectsWithTag("reddot");
+		GameObject[] redDots = GameObject.FindGameObjectsWithTag("reddot");
 		// Moves every reddot marker far off screen instead of destroying it, so the markers can be
 		// reused.
-		foreach(GameObject x in allrdds) { x.GetComponent<OTAnimatingSprite>().position = new Vector2(-999,-9999); }
+		foreach(GameObject redDot in redDots) { redDot.GetComponent<OTAnimatingSprite>().position = new Vector2(-999,-9999); }
 		if (gameManager) { gameManager.externalPerm = true; }
 		didThrow = false;
 		if (body.isPlaying) { body.Stop (); }
@@ -102,58 +102,58 @@ public class BodyLogic : MonoBehaviour {
 		
 	}
 	
-	public void SwitchWeapon(levelInfo.wepTypes i) {
+	public void SwitchWeapon(levelInfo.wepTypes weaponType) {
 		print("switch weapon");
 		body.Stop();
 		arm.visible = false;
 		if (gameManager) { gameManager.externalPerm = true; }
 		if (GameObject.Find("shibshibicon")) { Destroy(GameObject.Find("shibshibicon")); }
-		GameObject x = null;
-		if (i == levelInfo.wepTypes.Fire) {
+		GameObject icon = null;
+		if (weaponType == levelInfo.wepTypes.Fire) {
 			curBody = pickupFire;
 			curArm = armFire;
 			pullingArmCurrent = pullingArmFire;
 			curW = weapFire;
 			if (Application.loadedLevelName != "MainMenu") {
-				x  = Instantiate(Resources.Load("CurrentShibFire")) as GameObject;
+				icon  = Instantiate(Resources.Load("CurrentShibFire")) as GameObject;
 			}
 		}
-		else if (i == levelInfo.wepTypes.Ice)  {
+		else if (weaponType == levelInfo.wepTypes.Ice)  {
 			curBody = pickupIce;
 			curArm = armIce;
 			pullingArmCurrent = pullingArmIce;
 			curW = weapIce;
 			if (Application.loadedLevelName != "MainMenu") {
-			x  = Instantiate(Resources.Load("CurrentShibIce")) as GameObject;
+			icon  = Instantiate(Resources.Load("CurrentShibIce")) as GameObject;
 			}
 			
 		}
-		else if (i == levelInfo.wepTypes.Bomb)  {
+		else if (weaponType == levelInfo.wepTypes.Bomb)  {
 			curBody = pickupBomb;
 			curArm = armBomb;
 			pullingArmCurrent = pullingArmBomb;
 			curW = weapBomb;
 			if (Application.loadedLevelName != "MainMenu") {
-			x  = Instantiate(Resources.Load("CurrentShibBomb")) as GameObject;
+			icon  = Instantiate(Resources.Load("CurrentShibBomb")) as GameObject;
 			}
 			
 		}	
-		else if (i == levelInfo.wepTypes.Normal)  {
+		else if (weaponType == levelInfo.wepTypes.Normal)  {
 			curBody = pickupNormal;
 			curArm = armNormal;
 			pullingArmCurrent = pullingArmNormal;
 			curW = weapNormal;
 			if (Application.loadedLevelName != "MainMenu") {
-			x  = Instantiate(Resources.Load("CurrentShibNormal")) as GameObject;
+			icon  = Instantiate(Resources.Load("CurrentShibNormal")) as GameObject;
 			}
 		}
 		
 
-		// x is set only away from MainMenu, so this guard must match the guards inside the weapon
+		// icon is set only away from MainMenu, so this guard must match the guards inside the weapon
 		// branches.
 		if (Application.loadedLevelName != "MainMenu") {
-			x.name = "shibshibicon";
-			OTTween OTT = new OTTween (x.transform, 1.5f, OTEasing.BounceIn).Tween("position",new Vector3(0.94f,0.68f,0));
+			icon.name = "shibshibicon";
+			OTTween iconTween = new OTTween (icon.transform, 1.5f, OTEasing.BounceIn).Tween("position",new Vector3(0.94f,0.68f,0));
 		}
 		body.animation = curBody;	
 		body.looping = false;
@@ -175,8 +175,8 @@ public class BodyLogic : MonoBehaviour {
 	/// zero makes the division non-finite.
 	/// </summary>
 	bool isTablet() {
-		float width = Screen.width / (1.0f * Screen.dpi);
-        float height = Screen.height / (1.0f * Screen.dpi);
+		float width = Screen.width / Screen.dpi;
+        float height = Screen.height / Screen.dpi;
         double diagonalInches = Mathf.Sqrt(Mathf.Pow(width, 2) + Mathf.Pow(height,2));
 		if (diagonalInches >= 6f) {
 			return true;
@@ -192,10 +192,10 @@ public class BodyLogic : MonoBehaviour {
 		
 		if (gameManager) { gameManager.inThrowMode = true; gameManager.RTCONCE = true; gameManager.fTT = true;}
 		arm.visible = false;
-		GameObject[] RTs = GameObject.FindGameObjectsWithTag("trajpoint");
-		foreach(GameObject RT in RTs)
+		GameObject[] trajPoints = GameObject.FindGameObjectsWithTag("trajpoint");
+		foreach(GameObject trajPoint in trajPoints)
 		{
-			Destroy(RT);
+			Destroy(trajPoint);
 		}
 		didThrow = true;
 		// Picks a throw pose by angle band, each band tenth of pi wide. Below -pi/2 no branch
@@ -225,14 +225,14 @@ public class BodyLogic : MonoBehaviour {
 		
 		// Spawns the projectile at a fixed world point, keeping the prefab's own z so it stays on
 		// that prefab's depth layer.
-		Rigidbody s  = Instantiate(curW,new Vector3(300,-200,curW.transform.position.z),Quaternion.identity) as Rigidbody;
+		Rigidbody projectile  = Instantiate(curW,new Vector3(300,-200,curW.transform.position.z),Quaternion.identity) as Rigidbody;
 		PlayerPrefs.SetInt("nAliens",GameObject.FindGameObjectsWithTag("alien").Length);
-		s.AddTorque(0,0,9999,ForceMode.Acceleration);
+		projectile.AddTorque(0,0,9999,ForceMode.Acceleration);
 		// Force points opposite the drag: a pull down and to the right (negative ang) launches up
 		// and to the left. Example: power 100, ang -0.5 gives roughly (-878, 479).
-		s.AddForce(new Vector3(-10*power*Mathf.Cos(ang),-10*power*Mathf.Sin(ang),0),ForceMode.Acceleration);
+		projectile.AddForce(new Vector3(-10*power*Mathf.Cos(ang),-10*power*Mathf.Sin(ang),0),ForceMode.Acceleration);
 		if (gameManager) {
-			OT.view.movementTarget = s.gameObject;
+			OT.view.movementTarget = projectile.gameObject;
 			gameManager.initZoom = OT.view.zoom;
 			// Ice and bomb throws keep the current zoom; other weapons zoom out after a short
 			// delay.
@@ -267,13 +267,13 @@ public class BodyLogic : MonoBehaviour {
 				}
 			}
 			else if (totalThrowsIce == 1) {
-				PlayerPrefs.SetFloat("100_ice",1f*totalThrowsIce);
+				PlayerPrefs.SetFloat("100_ice",totalThrowsIce);
 				if (isauth) {
-				gcSingleton.ReportAchievementProgress("100_ice",1f*totalThrowsIce);
+				gcSingleton.ReportAchievementProgress("100_ice",totalThrowsIce);
 				}
 			}
 			else {
-				PlayerPrefs.SetFloat("100_ice",1f*totalThrowsIce);
+				PlayerPrefs.SetFloat("100_ice",totalThrowsIce);
 			}
 			
 			
@@ -291,13 +291,13 @@ public class BodyLogic : MonoBehaviour {
 				}
 			}
 			else if (totalThrowsFire == 1) {
-				PlayerPrefs.SetFloat("100_fire",1f*totalThrowsFire);
+				PlayerPrefs.SetFloat("100_fire",totalThrowsFire);
 				if (isauth) {
-					gcSingleton.ReportAchievementProgress("100_fire",1f*totalThrowsFire);
+					gcSingleton.ReportAchievementProgress("100_fire",totalThrowsFire);
 				}
 			}
 			else {
-				PlayerPrefs.SetFloat("100_fire",1f*totalThrowsFire);
+				PlayerPrefs.SetFloat("100_fire",totalThrowsFire);
 			}
 			
 		}
@@ -314,13 +314,13 @@ public class BodyLogic : MonoBehaviour {
 				}
 			}
 			else if (totalThrowsBomb == 1) {
-				PlayerPrefs.SetFloat("100_bomb",1f*totalThrowsBomb);
+				PlayerPrefs.SetFloat("100_bomb",totalThrowsBomb);
 				if (isauth) {
-					gcSingleton.ReportAchievementProgress("100_bomb",1f*totalThrowsBomb);
+					gcSingleton.ReportAchievementProgress("100_bomb",totalThrowsBomb);
 				}
 			}
 			else {
-				PlayerPrefs.SetFloat("100_bomb",1f*totalThrowsBomb);
+				PlayerPrefs.SetFloat("100_bomb",totalThrowsBomb);
 			}
 			
 		}
@@ -354,7 +354,7 @@ public class BodyLogic : MonoBehaviour {
 					gcSingleton.ReportAchievementProgress("100_shibshib",100f);
 				}
 				}
-				else {  PlayerPrefs.SetFloat("100_shibshib",1f*totalThrows); }
+				else {  PlayerPrefs.SetFloat("100_shibshib",totalThrows); }
 				
 				// Uses >= here while the 10 and 100 checks use ==. From 1000 on the value stays
 				// 100; below that, 0.1 per throw (500 throws gives 50).

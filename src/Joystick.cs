@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Joystick : MonoBehaviour {
 
-	OTSprite js;
+	OTSprite knob;
 	public OTSprite armSh;
 	public bool isDragging;
 	Vector2 defPos;
@@ -17,21 +17,21 @@ public class Joystick : MonoBehaviour {
 	
 	float ang;
 
-	bool fTime;
-	bool inFalse;
+	bool pullJustStarted;
+	bool inCancelZone;
 	
 	void Start () {
-		js = GetComponent<OTSprite>();
-		js.onDragging = dragFun;
-		js.onDragStart = dragStart;
-		js.onDragEnd = dragEnd;
+		knob = GetComponent<OTSprite>();
+		knob.onDragging = dragFun;
+		knob.onDragStart = dragStart;
+		knob.onDragEnd = dragEnd;
 		armSh.visible = false;
-		defPos = js.position;
+		defPos = knob.position;
 		// The knob can be dragged only within a 200x200 box centred on its start position.
-		js.worldBounds = new Rect(defPos.x-100,defPos.y-100,200,200);
+		knob.worldBounds = new Rect(defPos.x-100,defPos.y-100,200,200);
 		aimerScale = aimer.size;
 		aimer.size = new Vector2(0,0);
-		js.visible = false;
+		knob.visible = false;
 		}
 	
 	void dragFun(OTObject dragObj) {
@@ -39,27 +39,27 @@ public class Joystick : MonoBehaviour {
 		
 		// Power is the drag distance from the rest point, capped at 100, and also scales the aimer
 		// from 0 to full size.
-		power = Vector2.Distance(js.position,defPos);
+		power = Vector2.Distance(knob.position,defPos);
 		power = Mathf.Min(power,100);
 		
 		
 		
-		// Drags of 20 units or less count as a cancel and reset the character; past 20, fTime
+		// Drags of 20 units or less count as a cancel and reset the character; past 20, pullJustStarted
 		// restarts the pulling animations once.
 		if (power > 20) {
 			
-			if (inFalse) { fTime = true; inFalse = false; }
+			if (inCancelZone) { pullJustStarted = true; inCancelZone = false; }
 			
 			// Drags to the left of or above the rest point are ignored for aiming, so ang stays
 			// within (-pi/2, 0]; power is cleared, so releasing there throws nothing.
-			if (js.position.x - defPos.x < 0 || js.position.y > defPos.y) {
+			if (knob.position.x - defPos.x < 0 || knob.position.y > defPos.y) {
 				power = 0;
 				mainArm.looping = false;
 				mainChar.looping = false;
 				return;
 			}
 			aimer.size = new Vector2(aimerScale.x*power/100,aimerScale.y*power/100);
-			if (fTime) {
+			if (pullJustStarted) {
 			mainArm.Stop();
 			mainChar.Stop();
 			mainArm.looping = false;
@@ -67,10 +67,10 @@ public class Joystick : MonoBehaviour {
 			mainArm.Play(bodlog.pullingArmCurrent);
 			mainChar.Play(bodlog.pulling);
 			}
-			fTime = false;
+			pullJustStarted = false;
 			// Atan of y over x; the guard above keeps x positive, so the quadrant is known without
 			// Atan2.
-			ang = Mathf.Atan((js.position.y - defPos.y)/(js.position.x - defPos.x));
+			ang = Mathf.Atan((knob.position.y - defPos.y)/(knob.position.x - defPos.x));
 			
 			
 			
@@ -87,11 +87,11 @@ public class Joystick : MonoBehaviour {
 		}
 		else {
 			
-			if (!inFalse) {
+			if (!inCancelZone) {
 			armSh.visible = false;
 			
-			fTime = false;
-			inFalse = true;
+			pullJustStarted = false;
+			inCancelZone = true;
 			power =  0f;
 			aimer.size = new Vector2(aimerScale.x*power/100,aimerScale.y*power/100);
 			mainArm.looping = true;
@@ -111,7 +111,7 @@ public class Joystick : MonoBehaviour {
 		if (power > 20) {
 			armSh.visible = false;
 			isDragging = false;
-			js.position = new Vector2(defPos.x,defPos.y);
+			knob.position = new Vector2(defPos.x,defPos.y);
 			new OTTween(aimer,0.25f,OTEasing.StrongOut).Tween("size",new Vector2(0,0));
 			mainArm.rotation = 0;
 			mainArm.visible = false;

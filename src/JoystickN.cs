@@ -141,9 +141,9 @@ public class JoystickN : MonoBehaviour
 		
 		
 		
-		// Perg is set in dragEnd and cleared by perch one second later. During that time a new
+		// inputLocked is set in dragEnd and cleared by perch one second later. During that time a new
 		// drag does nothing.
-		if(Perg) {
+		if(inputLocked) {
 			return;}
 		
 		if(!inMainMenu) {
@@ -194,8 +194,8 @@ public class JoystickN : MonoBehaviour
 				aimer.size = new Vector2(aimerScale.x * power / 100, aimerScale.y * power / 100);
 				
 				if(fTime == true) {
-					perg2 = false;
-					// perg2 stays false for one second, so the else branch below cannot reset the
+					canResetPose = false;
+					// canResetPose stays false for one second, so the else branch below cannot reset the
 					// pose straight after the pull starts.
 					Invoke("mP2", 1);
 					
@@ -273,7 +273,7 @@ public class JoystickN : MonoBehaviour
 				
 				Vector2 deltaA = -gameDelta * impulse;
 				Vector2 deltaGA =  (Vector2) (gameDelta * gameDelta * Physics.gravity);
-				int rrr = 0;
+				int dotIndex = 0;
 				
 				// The factor of 0 makes deltaTT always 0, so the loop always positions exactly 25
 				// dots and needs at least 25 "reddot" objects.
@@ -283,7 +283,7 @@ public class JoystickN : MonoBehaviour
 						
 						
 						if(u == 0) {
-						redDots[rrr].GetComponent<OTAnimatingSprite>().alpha = 0;
+						redDots[dotIndex].GetComponent<OTAnimatingSprite>().alpha = 0;
 							}
 						
 						if(u >= 25 - deltaTT) {
@@ -292,27 +292,27 @@ public class JoystickN : MonoBehaviour
 						// Each dot is placed between the previous point and its own point by the
 						// fractional part of gameTimer, so the dots crawl along the arc. gameTimer
 						// grows by 3 per second, so one cycle lasts 1/3 s.
-						newPos = (Vector2) (oldPos + ((v0 - u * deltaA + 0.5f*(u*u+u) * deltaGA) - oldPos ) * (gameTimer % 1));
+						newPos = oldPos + ((v0 - u * deltaA + 0.5f*(u*u+u) * deltaGA) - oldPos ) * (gameTimer % 1);
 						}
 						
-					redDots[rrr].GetComponent<OTAnimatingSprite>().position = newPos;
+					redDots[dotIndex].GetComponent<OTAnimatingSprite>().position = newPos;
 						
 						
 						// Point u = v0 - u·deltaA + ½(u² + u)·deltaGA, the discrete sum of u
 						// gravity steps. For u = 2 the gravity term is 3·deltaGA.
-						oldPos = (Vector2) (v0 - u * deltaA + 0.5f*(u*u+u) * deltaGA);
+						oldPos = v0 - u * deltaA + 0.5f*(u*u+u) * deltaGA;
 						
 					// Dots shrink along the path. At u = 0 the scale is about 1.25 × orScale; at u
 					// = 24 it is about 0.33 × orScale, before the crawl offset.
-					redDots[rrr].transform.localScale = orScale* ( 1.25f - (u/(26 - deltaTT) + gameTimer % 1/(26 - deltaTT))*1);
-					rrr++;
+					redDots[dotIndex].transform.localScale = orScale* ( 1.25f - (u/(26 - deltaTT) + gameTimer % 1/(26 - deltaTT)));
+					dotIndex++;
 					}
 					
 					}
 		
 		
 		
-		} else {if(!inFalse && perg2) {
+		} else {if(!inFalse && canResetPose) {
 			
 			
 			
@@ -364,7 +364,7 @@ public class JoystickN : MonoBehaviour
 			
 			
 			
-			if(Perg) {
+			if(inputLocked) {
 				return;}
 			
 			
@@ -439,16 +439,16 @@ public class JoystickN : MonoBehaviour
 	}
 	}
 	
-	bool perg2 = true;
+	bool canResetPose = true;
 	void perch() {
-		Perg = false;
+		inputLocked = false;
 	}
 	
 	void mP2() {
-		perg2 = true;
+		canResetPose = true;
 	}
 	
-	bool Perg;
+	bool inputLocked;
 	Manager_CS mgr;
 	void dragEnd(OTObject dragObj) {
 		if(Input.touchCount > 1 ||  Time.timeSinceLevelLoad < 1) {
@@ -458,14 +458,14 @@ public class JoystickN : MonoBehaviour
 		js.position = defPos;
 		
 		
-		if(Perg) {
+		if(inputLocked) {
 			isDragging = false;
 			return;
 		}
 		
 		// The one-second lock is set before the alien check, so a release with no aliens left also
 		// blocks the next second of input.
-		Perg = true;
+		inputLocked = true;
 		
 		Invoke("perch", 1);
 		

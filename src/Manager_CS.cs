@@ -105,13 +105,13 @@ public class Manager_CS : MonoBehaviour {
 	/// </summary>
 	public void ambMusic() {
 		if(PlayerPrefs.GetInt("mMusic", 0) == 1) { return; }
-		foreach(AudioSource a in FindObjectsOfType(typeof(AudioSource)) as AudioSource[]) {
-			bool music = a == audio || a.name == "HUD" || a.name == "Stage_Jordan_g";
-			if(music || a.loop) {
-				a.volume = 1;
+		foreach(AudioSource source in FindObjectsOfType(typeof(AudioSource)) as AudioSource[]) {
+			bool music = source == audio || source.name == "HUD" || source.name == "Stage_Jordan_g";
+			if(music || source.loop) {
+				source.volume = 1;
 			}
-			if(music && !a.isPlaying) {
-				a.Play();
+			if(music && !source.isPlaying) {
+				source.Play();
 			}
 		}
 	}

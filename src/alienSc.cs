@@ -5,22 +5,22 @@ using UnityEngine;
 /// as its state rises.
 /// </summary>
 public class alienSc : MonoBehaviour {
-	assetScript assC;
+	assetScript asset;
 
 	GameObject mybar;
 
-	OTTween movee;
+	OTTween barTween;
 	public bool forceHealth;
 
-	bool dodo;
+	bool hasBar;
 
 	GameObject bluefire;
 
-	int curs;
+	int smokeStage;
 	public Transform smoke2;
 	public Transform smoke3;
-	Transform t1;
-	Transform t2;
+	Transform smoke2Instance;
+	Transform smoke3Instance;
 
     bool didEnter = false;
 
@@ -37,14 +37,14 @@ public class alienSc : MonoBehaviour {
     public AudioClip downSound;
 
 	/// <summary>
-	/// Builds the health bar. dodo is set here together with movee, so FixedUpdate never reads
-	/// movee before it exists.
+	/// Builds the health bar. hasBar is set here together with barTween, so FixedUpdate never reads
+	/// barTween before it exists.
 	/// </summary>
 	void bbb()
 	{
-		dodo=true;
+		hasBar=true;
 		mybar = Instantiate (Resources.Load ("bar_emp")) as GameObject;
-		OTSprite sp1 = mybar.GetComponent<OTSprite>();
+		OTSprite barSprite = mybar.GetComponent<OTSprite>();
 		
 		// Sits 60 units above the alien; parenting keeps it following the alien.
 		mybar.transform.position=new Vector3(transform.position.x,transform.position.y+60,transform.position.z);
@@ -54,10 +54,10 @@ public class alienSc : MonoBehaviour {
 		mybar.GetComponent<OTSprite>().depth=GetComponent<OTSprite>().depth+720;
 		
 		Invoke ("barap",0.1f);
-		// Tweens to the unchanged size for 0.005 s, so movee finishes almost at once and
+		// Tweens to the unchanged size for 0.005 s, so barTween finishes almost at once and
 		// FixedUpdate can start its first bar tween.
-		movee = new OTTween(sp1, 0.005f, OTEasing.CubicIn)
-			.Tween("size",new Vector2(sp1.size.x/1, sp1.size.y/1));
+		barTween = new OTTween(barSprite, 0.005f, OTEasing.CubicIn)
+			.Tween("size",new Vector2(barSprite.size.x/1, barSprite.size.y/1));
 		
 		// The jet flame goes once the bar appears.
 		if(bluefire!=null)
@@ -84,7 +84,7 @@ public class alienSc : MonoBehaviour {
 		GetComponent<assetScript>().maxHealth = 150;
 		GetComponent<assetScript>().curHealth = 150;
 		}
-		assC=GetComponent<assetScript>();
+		asset=GetComponent<assetScript>();
         audio.clip = downSound;
 		// Hidden capsule and trigger collider last for the drop; psleep restores both when the
 		// drop tween ends.
@@ -94,15 +94,15 @@ public class alienSc : MonoBehaviour {
 		// state 3.
 		if (Application.loadedLevelName != "NELevel_11_12") {
 			Invoke ("bbb",3);
-			float bsy=GetComponent<OTSprite> ().position.y;
-            float bsx = GetComponent<OTSprite>().position.x;
+			float restY=GetComponent<OTSprite> ().position.y;
+            float restX = GetComponent<OTSprite>().position.x;
             // Random x offset is an int from -533 to 532, since the upper bound is excluded.
             GetComponent<OTSprite>().position = new Vector2(GetComponent<OTSprite>().position.x + Random.Range(-533, 533), 444);
             // Fall time grows with distance. For a rest y of 44: (444 - 44) / 1000 = 0.4 s, plus
             // 0.5 to 0.7 s.
-            OTTween movee1 = new OTTween(GetComponent<OTSprite>(), (444 - bsy) / 1000f + Random.Range(0.5f, 0.7f), OTEasing.StrongInOut)
-                    .Tween("position", new Vector2(bsx, bsy));
-			movee1.onTweenFinish = psleep;
+            OTTween dropTween = new OTTween(GetComponent<OTSprite>(), (444 - restY) / 1000f + Random.Range(0.5f, 0.7f), OTEasing.StrongInOut)
+                    .Tween("position", new Vector2(restX, restY));
+			dropTween.onTweenFinish = psleep;
             Invoke("HH", 0.5f);
 			bluefire=Instantiate(Resources.Load ("bluefire")) as GameObject;
             bluefire.GetComponent<OTSprite>().position = new Vector2(GetComponent<OTSprite>().position.x - Mathf.Sin(transform.rotation.eulerAngles.z * Mathf.Deg2Rad) * 50,
@@ -110,11 +110,11 @@ public class alienSc : MonoBehaviour {
 			bluefire.transform.position=new Vector3(transform.position.x-Mathf.Sin(Mathf.Deg2Rad*transform.rotation.eulerAngles.z)*60,transform.position.y+20-60*Mathf.Cos(Mathf.Deg2Rad*transform.rotation.eulerAngles.z),transform.position.z);
 			bluefire.transform.parent=this.transform;
 	bluefire.GetComponent<OTSprite>().depth=GetComponent<OTSprite>().depth+1000;
-			OTSprite sp1 = bluefire.GetComponent<OTSprite>();
-		new OTTween(sp1, 0.005f, OTEasing.CubicIn)
-			.Tween("size",new Vector2(sp1.size.x/1, sp1.size.y/1));
+			OTSprite fireSprite = bluefire.GetComponent<OTSprite>();
+		new OTTween(fireSprite, 0.005f, OTEasing.CubicIn)
+			.Tween("size",new Vector2(fireSprite.size.x/1, fireSprite.size.y/1));
 
-		OTTween fadeIn = new OTTween(bluefire.GetComponent<OTSprite>(), 2f, OTEasing.CubicIn)
+		OTTween fadeOut = new OTTween(bluefire.GetComponent<OTSprite>(), 2f, OTEasing.CubicIn)
 			.Tween("alpha",0);
 			
 			// rotation.z is the quaternion component, not an angle in degrees.
@@ -124,7 +124,7 @@ public class alienSc : MonoBehaviour {
 				}
 				else
 				{
-			OTTween fadeIn2 = new OTTween(bluefire.GetComponent<OTSprite>(), 2f, OTEasing.CubicIn)
+			OTTween fadeOut2 = new OTTween(bluefire.GetComponent<OTSprite>(), 2f, OTEasing.CubicIn)
 					.Tween("alpha",0);
 				}
 		}else
@@ -167,23 +167,23 @@ public class alienSc : MonoBehaviour {
 	// Update is called once per frame
 
 	void Update () {
-	// curs makes each smoke effect spawn only once; smoke3 replaces smoke2.
-	if(assC.curState==2&&curs==0)
+	// smokeStage makes each smoke effect spawn only once; smoke3 replaces smoke2.
+	if(asset.curState==2&&smokeStage==0)
 		{
-			curs++;
-		t1 = Instantiate (smoke2,new Vector3 (0,0,10), Quaternion.identity) as Transform;
-		t1.parent=transform;
-			t1.localPosition=new Vector3(0,0,10);
-			t1.eulerAngles=new Vector3(-90,0,0);
+			smokeStage++;
+		smoke2Instance = Instantiate (smoke2,new Vector3 (0,0,10), Quaternion.identity) as Transform;
+		smoke2Instance.parent=transform;
+			smoke2Instance.localPosition=new Vector3(0,0,10);
+			smoke2Instance.eulerAngles=new Vector3(-90,0,0);
 		}
-	else if(assC.curState==3&&curs==1)
+	else if(asset.curState==3&&smokeStage==1)
 		{
-			Destroy(t1.gameObject);
-			curs++;
-			t2 = Instantiate (smoke3,new Vector3 (0,0,10), Quaternion.identity) as Transform;
-			t2.parent=transform;
-			t2.localPosition=new Vector3(0,0,10);
-			t2.eulerAngles=new Vector3(-90,0,0);
+			Destroy(smoke2Instance.gameObject);
+			smokeStage++;
+			smoke3Instance = Instantiate (smoke3,new Vector3 (0,0,10), Quaternion.identity) as Transform;
+			smoke3Instance.parent=transform;
+			smoke3Instance.localPosition=new Vector3(0,0,10);
+			smoke3Instance.eulerAngles=new Vector3(-90,0,0);
 		}
 
 	}
@@ -195,12 +195,12 @@ public class alienSc : MonoBehaviour {
 
 	void FixedUpdate () 
 	{
-		if(dodo)
+		if(hasBar)
 		{
 			// A new bar tween starts only after the previous one has finished.
-			if(!movee.isRunning)
+			if(!barTween.isRunning)
 			{
-				movee = new OTTween(mybar.transform.GetChild(0).GetComponent<OTSprite>(), 0.25f, OTEasing.StrongInOut)
+				barTween = new OTTween(mybar.transform.GetChild(0).GetComponent<OTSprite>(), 0.25f, OTEasing.StrongInOut)
 						.Tween("size",new Vector2(GetComponent<assetScript>().curHealth/GetComponent<assetScript>().maxHealth, mybar.transform.GetChild(0).GetComponent<OTSprite>().size.y));
 				mybar.transform.GetChild(0).transform.rotation=Quaternion.identity;
 			}

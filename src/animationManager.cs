@@ -9,8 +9,8 @@ public class animationManager : MonoBehaviour {
 		// Needs a child named Woman with an OTAnimatingSprite, or Start throws.
 		Transform t= transform.FindChild ("Woman");
 
-		OTAnimatingSprite Sprite = t.GetComponent<OTAnimatingSprite>();
-		Sprite.Play(0, 6);
+		OTAnimatingSprite womanSprite = t.GetComponent<OTAnimatingSprite>();
+		womanSprite.Play(0, 6);
 		transform.position-=new Vector3 (0, 5, 0);
 
 	}

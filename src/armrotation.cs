@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class armrotation : MonoBehaviour {
 
-	OTAnimatingSprite aa;
+	OTAnimatingSprite sprite;
 
 
 	public bool isZ=true;
@@ -10,7 +10,7 @@ public class armrotation : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Cached once; null if this object has no OTAnimatingSprite.
-		aa=GetComponent<OTAnimatingSprite>();
+		sprite=GetComponent<OTAnimatingSprite>();
 	}
 	
 	// Update is called once per frame

@@ -18,7 +18,7 @@ public class assetScript : MonoBehaviour {
     public int radius = 500;
     public float curHealth;
     private bool onceonly = true; //makes sure things can't be called more than once
-    private bool oncS = true;
+    private bool shriekReady = true;
     private bool frozen = false; //an alien counts once towards 25_freeze
     private bool removed = false; //desDIS's sound, explosion, popup and score run once; Destroy waits for the frame's end
     public int curState = 0;
@@ -27,7 +27,7 @@ public class assetScript : MonoBehaviour {
     public AudioClip exploSound;
     public string exploS2 = "";
     public bool explosive = false;
-    private int lk = 0;
+    private int scoreValue = 0;
     public float volScale = 1;
 
     public GameObject poi50;
@@ -46,9 +46,9 @@ public class assetScript : MonoBehaviour {
 
     public int[] frames;
     bool isauth = false;
-    bool gts = false;
-    private float oDrag;
-    private float oaDrag;
+    bool wasPutToSleep = false;
+    private float originalDrag;
+    private float originalAngularDrag;
     private GameCenterSingleton gcSingleton;
 
     public bool noexpF = false;
@@ -116,8 +116,8 @@ public class assetScript : MonoBehaviour {
         }
 
         if (GetComponent<Transform>().rigidbody) {
-            oDrag = GetComponent<Transform>().rigidbody.drag;
-            oaDrag = GetComponent<Transform>().rigidbody.angularDrag;
+            originalDrag = GetComponent<Transform>().rigidbody.drag;
+            originalAngularDrag = GetComponent<Transform>().rigidbody.angularDrag;
         }
 
         // Wood and all its direct children move to layer 12, and wood always scores 100 whatever
@@ -168,25 +168,25 @@ public class assetScript : MonoBehaviour {
         // Random.Range with ints excludes the maximum, so priority is 100 to 199.
         GetComponent<AudioSource>().priority = Random.Range(100, 200);
 
-        // lk is the score added on destruction, and myPoint is the popup shown for it.
+        // scoreValue is the score added on destruction, and myPoint is the popup shown for it.
         if (points == Points.Fifty) {
             myPoint = poi50;
-            lk = 50;
+            scoreValue = 50;
         } else if (points == Points.Hundred) {
             myPoint = poi100;
-            lk = 100;
+            scoreValue = 100;
         } else if (points == Points.TwoFifty) {
             myPoint = poi250;
-            lk = 250;
+            scoreValue = 250;
         } else if (points == Points.FiveHundred) {
             myPoint = poi500;
-            lk = 500;
+            scoreValue = 500;
         } else if (points == Points.TenThousand) {
             myPoint = poi10000;
-            lk = 10000;
+            scoreValue = 10000;
         } else if (points == Points.FiveThousand) {
             myPoint = poi5000;
-            lk = 5000;
+            scoreValue = 5000;
         }
 
         
@@ -213,39 +213,39 @@ public class assetScript : MonoBehaviour {
         if (GetComponent<Transform>().rigidbody) {
             GetComponent<Transform>().rigidbody.Sleep();
 
-            GetComponent<Transform>().rigidbody.drag = oDrag;
-            GetComponent<Transform>().rigidbody.angularDrag = oaDrag;
+            GetComponent<Transform>().rigidbody.drag = originalDrag;
+            GetComponent<Transform>().rigidbody.angularDrag = originalAngularDrag;
         }
     }
 
     void wUP() {
         // This runs each second. If the body is awake but moved less than 5 units, drag grows by
-        // 0.02. With oDrag 0, the second tick reaches 0.04, which is over 0.03, so the body is put
-        // to sleep. After about 31 ticks (0.62) it gets a small push.
+        // 0.02. With originalDrag 0, the second tick reaches 0.04, which is over 0.03, so the body
+        // is put to sleep. After about 31 ticks (0.62) it gets a small push.
         if (Vector3.Distance(GetComponent<Transform>().localPosition, prevPos) < 5 && GetComponent<Transform>().rigidbody && !GetComponent<Transform>().rigidbody.IsSleeping()) {
             GetComponent<Transform>().rigidbody.drag += 0.02f;
             GetComponent<Transform>().rigidbody.angularDrag += 0.02f;
 
-            if (GetComponent<Transform>().rigidbody.drag - oDrag > 0.03f) {
+            if (GetComponent<Transform>().rigidbody.drag - originalDrag > 0.03f) {
                 GetComponent<Transform>().rigidbody.Sleep();
 
-                gts = true;
+                wasPutToSleep = true;
             }
 
-            if (GetComponent<Transform>().rigidbody.drag - oDrag > 0.6f) {
+            if (GetComponent<Transform>().rigidbody.drag - originalDrag > 0.6f) {
                 GetComponent<Transform>().rigidbody.AddForce(10, 10, 10);
             }
         } else {
-            gts = false;
+            wasPutToSleep = false;
         }
 
         if (GetComponent<Transform>().rigidbody) {
             // Outside throw mode, or after a move of more than 50 units, drag is restored every
             // tick. The build-up above therefore only lasts through throw mode.
             if (!gameManager.inThrowMode || Vector3.Distance(GetComponent<Transform>().localPosition, prevPos) > 50) {
-                if (GetComponent<Transform>().rigidbody.drag != oDrag) {
-                    GetComponent<Transform>().rigidbody.drag = oDrag;
-                    GetComponent<Transform>().rigidbody.angularDrag = oaDrag;
+                if (GetComponent<Transform>().rigidbody.drag != originalDrag) {
+                    GetComponent<Transform>().rigidbody.drag = originalDrag;
+                    GetComponent<Transform>().rigidbody.angularDrag = originalAngularDrag;
                 }
             }
         }
@@ -287,23 +287,23 @@ public class assetScript : MonoBehaviour {
             }
 
             PlayerPrefs.SetInt("nBurn", PlayerPrefs.GetInt("nBurn", 0) + 1);
-            int nClouds = PlayerPrefs.GetInt("nBurn", 0);
+            int count = PlayerPrefs.GetInt("nBurn", 0);
 
             string id_f = "1000_burn";
 
             // 1000_burn progress is count / 10, so 500 burns gives 50 and 1000 gives 100.
-            if (nClouds == 1000) {
+            if (count == 1000) {
                 PlayerPrefs.SetFloat(id_f, 100);
                 if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
                     gcSingleton.ReportAchievementProgress(id_f, 100);
                 }
-            } else if (nClouds == 1) {
-                PlayerPrefs.SetFloat(id_f, nClouds / 10f);
+            } else if (count == 1) {
+                PlayerPrefs.SetFloat(id_f, count / 10f);
                 if (isauth) {
-                    gcSingleton.ReportAchievementProgress(id_f, nClouds / 10f);
+                    gcSingleton.ReportAchievementProgress(id_f, count / 10f);
                 }
             } else {
-                PlayerPrefs.SetFloat(id_f, nClouds / 10f);
+                PlayerPrefs.SetFloat(id_f, count / 10f);
             }
 
 
@@ -417,92 +417,92 @@ public class assetScript : MonoBehaviour {
             // count. Other counts are reported nowhere online.
             if (isTomato) {
                 PlayerPrefs.SetInt("nFruit", PlayerPrefs.GetInt("nFruit", 0) + 1);
-                int nClouds = PlayerPrefs.GetInt("nFruit", 0);
+                int count = PlayerPrefs.GetInt("nFruit", 0);
 
                 string id_f = "500_fruit";
 
                 // Progress is count / 5, so 500 gives 100 and 1 gives 0.2.
-                if (nClouds == 500) {
+                if (count == 500) {
                     PlayerPrefs.SetFloat(id_f, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
                         gcSingleton.ReportAchievementProgress(id_f, 100);
                     }
-                } else if (nClouds == 1) {
-                    PlayerPrefs.SetFloat(id_f, nClouds / 5f);
+                } else if (count == 1) {
+                    PlayerPrefs.SetFloat(id_f, count / 5f);
                     if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
-                        gcSingleton.ReportAchievementProgress(id_f, nClouds / 5f);
+                        gcSingleton.ReportAchievementProgress(id_f, count / 5f);
                     }
                 } else {
-                    PlayerPrefs.SetFloat(id_f, nClouds / 5f);
+                    PlayerPrefs.SetFloat(id_f, count / 5f);
                 }
 
             }
 
             if (isWood) {
                 PlayerPrefs.SetInt("nWood", PlayerPrefs.GetInt("nWood", 0) + 1);
-                int nClouds = PlayerPrefs.GetInt("nWood", 0);
+                int count = PlayerPrefs.GetInt("nWood", 0);
 
                 string id_f = "500_wood";
 
-                if (nClouds == 500) {
+                if (count == 500) {
                     PlayerPrefs.SetFloat(id_f, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
                         gcSingleton.ReportAchievementProgress(id_f, 100);
                     }
-                } else if (nClouds == 1) {
-                    PlayerPrefs.SetFloat(id_f, nClouds / 5f);
+                } else if (count == 1) {
+                    PlayerPrefs.SetFloat(id_f, count / 5f);
                     if (isauth) {
-                        gcSingleton.ReportAchievementProgress(id_f, nClouds / 5f);
+                        gcSingleton.ReportAchievementProgress(id_f, count / 5f);
                     }
                 } else {
-                    PlayerPrefs.SetFloat(id_f, nClouds / 5f);
+                    PlayerPrefs.SetFloat(id_f, count / 5f);
                 }
 
             }
 
             if (isRock) {
                 PlayerPrefs.SetInt("nStone", PlayerPrefs.GetInt("nStone", 0) + 1);
-                int nClouds = PlayerPrefs.GetInt("nStone", 0);
+                int count = PlayerPrefs.GetInt("nStone", 0);
 
                 string id_f = "500_stone";
 
-                if (nClouds == 500) {
+                if (count == 500) {
                     PlayerPrefs.SetFloat(id_f, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
                         gcSingleton.ReportAchievementProgress(id_f, 100);
                     }
-                } else if (nClouds == 1) {
-                    PlayerPrefs.SetFloat(id_f, nClouds / 5f);
+                } else if (count == 1) {
+                    PlayerPrefs.SetFloat(id_f, count / 5f);
                     if (isauth) {
-                        gcSingleton.ReportAchievementProgress(id_f, nClouds / 5f);
+                        gcSingleton.ReportAchievementProgress(id_f, count / 5f);
                     }
                 } else {
-                    PlayerPrefs.SetFloat(id_f, nClouds / 5f);
+                    PlayerPrefs.SetFloat(id_f, count / 5f);
                 }
 
             }
 
             if (explosive && isWood) {
                 PlayerPrefs.SetInt("nTNT", PlayerPrefs.GetInt("nTNT", 0) + 1);
-                int nClouds = PlayerPrefs.GetInt("nTNT", 0);
+                int count = PlayerPrefs.GetInt("nTNT", 0);
 
                 string id_f = "100_TNT";
 
                 // Progress equals the count, so 100 gives 100.
-                if (nClouds == 100) {
+                if (count == 100) {
                     PlayerPrefs.SetFloat(id_f, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
                         gcSingleton.ReportAchievementProgress(id_f, 100);
                     }
                 }
-                else if (nClouds == 1) {
-                    PlayerPrefs.SetFloat(id_f, nClouds / 1f);
+                else if (count == 1) {
+                    PlayerPrefs.SetFloat(id_f, count / 1f);
                     if (isauth) {
-                        gcSingleton.ReportAchievementProgress(id_f, nClouds / 1f);
+                        gcSingleton.ReportAchievementProgress(id_f, count / 1f);
                     }
                 }
                 else {
-                    PlayerPrefs.SetFloat(id_f, nClouds / 1f);
+                    PlayerPrefs.SetFloat(id_f, count / 1f);
                 }
             }
 
@@ -517,47 +517,47 @@ public class assetScript : MonoBehaviour {
 
             if (name.StartsWith("fish")) {
                 PlayerPrefs.SetInt("nFish", PlayerPrefs.GetInt("nFish", 0) + 1);
-                int nClouds = PlayerPrefs.GetInt("nFish", 0);
+                int count = PlayerPrefs.GetInt("nFish", 0);
 
                 string id_f = "50_fish";
 
                 // Progress is count * 2, so 50 gives 100.
-                if (nClouds == 50) {
+                if (count == 50) {
                     PlayerPrefs.SetFloat(id_f, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
                         gcSingleton.ReportAchievementProgress(id_f, 100);
                     }
-                } else if (nClouds == 1) {
-                    PlayerPrefs.SetFloat(id_f, nClouds * 2);
+                } else if (count == 1) {
+                    PlayerPrefs.SetFloat(id_f, count * 2);
                     if (isauth) {
-                        gcSingleton.ReportAchievementProgress(id_f, nClouds * 2);
+                        gcSingleton.ReportAchievementProgress(id_f, count * 2);
                     }
                 } else {
-                    PlayerPrefs.SetFloat(id_f, nClouds * 2);
+                    PlayerPrefs.SetFloat(id_f, count * 2);
                 }
 
             }
 
             if (explosive && isMetal) {
                 PlayerPrefs.SetInt("nGas", PlayerPrefs.GetInt("nGas", 0) + 1);
-                int nClouds = PlayerPrefs.GetInt("nGas", 0);
+                int count = PlayerPrefs.GetInt("nGas", 0);
 
                 string id_f = "100_gas";
 
-                if (nClouds == 100) {
+                if (count == 100) {
                     PlayerPrefs.SetFloat(id_f, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
                         gcSingleton.ReportAchievementProgress(id_f, 100);
                     }
                 }
-                else if (nClouds == 1) {
-                    PlayerPrefs.SetFloat(id_f, nClouds * 1);
+                else if (count == 1) {
+                    PlayerPrefs.SetFloat(id_f, count * 1);
                     if (isauth) {
-                        gcSingleton.ReportAchievementProgress(id_f, nClouds * 1);
+                        gcSingleton.ReportAchievementProgress(id_f, count * 1);
                     }
                 }
                 else {
-                    PlayerPrefs.SetFloat(id_f, nClouds / 1f);
+                    PlayerPrefs.SetFloat(id_f, count / 1f);
                 }
             }
 
@@ -565,7 +565,7 @@ public class assetScript : MonoBehaviour {
 
             if (isAlien) {
                 PlayerPrefs.SetInt("nKills", PlayerPrefs.GetInt("nKills", 0) + 1);
-                int nClouds = PlayerPrefs.GetInt("nKills", 0);
+                int count = PlayerPrefs.GetInt("nKills", 0);
 
 
                 string id = "1_alien";
@@ -598,36 +598,36 @@ public class assetScript : MonoBehaviour {
 
                 // SOTC is count / 0.16, so 16 gives 100. On the first kill it is only stored
                 // locally.
-                if (nClouds == 16) {
+                if (count == 16) {
                     id = "SOTC";
                     PlayerPrefs.SetFloat(id, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id)) {
                         gcSingleton.ReportAchievementProgress(id, 100);
                     }
-                } else if (nClouds == 1) {
+                } else if (count == 1) {
                     id = "SOTC";
-                    PlayerPrefs.SetFloat(id, nClouds / 0.16f);
+                    PlayerPrefs.SetFloat(id, count / 0.16f);
 
                     id = "10_alien";
-                    PlayerPrefs.SetFloat(id, 10 * nClouds);
+                    PlayerPrefs.SetFloat(id, 10 * count);
                     if (isauth && !gcSingleton.IsAchievementComplete(id)) {
-                        gcSingleton.ReportAchievementProgress(id, 10 * nClouds);
+                        gcSingleton.ReportAchievementProgress(id, 10 * count);
                     }
 
                     id = "100_alien";
-                    PlayerPrefs.SetFloat(id, 1 * nClouds);
+                    PlayerPrefs.SetFloat(id, 1 * count);
                     if (isauth && !gcSingleton.IsAchievementComplete(id)) {
-                        gcSingleton.ReportAchievementProgress(id, 1 * nClouds);
+                        gcSingleton.ReportAchievementProgress(id, 1 * count);
                     }
 
                     id = "1000_alien";
-                    PlayerPrefs.SetFloat(id, 0.1f * nClouds);
+                    PlayerPrefs.SetFloat(id, 0.1f * count);
                     if (isauth && !gcSingleton.IsAchievementComplete(id)) {
-                        gcSingleton.ReportAchievementProgress(id, 0.1f * nClouds);
+                        gcSingleton.ReportAchievementProgress(id, 0.1f * count);
                     }
                 } else {
                     id = "SOTC";
-                    PlayerPrefs.SetFloat(id, nClouds / 0.16f);
+                    PlayerPrefs.SetFloat(id, count / 0.16f);
                 }
 
 
@@ -635,7 +635,7 @@ public class assetScript : MonoBehaviour {
                 // 10_alien is 10 * count, 100_alien is the count and 1000_alien is 0.1 * count.
                 // Each reaches 100 at its target. Local values keep growing past 100 after that,
                 // for example 20 kills stores 200 for 10_alien.
-                if (nClouds == 10) {
+                if (count == 10) {
                     id = "10_alien";
                     PlayerPrefs.SetFloat(id, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id)) {
@@ -643,10 +643,10 @@ public class assetScript : MonoBehaviour {
                     }
                 } else {
                     id = "10_alien";
-                    PlayerPrefs.SetFloat(id, 10 * nClouds);
+                    PlayerPrefs.SetFloat(id, 10 * count);
                 }
 
-                if (nClouds == 100) {
+                if (count == 100) {
                     id = "100_alien";
                     PlayerPrefs.SetFloat(id, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id)) {
@@ -654,10 +654,10 @@ public class assetScript : MonoBehaviour {
                     }
                 } else {
                     id = "100_alien";
-                    PlayerPrefs.SetFloat(id, 1 * nClouds);
+                    PlayerPrefs.SetFloat(id, 1 * count);
                 }
 
-                if (nClouds == 1000) {
+                if (count == 1000) {
                     id = "1000_alien";
                     PlayerPrefs.SetFloat(id, 100);
                     if (isauth && !gcSingleton.IsAchievementComplete(id)) {
@@ -665,7 +665,7 @@ public class assetScript : MonoBehaviour {
                     }
                 } else {
                     id = "1000_alien";
-                    PlayerPrefs.SetFloat(id, 0.1f * nClouds);
+                    PlayerPrefs.SetFloat(id, 0.1f * count);
                 }
             }
 
@@ -686,8 +686,8 @@ public class assetScript : MonoBehaviour {
             if (isWood) {
                 // Integer Random.Range excludes the maximum, so this picks exploWood1 to
                 // exploWood8.
-                string s_ = "exploWood" + Random.Range(1, 9);
-                OTSound sound = new OTSound(s_);
+                string soundName = "exploWood" + Random.Range(1, 9);
+                OTSound sound = new OTSound(soundName);
                 sound.Idle();
                 sound.Volume(Random.Range(0.05f, 0.25f));
                 sound.Volume(Random.Range(0.25f, 0.75f));
@@ -696,8 +696,8 @@ public class assetScript : MonoBehaviour {
 
                 }
                 else if (isRock) {
-                    string s_ = "exploRock" + Random.Range(1, 4);
-                    OTSound sound = new OTSound(s_);
+                    string soundName = "exploRock" + Random.Range(1, 4);
+                    OTSound sound = new OTSound(soundName);
                     sound.Idle();
                     sound.Volume(Random.Range(0.05f, 0.5f));
                     sound.Volume(Random.Range(0.25f, 0.75f));
@@ -705,8 +705,8 @@ public class assetScript : MonoBehaviour {
                     sound.PlayClone();
 
                 } else if (isMetal) {
-                    string s_ = "explosion1";
-                    OTSound sound = new OTSound(s_);
+                    string soundName = "explosion1";
+                    OTSound sound = new OTSound(soundName);
                     sound.Idle();
                     sound.Volume(Random.Range(0.05f, 0.25f));
                     sound.Volume(Random.Range(0.25f, 0.75f));
@@ -714,8 +714,8 @@ public class assetScript : MonoBehaviour {
                     sound.PlayClone();
 
                 }else if (isGlass) {
-                    string s_ = "exploGlass" + Random.Range(1, 5);
-                    OTSound sound = new OTSound(s_);
+                    string soundName = "exploGlass" + Random.Range(1, 5);
+                    OTSound sound = new OTSound(soundName);
                     sound.Idle();
                     sound.Volume(Random.Range(0.05f, 0.25f));
                     sound.Volume(Random.Range(0.25f, 0.75f));
@@ -723,8 +723,8 @@ public class assetScript : MonoBehaviour {
                     sound.PlayClone();
 
                 } else if (isTomato) {
-                    string s_ = "tomato" + Random.Range(1, 4);
-                    OTSound sound = new OTSound(s_);
+                    string soundName = "tomato" + Random.Range(1, 4);
+                    OTSound sound = new OTSound(soundName);
                     sound.Idle();
                     sound.Volume(Random.Range(0.05f, 0.25f));
                     sound.Volume(Random.Range(0.25f, 0.75f));
@@ -772,7 +772,7 @@ public class assetScript : MonoBehaviour {
             if (power != 200005) {
                 GameObject kill = Instantiate(myPoint) as GameObject;
                 kill.GetComponent<OTAnimatingSprite>().position = GetComponent<OTSprite>().position;
-                gameManager.addPoints(lk);
+                gameManager.addPoints(scoreValue);
             }
 
             Destroy(gameObject);
@@ -780,7 +780,7 @@ public class assetScript : MonoBehaviour {
     }
 
     void ONS() {
-        oncS = true;
+        shriekReady = true;
     }
 
     void FixedUpdate() {
@@ -794,11 +794,11 @@ public class assetScript : MonoBehaviour {
         if (isAlien) {
             // The alien must fall faster than 300 and have its rotation between 80 and 280
             // degrees. A rotation of 200 gives |20| < 100. C# % keeps the sign, so negative angles
-            // never match. oncS blocks a repeat for 2 s.
-            if (GetComponent<Transform>().rigidbody.velocity.y < -300 && Mathf.Abs((int)(GetComponent<OTSprite>().rotation) % 360 - 180) < 100 && oncS) {
+            // never match. shriekReady blocks a repeat for 2 s.
+            if (GetComponent<Transform>().rigidbody.velocity.y < -300 && Mathf.Abs((int)(GetComponent<OTSprite>().rotation) % 360 - 180) < 100 && shriekReady) {
                 Instantiate(Resources.Load("Shriek"));
                 Debug.Log(Mathf.Abs((int)(GetComponent<OTSprite>().rotation) % 360 - 180));
-                oncS = false;
+                shriekReady = false;
                 Invoke("ONS", 2);
             }
         }
@@ -847,16 +847,16 @@ public class assetScript : MonoBehaviour {
 
     void OnCollisionEnter(Collision collision) {
 
-        float muls = 1;
+        float damageScale = 1;
 
         // Damage is impact magnitude / 7 for Ground, / 4 for weapon-tagged colliders and / 10
         // otherwise. An impact of 700 takes 100, 175 or 70.
         if (collision.collider.transform.name == "Ground") {
-            curHealth -= muls * collision.impactForceSum.magnitude / 7f ;
+            curHealth -= damageScale * collision.impactForceSum.magnitude / 7f ;
         } else if (collision.collider.tag == "weapon") {
-            curHealth -= muls * collision.impactForceSum.magnitude / 4f;
+            curHealth -= damageScale * collision.impactForceSum.magnitude / 4f;
         } else {
-            curHealth -= muls * collision.impactForceSum.magnitude / 10f;
+            curHealth -= damageScale * collision.impactForceSum.magnitude / 10f;
         }
 
 
@@ -865,24 +865,24 @@ public class assetScript : MonoBehaviour {
         if (isAlien && curHealth < 0 && collision.collider.tag == "flake" && !frozen) {
             frozen = true;
             PlayerPrefs.SetInt("nFreeze", PlayerPrefs.GetInt("nFreeze", 0) + 1);
-            int nClouds = PlayerPrefs.GetInt("nFreeze", 0);
+            int count = PlayerPrefs.GetInt("nFreeze", 0);
 
             string id_f = "25_freeze";
 
-            if (nClouds == 25) {
+            if (count == 25) {
                 PlayerPrefs.SetFloat(id_f, 100);
                 if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
                     gcSingleton.ReportAchievementProgress(id_f, 100);
                 }
             }
-            else if (nClouds == 1) {
-                PlayerPrefs.SetFloat(id_f, nClouds * 4);
+            else if (count == 1) {
+                PlayerPrefs.SetFloat(id_f, count * 4);
                 if (isauth && !gcSingleton.IsAchievementComplete(id_f)) {
-                    gcSingleton.ReportAchievementProgress(id_f, nClouds * 4);
+                    gcSingleton.ReportAchievementProgress(id_f, count * 4);
                 }
             }
             else {
-                PlayerPrefs.SetFloat(id_f, nClouds * 4);
+                PlayerPrefs.SetFloat(id_f, count * 4);
 
             }
 
@@ -903,16 +903,16 @@ public class assetScript : MonoBehaviour {
         // Tomatoes are silent on hit.
         if (collision.impactForceSum.magnitude > 50 && PlayerPrefs.GetInt("mSFX", 0) == 0) {
             if (isWood) {
-                string s_ = "hitWood" + Random.Range(1, 14);
-                OTSound sound = new OTSound(s_);
+                string soundName = "hitWood" + Random.Range(1, 14);
+                OTSound sound = new OTSound(soundName);
                 sound.Idle();
                 sound.Volume(collision.impactForceSum.magnitude / 3000f);
                 sound.Volume(collision.impactForceSum.magnitude / 1000f);
                 sound.Pitch(Random.Range(0.8f, 1.2f));
                 sound.PlayClone();
             } else if (isRock) {
-                string s_ = "hitRock" + Random.Range(1, 5);
-                OTSound sound = new OTSound(s_);
+                string soundName = "hitRock" + Random.Range(1, 5);
+                OTSound sound = new OTSound(soundName);
                 sound.Idle();
                 sound.Volume(collision.impactForceSum.magnitude / 3000f);
                 sound.Volume(collision.impactForceSum.magnitude / 1000f);
@@ -920,8 +920,8 @@ public class assetScript : MonoBehaviour {
                 sound.PlayClone();
 
             } else if (isMetal) {
-                string s_ = "hitMetal" + Random.Range(1, 5);
-                OTSound sound = new OTSound(s_);
+                string soundName = "hitMetal" + Random.Range(1, 5);
+                OTSound sound = new OTSound(soundName);
                 sound.Idle();
                 sound.Volume(collision.impactForceSum.magnitude / 1000f);
                 sound.Pitch(Random.Range(0.8f, 1.2f));
@@ -930,8 +930,8 @@ public class assetScript : MonoBehaviour {
             } else if (isTomato) {
 
             } else if (isGlass) {
-                string s_ = "hitGlass" + Random.Range(1, 4);
-                OTSound sound = new OTSound(s_);
+                string soundName = "hitGlass" + Random.Range(1, 4);
+                OTSound sound = new OTSound(soundName);
                 sound.Idle();
                 sound.Volume(collision.impactForceSum.magnitude / 3000f);
                 sound.Volume(collision.impactForceSum.magnitude / 1000f);

@@ -16,16 +16,16 @@ public class bird_script : MonoBehaviour {
     OTTween walkLeft;
     OTTween flyRight;
     OTTween flyLeft;
-    int inc;
+    int boundShift;
 
-    bool LoR = true;
+    bool headingLeft = true;
 
 	// Use this for initialization
 	void Start () {
 		// Wide screens (height/width under 0.65) start the bird further left and 100 units higher.
 		if(Screen.height / (1.0f * Screen.width)<0.65f)
 		{
-			myBody.position = new Vector2(UnityEngine.Random.Range(-1335, -1160) , myBody.position.y+100f);
+			myBody.position = new Vector2(Random.Range(-1335, -1160) , myBody.position.y+100f);
 		}
 		else
 		{
@@ -33,24 +33,24 @@ public class bird_script : MonoBehaviour {
 		}
         
         
-        inc = 0;
-        // inc moves both walk bounds 160 units left on wide screens to match that start.
+        boundShift = 0;
+        // boundShift moves both walk bounds 160 units left on wide screens to match that start.
         if(Screen.height / (1.0f * Screen.width)<0.65f)
 		{
-			inc = 160;
+			boundShift = 160;
 		}
         
 
         // About one bird in three starts walking left (float range 0..3, above 2).
         if (Random.Range(0f, 3f) > 2f)
         {
-            walkLeft = new OTTween(myBody, Random.Range(10, 20), OTEasing.Linear).Tween("position", new Vector2(-1175-inc, myBody.position.y));
+            walkLeft = new OTTween(myBody, Random.Range(10, 20), OTEasing.Linear).Tween("position", new Vector2(-1175-boundShift, myBody.position.y));
             walkLeft.onTweenFinish = walkLoop;
 			myBody._flipHorizontal = true;
         }
         else
         {
-            walkRight = new OTTween(myBody, Random.Range(10, 20), OTEasing.Linear).Tween("position", new Vector2(-1050-inc, myBody.position.y));
+            walkRight = new OTTween(myBody, Random.Range(10, 20), OTEasing.Linear).Tween("position", new Vector2(-1050-boundShift, myBody.position.y));
             walkRight.onTweenFinish = walkLoop;
 			myBody._flipHorizontal = false;
         }
@@ -64,13 +64,13 @@ public class bird_script : MonoBehaviour {
 
         if (tween.Equals(walkRight))
         {
-            walkLeft = new OTTween(myBody, Random.Range(10, 20), OTEasing.Linear).Tween("position", new Vector2(-1175-inc, myBody.position.y));
+            walkLeft = new OTTween(myBody, Random.Range(10, 20), OTEasing.Linear).Tween("position", new Vector2(-1175-boundShift, myBody.position.y));
             walkLeft.onTweenFinish = walkLoop;
 			myBody._flipHorizontal = true;
         }
         else if (tween.Equals(walkLeft))
         {
-            walkRight = new OTTween(myBody, Random.Range(10, 20), OTEasing.Linear).Tween("position", new Vector2(-1050-inc, myBody.position.y));
+            walkRight = new OTTween(myBody, Random.Range(10, 20), OTEasing.Linear).Tween("position", new Vector2(-1050-boundShift, myBody.position.y));
             walkRight.onTweenFinish = walkLoop;
 			myBody._flipHorizontal = false;
         }else if(tween.Equals(flyRight))
@@ -88,13 +88,13 @@ public class bird_script : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Runs when take-off ends; LoR keeps the direction of the interrupted walk, and defaults to
-    /// left if no walk was running.
+    /// Runs when take-off ends; headingLeft keeps the direction of the interrupted walk, and
+    /// defaults to left if no walk was running.
     /// </summary>
     void Fly(OTObject animat)
     {
 
-        if (LoR)
+        if (headingLeft)
         {
             // First flight leg lasts 10 to 14 seconds left, or 15 to 19 seconds right.
             flyLeft = new OTTween(myBody, Random.Range(5, 10)+5, OTEasing.Linear).Tween("position", new Vector2(-4000, myBody.position.y));
@@ -126,12 +126,12 @@ public class bird_script : MonoBehaviour {
                 if (walkRight != null && walkRight.isRunning)
                 {
                     walkRight.Stop();
-                    LoR = false;
+                    headingLeft = false;
                 }
                 else if (walkLeft != null && walkLeft.isRunning)
                 {
                     walkLeft.Stop();
-                    LoR = true;
+                    headingLeft = true;
                 }
                 myBody.Stop();
                 myBody.animation = animationFly;

@@ -48,15 +48,15 @@ public class bombScript : MonoBehaviour {
         }
         else
         {
-            OTSprite bullet = (OTSprite)Instantiate(exploAnimation, GetComponent<OTSprite>().position, Quaternion.identity);
-            bullet.position = new Vector2(pos.x, pos.y);
+            OTSprite explosion = (OTSprite)Instantiate(exploAnimation, GetComponent<OTSprite>().position, Quaternion.identity);
+            explosion.position = new Vector2(pos.x, pos.y);
         }
 
         //точка положения на экране
         Vector3 CameraPos = Camera.main.transform.position;
-        Vector3 fires = new Vector3(GetComponent<OTSprite>().position.x, GetComponent<OTSprite>().position.y, CameraPos.z);
+        Vector3 explosionPoint = new Vector3(GetComponent<OTSprite>().position.x, GetComponent<OTSprite>().position.y, CameraPos.z);
         //разность положений на экране точки взывва гранаты и камеры
-        float side = fires.x - CameraPos.x;
+        float side = explosionPoint.x - CameraPos.x;
         if (PlayerPrefs.GetInt("mSFX", 0) == 0)
         {
             audio.Stop();
@@ -86,7 +86,7 @@ public class bombScript : MonoBehaviour {
 		audio.Play();
         }
 	}
-    void dess()
+    void destroyWeapon()
     {
         wepSc.destroyDIS();
     }
@@ -119,7 +119,7 @@ public class bombScript : MonoBehaviour {
                 // Runs once (i = 1 only); raising the bound multiplies the push.
                 for (int i = 1; i < 2; i++)
                 {
-                    hit.rigidbody.AddExplosionForce(power / 1f,
+                    hit.rigidbody.AddExplosionForce(power,
                                           explosionPos, radius);
                 }
                 if (hit.tag == "bullet" || hit.tag == "flake")
@@ -130,6 +130,6 @@ public class bombScript : MonoBehaviour {
 
         }
         wepSc.useForExplosion = weaponScript.whoUse.none;
-        dess();
+        destroyWeapon();
     }
 }

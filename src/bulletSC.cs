@@ -51,10 +51,10 @@ public class bulletSC : MonoBehaviour
 			
 		// The achievement and self-destroy run on every collision, bullet-on-bullet included.
 		GameCenterSingleton gcs = GameCenterSingleton.Instance;
-		string str="1_bullet";
-		PlayerPrefs.SetFloat(str,100);
-		if (gcs.IsUserAuthenticated() && !gcs.IsAchievementComplete(str)) {
-			gcs.ReportAchievementProgress(str, 100.0f);
+		string achievementId="1_bullet";
+		PlayerPrefs.SetFloat(achievementId,100);
+		if (gcs.IsUserAuthenticated() && !gcs.IsAchievementComplete(achievementId)) {
+			gcs.ReportAchievementProgress(achievementId, 100.0f);
 		}
 		Destroy(gameObject);
     }

@@ -4,7 +4,7 @@ public class camFun : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Fixed orthographic size of 384 for this camera.
-		GetComponent<UnityEngine.Camera>().orthographicSize = 384;
+		GetComponent<Camera>().orthographicSize = 384;
 	}
 	
 	// Update is called once per frame

@@ -6,8 +6,8 @@ using System;
 /// next burst.
 /// </summary>
 public class cannonSC : MonoBehaviour {
-	assetScript faths;
-	int c = 0;
+	assetScript parentAsset;
+	int shotCount = 0;
 	Manager_CS mgr;
 
 	
@@ -26,7 +26,7 @@ public class cannonSC : MonoBehaviour {
 	void Start () {
 
 		mgr = GameObject.Find("Manager").GetComponent<Manager_CS>();
-		faths = transform.parent.GetComponent<assetScript>();
+		parentAsset = transform.parent.GetComponent<assetScript>();
 
 
 		if (!canShoot)
@@ -41,7 +41,7 @@ public class cannonSC : MonoBehaviour {
 			return;
 		// Once the parent leaves state 0 or tilts past about ±0.1 on its rotation z, shooting
 		// stops for good; canShoot is never set back.
-		if (faths.curState > 0 || transform.parent.rotation.z > 0.1 || transform.parent.rotation.z < -0.1) {
+		if (parentAsset.curState > 0 || transform.parent.rotation.z > 0.1 || transform.parent.rotation.z < -0.1) {
 			canShoot = false;
 		}
 		if (!canShoot)
@@ -57,14 +57,14 @@ public class cannonSC : MonoBehaviour {
 		pitcher = UnityEngine.Random.Range(0.5f, 1.5f);
 		clone.audio.pitch = pitcher;
 
-		c++;
-		if(c<numberOfShots){
+		shotCount++;
+		if(shotCount<numberOfShots){
 			Invoke("shoot", shotInterval);
 		}
 		// With 3 shots: shots 1 and 2 reschedule at shotInterval, shot 3 resets the count and
 		// waits waitInterval.
-		if(c==numberOfShots){
-			c=0;
+		if(shotCount==numberOfShots){
+			shotCount=0;
 			Invoke("shoot", waitInterval);
 		}
 	}

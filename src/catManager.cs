@@ -36,9 +36,9 @@ public class catManager : MonoBehaviour {
 		cat.animation = runA;
 		cat.looping = true;
 		cat.Play();
-		OTTween tweenY = new OTTween(cat, 4, OTEasing.Linear)
+		OTTween runTween = new OTTween(cat, 4, OTEasing.Linear)
 			.Tween("position", new Vector2(cat.position.x- 500, cat.position.y));
-		tweenY.onTweenFinish = new OTTween.TweenDelegate(Still);
+		runTween.onTweenFinish = new OTTween.TweenDelegate(Still);
 		// Replaces the RunP callback so the looping run does not re-enter RunP.
 		cat.onAnimationFinish = new OTObject.ObjectDelegate(emp);
 	}

@@ -23,13 +23,13 @@ public class coffin : MonoBehaviour {
 			Invoke("aaa", 3.5f);
 
 			GameCenterSingleton instance = GameCenterSingleton.Instance;
-			string ac = "coffin";
+			string achievementId = "coffin";
 			// Saved locally even without authentication; reported only when signed in and not yet
 			// complete.
-			PlayerPrefs.SetFloat(ac, 100.0f);
+			PlayerPrefs.SetFloat(achievementId, 100.0f);
 			if(instance.IsUserAuthenticated()){
-				if(!instance.IsAchievementComplete(ac)){
-					instance.ReportAchievementProgress(ac, 100.0f);
+				if(!instance.IsAchievementComplete(achievementId)){
+					instance.ReportAchievementProgress(achievementId, 100.0f);
 				}
 			}
 		}

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 public class desondeath : MonoBehaviour {
-	bool a = true;
+	bool isSprite = true;
 	OTAnimatingSprite boom;
-	ParticleSystem boom2;
+	ParticleSystem boomParticles;
 	
 	void Start () {
 		// Sprite animation if present, otherwise the particle system.
@@ -13,15 +13,15 @@ public class desondeath : MonoBehaviour {
 		}
 		else
 		{
-			boom2 = particleSystem;
-			a = false;
+			boomParticles = particleSystem;
+			isSprite = false;
 		}
 	}
 	/// <summary>
 	/// The object removes itself when its animation or particles stop.
 	/// </summary>
 	void FixedUpdate () {
-		if(a)
+		if(isSprite)
 		{
 			if(!boom.isPlaying)
 			{
@@ -30,7 +30,7 @@ public class desondeath : MonoBehaviour {
 		}
 		else
 		{
-			if(!boom2.isPlaying)
+			if(!boomParticles.isPlaying)
 			{
 				Destroy(gameObject);	
 			}

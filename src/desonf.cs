@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class desonf : MonoBehaviour {
-	bool a;
+	bool delayPassed;
 	
 	void Start () {
 		// Waits 0.3s so the clip has started before isPlaying is checked.
@@ -14,11 +14,11 @@ public class desonf : MonoBehaviour {
 	
 	void a2()
 	{
-	a = true;
+	delayPassed = true;
 	}
 	
 	void Update () {
-		if(a && !audio.isPlaying)
+		if(delayPassed && !audio.isPlaying)
 		{
 			Destroy(gameObject);	
 		}

@@ -3,20 +3,20 @@ using UnityEngine;
 public class followcam : MonoBehaviour {
 	
 	Vector2 pos;
-	Transform poc;
-	Vector3 pocs;
+	Transform cameraTransform;
+	Vector3 cameraOrigin;
 	OTTextSprite me;
 	// Use this for initialization
 	void Start () {
 		me = GetComponent<OTTextSprite>();
 		pos = me.position;
-		poc =  Camera.main.transform;
+		cameraTransform =  Camera.main.transform;
 	}
 	
 	void LateUpdate () {
 	
-		// pocs is never assigned, so it stays zero and the text keeps its start offset from the
+		// cameraOrigin is never assigned, so it stays zero and the text keeps its start offset from the
 		// camera.
-		me.position = new Vector2(poc.position.x- pocs.x+pos.x, poc.position.y - pocs.y+pos.y);
+		me.position = new Vector2(cameraTransform.position.x- cameraOrigin.x+pos.x, cameraTransform.position.y - cameraOrigin.y+pos.y);
 	}
 }

@@ -2,20 +2,20 @@ using UnityEngine;
 
 public class garbagesc : MonoBehaviour {
 	public AudioClip fa;
-	bool chon = true;
+	bool canTrigger = true;
 	// Use this for initialization
 	void Start () {
 	
 	}
 	void OnCollisionEnter(Collision collision)
 	{
-		if(chon)
+		if(canTrigger)
 		{
 			// Only a hard impact (force over 100) triggers the cat, and only once.
 			if(collision.impactForceSum.magnitude > 100)
 			{
 				
-				chon = false;
+				canTrigger = false;
 				GameObject.Find("Cat").GetComponent<catManager>().test = true;
 				// Cat keeps its own y and takes this object's x.
 				GameObject.Find("Cat").GetComponent<OTAnimatingSprite>().position = new Vector2(GetComponent<OTSprite>().position.x,

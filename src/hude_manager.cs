@@ -4,7 +4,7 @@ public class hude_manager : MonoBehaviour {
 	
 	float zLimit;
 	Vector3 oPos;
-	Transform PP;
+	Transform cameraTransform;
 	public bool DO = false;
 	// Use this for initialization
 	void Start () {
@@ -19,7 +19,7 @@ public class hude_manager : MonoBehaviour {
 		{
 			zLimit = -0.83f;
 		}
-		PP =  Camera.main.transform;
+		cameraTransform =  Camera.main.transform;
 	}
 	
 	// Update is called once per frame
@@ -29,7 +29,7 @@ public class hude_manager : MonoBehaviour {
 		if(OT.view.zoom > zLimit)
 		{
 			float corZoom = 2f - (OT.view.zoom + 1f);
-			transform.position = new Vector3(PP.transform.position.x, PP.transform.position.y,0);
+			transform.position = new Vector3(cameraTransform.transform.position.x, cameraTransform.transform.position.y,0);
 			transform.localScale = new Vector3(corZoom,corZoom,1f);
 		}
 		

@@ -3,7 +3,7 @@ using UnityEngine;
 public class iceScript : MonoBehaviour {
     weaponScript wepSc;
     public weaponScript.whoUse useForExplosion;
-    private float scaleC = 0.1f;
+    private float shardScale = 0.1f;
 	public float radius = 200.0F;
 	public float power = 50000.0F;
 	public OTAnimatingSprite exploAnimation;
@@ -12,7 +12,7 @@ public class iceScript : MonoBehaviour {
 	public OTSprite iceSprite;
 	public AudioClip explosionSound;
 	public string exploS2 = "exploGlass";
-	int cer = 0;
+	int stepCount = 0;
 	Transform TTD;
 	// Use this for initialization
 	void Start () {
@@ -35,9 +35,9 @@ public class iceScript : MonoBehaviour {
 	void icer()
 	{
 	
-		cer++;
+		stepCount++;
 		// Only the first step calls giveRigid.
-		if(cer == 1)
+		if(stepCount == 1)
 		{
 			GameObject.Find("Manager").GetComponent<Manager_CS>().giveRigid();
 		}
@@ -47,25 +47,25 @@ public class iceScript : MonoBehaviour {
 		 
 		 // Shard size grows over steps 1-24 to 0.1 + 24*0.0125 = 0.4, then shrinks by the same
 		 // amount.
-		 if(cer < 25)
+		 if(stepCount < 25)
 		{
-		scaleC += 0.0125f;
+		shardScale += 0.0125f;
 		}
 		else
 		{
-		scaleC -= 0.0125f;	
+		shardScale -= 0.0125f;	
 		}
 		
 		 // Spawning stops after 49 steps or once the weapon has hit.
-		 if(cer < 50 && !GetComponent<weaponScript>().didHit)
+		 if(stepCount < 50 && !GetComponent<weaponScript>().didHit)
 		 {
 		OTSprite explosion = (OTSprite)Instantiate(iceSprite, GetComponent<OTSprite>().position, Quaternion.identity);
 		 explosion.GetComponent<OTSprite>().position = new Vector2(GetComponent<OTSprite>().position.x,GetComponent<OTSprite>().position.y);
-		 explosion.size = new Vector2(explosion.size.x*scaleC,explosion.size.y*scaleC);
+		 explosion.size = new Vector2(explosion.size.x*shardScale,explosion.size.y*shardScale);
 		 explosion.rotation = Random.Range(0,360);
-		 explosion.depth = GetComponent<OTSprite>().depth *1;
+		 explosion.depth = GetComponent<OTSprite>().depth;
 		// Delay scales with shard size; 0.2*0.4/50 = 0.0016s at the largest size.
-		Invoke("icer", 0.2f*scaleC/50f);
+		Invoke("icer", 0.2f*shardScale/50f);
 		 }
 	}
 

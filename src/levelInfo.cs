@@ -16,15 +16,15 @@ public class levelInfo : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		setupWeapons();
-		string val="HIGH_SCORE_" + (PlayerPrefs.GetInt("stage_sel")+1) + "_" + PlayerPrefs.GetInt("curlev");
+		string highScoreKey="HIGH_SCORE_" + (PlayerPrefs.GetInt("stage_sel")+1) + "_" + PlayerPrefs.GetInt("curlev");
 		if(GameObject.Find("Scori2")) {
 		}
 	}
 	void setupWeapons() {
-		int num=0;
+		int count=0;
 		WeaponsSP=new OTSprite[Weapons.Length];
 		foreach (wepTypes wp in Weapons) {
-			num+=1;
+			count+=1;
 			OTSprite Hud = Instantiate(WeaponHUD) as OTSprite;
 			if(wp == wepTypes.Fire) {
 				Hud.image=fire;
@@ -38,9 +38,9 @@ public class levelInfo : MonoBehaviour {
 			Hud.transparent=true;
 			// Icons step 25 units right per weapon; the first sits at parent x + 22.4 and every
 			// icon at parent y - 31.74.
-			Hud.position=new Vector2(300+num*25+transform.parent.position.x-302.6f,-360+transform.parent.position.y - -328.26f);
-			// num is incremented before use, so slots fill from index 0.
-			WeaponsSP[num-1]=Hud;
+			Hud.position=new Vector2(300+count*25+transform.parent.position.x-302.6f,-360+transform.parent.position.y - -328.26f);
+			// count is incremented before use, so slots fill from index 0.
+			WeaponsSP[count-1]=Hud;
 			if(wp == wepTypes.Bomb) {
 				// Only bomb icons are resized; others keep the prefab's size.
 				Hud.size=new Vector2(41,34);

@@ -1,13 +1,13 @@
 using UnityEngine;
 
 public class medal : MonoBehaviour {
-    OTSprite sh1;
+    OTSprite sprite;
     float fc;
     public GameObject aa;
 	// Use this for initialization
 	void Start () 
     {
-        sh1 = GetComponent<OTSprite>();
+        sprite = GetComponent<OTSprite>();
 
         fc = 5.0f;
         if (PlayerPrefs.GetInt("mSFX") == 1)
@@ -21,7 +21,7 @@ public class medal : MonoBehaviour {
 
     void ZZ()
     {
-        (new OTTween(sh1, 0.1f, OTEasing.CubicIn)).Tween("size", new Vector2(61,111));
+        (new OTTween(sprite, 0.1f, OTEasing.CubicIn)).Tween("size", new Vector2(61,111));
         Invoke("SP", 0.1f);
     }
 

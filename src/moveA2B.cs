@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class moveA2B : MonoBehaviour {
 
-	bool sw;
+	bool headingToA;
 	public int A = -4000;
 	public int B = 2000;
 	public float S = 20;
@@ -15,24 +15,24 @@ public class moveA2B : MonoBehaviour {
 
 		GetComponent<OTAnimatingSprite>()._flipHorizontal = false;
 
-		// anf runs each time the animation finishes and starts a new S-second tween from the
+		// animationFinished runs each time the animation finishes and starts a new S-second tween from the
 		// current position.
-		GetComponent<OTAnimatingSprite>().onAnimationFinish = anf;
+		GetComponent<OTAnimatingSprite>().onAnimationFinish = animationFinished;
 	}
 
-	void anf(OTObject aa)
+	void animationFinished(OTObject owner)
 	{
-		if (!sw)
+		if (!headingToA)
 		{
 			(new OTTween(this.GetComponent<OTAnimatingSprite>(), S, OTEasing.Linear)).Tween("position", new Vector2(A, GetComponent<OTAnimatingSprite>().position.y));
 			GetComponent<OTAnimatingSprite>()._flipHorizontal = true;
-			sw = true;
+			headingToA = true;
 		}
 		else
 		{
 			(new OTTween(this.GetComponent<OTAnimatingSprite>(), S, OTEasing.Linear)).Tween("position", new Vector2(B, GetComponent<OTAnimatingSprite>().position.y));
 			GetComponent<OTAnimatingSprite>()._flipHorizontal = false;
-			sw = false;
+			headingToA = false;
 		}
 
 	}

@@ -15,11 +15,11 @@ public class newspape : MonoBehaviour {
 	void BIN()
 	{
 		renderer.enabled = true;
-		OTTween OasisTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.StrongOut);
-		OasisTween.Tween("size", oSize);
-		OTTween OasisTween2 = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.StrongOut);
+		OTTween sizeTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.StrongOut);
+		sizeTween.Tween("size", oSize);
+		OTTween spinTween = new OTTween(GetComponent<OTSprite>(), 0.5f, OTEasing.StrongOut);
 		// About five turns; an int roll of -1 to 24 degrees varies the resting angle.
-		OasisTween2.Tween("rotation", 1800 + Random.Range(-1,25));
+		spinTween.Tween("rotation", 1800 + Random.Range(-1,25));
 	}
 	
 	

@@ -18,7 +18,7 @@ public class powerScript : MonoBehaviour {
 	
 	void Spin()
 	{
-		OTTween guiTween = new OTTween(this.GetComponent<OTSprite>(), 2f, OTEasing.Linear)
+		OTTween spinTween = new OTTween(this.GetComponent<OTSprite>(), 2f, OTEasing.Linear)
 					  .Tween("rotation", -720);
 	}
 }

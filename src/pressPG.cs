@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class pressPG : MonoBehaviour {
 	
-	Manager_CS mm;
+	Manager_CS manager;
 	public GUITexture gg;
 	
 	// Use this for initialization
 	void Start () {
 		
 		
-		mm = GameObject.Find("Manager").GetComponent<Manager_CS>();
+		manager = GameObject.Find("Manager").GetComponent<Manager_CS>();
 		
 		gg.enabled = false;
 		
@@ -29,7 +29,7 @@ public class pressPG : MonoBehaviour {
 		{
 			
 			// A tap on this texture clears externalPerm and opens the pause menu.
-			mm.externalPerm = false;
+			manager.externalPerm = false;
 			
 			GameObject.Find("pause button2").GetComponent<press_pause>().pullDownPause();
 			
@@ -39,7 +39,7 @@ public class pressPG : MonoBehaviour {
 		
 		else if(Input.GetMouseButtonDown(0) )
         {
-            mm.externalPerm = true;
+            manager.externalPerm = true;
 			
 			Debug.Log ("A");
         }

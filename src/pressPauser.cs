@@ -22,10 +22,10 @@ public class pressPauser : MonoBehaviour {
 	bool isPaused;
 	public bool isGoingUp;
 	public OTSprite buttDownO;
-	string aM;
+	string levelToLoad;
 	// Use this for initialization
 	void Start () {
-		loadingChar = GameObject.Find("LoadingChar") as GameObject;
+		loadingChar = GameObject.Find("LoadingChar");
 		localPersStore = PersistentStore.GetInstance("shibshib");
 		this.GetComponent<OTSprite>().onInput = OnInput;
 		buttDown = transform.GetChild(0).GetComponent<OTSprite>();
@@ -117,62 +117,62 @@ public class pressPauser : MonoBehaviour {
 			// after takeScreen, so taps before that fall through to the other branches.
 			if(isTW && GetComponent<OTSprite>().alpha == 1) {
 				if(Application.platform == RuntimePlatform.Android && Application.internetReachability != NetworkReachability.NotReachable) {
-						var url = "";
-						// url 
+						var levelName = "";
+						// levelName 
 						if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 1) {
-							url = "Jordan";	
+							levelName = "Jordan";	
 						}if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 2) {
-							url = "Lebanon";	
+							levelName = "Lebanon";	
 						}
 						if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 3) {
-							url = "Egypt";	
+							levelName = "Egypt";	
 						}
 						if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 4) {
-							url = "Sudan";	
+							levelName = "Sudan";	
 						}
 						if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 5) {
-							url = "Syria";	
+							levelName = "Syria";	
 						}
 						if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 6) {
-							url = "UAE";	
+							levelName = "UAE";	
 						}
 						if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 7) {
-							url = "Saudi Arabia";	
+							levelName = "Saudi Arabia";	
 						}
 						if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 8) {
-							url = "Kuwait";	
+							levelName = "Kuwait";	
 						}
 						if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 9) {
-							url = "Morocco";	
+							levelName = "Morocco";	
 						}
 						if(PlayerPrefs.GetInt(("stage_sel"),0)+1 == 10) {
-							url = "Yemen";	
+							levelName = "Yemen";	
 						}
 						
-						url=""+url+"-"+PlayerPrefs.GetInt("curlev");
+						levelName=""+levelName+"-"+PlayerPrefs.GetInt("curlev");
 						// Same key shape that calculateHighScoreTotal sums, e.g. stage_sel 1 and
 						// curlev 4 read "HIGH_SCORE_2_4".
-						var score = "HIGH_SCORE_"+(PlayerPrefs.GetInt(("stage_sel"),0)+1)+"_"+PlayerPrefs.GetInt("curlev");
+						var scoreKey = "HIGH_SCORE_"+(PlayerPrefs.GetInt(("stage_sel"),0)+1)+"_"+PlayerPrefs.GetInt("curlev");
 					  
 					  AndroidJavaClass jc = new AndroidJavaClass("com.mivirix.iab.IAB"); // classes IAB.jar
-					  jc.CallStatic("showTweet", (object)("Check out my score in Level "+url+": " 
+					  jc.CallStatic("showTweet", ("Check out my score in Level "+levelName+": " 
 						+(GameObject.Find("Manager").GetComponent<Manager_CS>().getPoints())
-						+" (Best: "+localPersStore.GetInt(score)+"). Play ShibShib War now!"));
+						+" (Best: "+localPersStore.GetInt(scoreKey)+"). Play ShibShib War now!"));
 				}
 			}
 			else { if(isClose) {
 				Time.timeScale = 1;
 				GameObject.Find("JoyTest").GetComponent<OTSprite>().draggable = true;
-				GameObject par = GameObject.Find("Pauser");
-				GameObject uncle = par.transform.FindChild("Pause Back").gameObject;
-				Vector3 posJ = uncle.transform.position;
-				Debug.Log (posJ.x);
+				GameObject pauser = GameObject.Find("Pauser");
+				GameObject pauseBack = pauser.transform.FindChild("Pause Back").gameObject;
+				Vector3 pauseBackPos = pauseBack.transform.position;
+				Debug.Log (pauseBackPos.x);
 				new OTTween(GameObject.Find("Back_Black-1").GetComponent<OTSprite>(),0.5f,OTEasing.Linear).Tween("alpha",0);
 				// Two tweens run on the same transform at once, aiming 768 and 1536 units above
 				// the current world y while keeping local x; the second one is kept in m1.
-				new OTTween(uncle.transform,0.5f,OTEasing.Linear).Tween("localPosition",new Vector3(uncle.transform.localPosition.x,uncle.transform.position.y+768,uncle.transform.position.z));
-				OTTween m1 = new OTTween(uncle.transform,0.5f,OTEasing.Linear)
-				.Tween("localPosition",new Vector3(uncle.transform.localPosition.x,uncle.transform.position.y+1536,uncle.transform.position.z));
+				new OTTween(pauseBack.transform,0.5f,OTEasing.Linear).Tween("localPosition",new Vector3(pauseBack.transform.localPosition.x,pauseBack.transform.position.y+768,pauseBack.transform.position.z));
+				OTTween m1 = new OTTween(pauseBack.transform,0.5f,OTEasing.Linear)
+				.Tween("localPosition",new Vector3(pauseBack.transform.localPosition.x,pauseBack.transform.position.y+1536,pauseBack.transform.position.z));
 				isGoingUp=true;
 			}
 			else if(isReplay) {
@@ -195,23 +195,23 @@ public class pressPauser : MonoBehaviour {
 		   		}}
 				GameObject.Find("Manager").GetComponent<Manager_CS>().cancelall();
 				OT.view.zoom = 0;
-				ISR();
+				reloadLevel();
 				
 			} else if(isWRanking) {
 					
-					Transform mom = GameObject.Find("winStuff").GetComponent<QuaravelWinScreen>().users.transform;
-					foreach(Transform child in mom) {
+					Transform usersGrid = GameObject.Find("winStuff").GetComponent<QuaravelWinScreen>().users.transform;
+					foreach(Transform child in usersGrid) {
 						Destroy(child.gameObject);
 					}
-					mom.GetComponent<UIGrid>().repositionNow=true;
+					usersGrid.GetComponent<UIGrid>().repositionNow=true;
 					
-				GameObject spawn = GameObject.Find("FriendsRank");
+				GameObject otherTab = GameObject.Find("FriendsRank");
 				// Slides the other tab into the active x slot and this one back, then marks only
 				// this tab as pressed, so exactly one of the world and friends tabs shows as
 				// selected.
-				new OTTween(spawn.transform,0.2f,OTEasing.Linear).Tween("localPosition",new Vector3(-189.8191f,spawn.transform.localPosition.y,spawn.transform.localPosition.z));
+				new OTTween(otherTab.transform,0.2f,OTEasing.Linear).Tween("localPosition",new Vector3(-189.8191f,otherTab.transform.localPosition.y,otherTab.transform.localPosition.z));
 				new OTTween(transform,0.2f,OTEasing.Linear).Tween("localPosition",new Vector3(-303f,transform.localPosition.y,transform.localPosition.z));
-				spawn.GetComponent<pressPauser>().buttDown.visible = false;
+				otherTab.GetComponent<pressPauser>().buttDown.visible = false;
 				this.buttDown.visible = true;
 				loadingChar.SetActive(true);
 				
@@ -222,17 +222,17 @@ public class pressPauser : MonoBehaviour {
 			
 			else if(isFRanking) {
 					
-					Transform mom = GameObject.Find("winStuff").GetComponent<QuaravelWinScreen>().users.transform;
-					foreach(Transform child in mom) {
+					Transform usersGrid = GameObject.Find("winStuff").GetComponent<QuaravelWinScreen>().users.transform;
+					foreach(Transform child in usersGrid) {
 						Destroy(child.gameObject);
 					}
-					mom.GetComponent<UIGrid>().repositionNow=true;
+					usersGrid.GetComponent<UIGrid>().repositionNow=true;
 				
 				
-				GameObject spawn = GameObject.Find("WorldRank");
-				new OTTween(spawn.transform,0.2f,OTEasing.Linear).Tween("localPosition",new Vector3(-189.8191f,spawn.transform.localPosition.y,spawn.transform.localPosition.z));
+				GameObject otherTab = GameObject.Find("WorldRank");
+				new OTTween(otherTab.transform,0.2f,OTEasing.Linear).Tween("localPosition",new Vector3(-189.8191f,otherTab.transform.localPosition.y,otherTab.transform.localPosition.z));
 				new OTTween(transform,0.2f,OTEasing.Linear).Tween("localPosition",new Vector3(-303f,transform.localPosition.y,transform.localPosition.z));
-				spawn.GetComponent<pressPauser>().buttDown.visible = false;
+				otherTab.GetComponent<pressPauser>().buttDown.visible = false;
 				this.buttDown.visible = true;
 				loadingChar.SetActive(true);
 				
@@ -331,8 +331,8 @@ public class pressPauser : MonoBehaviour {
 				// ends up stored under "emp".
 				PlayerPrefs.SetString("emp",saveString);
 				GameObject.Find("Manager").GetComponent<Manager_CS>().cancelall();
-				aM = saveString;
-				ISN();
+				levelToLoad = saveString;
+				loadNextLevel();
 			}
 				
 			} else if(isSFX) {
@@ -465,7 +465,7 @@ public class pressPauser : MonoBehaviour {
 			GameObject.Find("FB button(Clone)").GetComponent<OTSprite>().alpha=1;
 		}
 		
-		void ISN() {
+		void loadNextLevel() {
 		if(GameObject.Find("Manager").GetComponent<Manager_CS>().m2 != null) { if(GameObject.Find("Manager").GetComponent<Manager_CS>().m2.isRunning) {
 					GameObject.Find("Manager").GetComponent<Manager_CS>().m2.Stop();
 				}}
@@ -473,10 +473,10 @@ public class pressPauser : MonoBehaviour {
 					GameObject.Find("Manager").GetComponent<Manager_CS>().m1.Stop();
 				}}
 				GameObject.Find("Manager").GetComponent<Manager_CS>().cancelall();
-			Application.LoadLevel(aM);
+			Application.LoadLevel(levelToLoad);
 		}
 		
-		void ISR() {
+		void reloadLevel() {
 		if(GameObject.Find("Manager").GetComponent<Manager_CS>().m2 != null) { if(GameObject.Find("Manager").GetComponent<Manager_CS>().m2.isRunning) {
 					GameObject.Find("Manager").GetComponent<Manager_CS>().m2.Stop();
 				}}
@@ -532,7 +532,7 @@ public class pressPauser : MonoBehaviour {
 		{
 			// Only achievements already stored as 1 by SaveEncryptedAchievement are sent; the
 			// total worked out above is not compared with the thresholds here.
-			if(localPersStore.GetInt(achiKeys[i].ToString()) == 1)
+			if(localPersStore.GetInt(achiKeys[i]) == 1)
 			{
 				using(var UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 					using(var activity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity")) {

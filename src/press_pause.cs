@@ -9,10 +9,10 @@ public class press_pause : MonoBehaviour {
 
 
     OTSprite me;
-    Manager_CS mm;
+    Manager_CS manager;
     bool goUp;
 
-    float RTSS;
+    float pauseRealtime;
 
     public AudioClip soundDown = null;
     public AudioClip soundUp = null;
@@ -22,10 +22,10 @@ public class press_pause : MonoBehaviour {
     public GameObject pauser_black;
 
     /// <summary>
-    /// noPer blocks further pause requests from the moment one starts until pause_TS runs after the
+    /// pauseBlocked blocks further pause requests from the moment one starts until pause_TS runs after the
     /// overlay tween, or allowPause after a refused one.
     /// </summary>
-    bool noPer;
+    bool pauseBlocked;
 	
 	public Transform ss;
 	                            public bool isPaused = false;           
@@ -37,15 +37,15 @@ public class press_pause : MonoBehaviour {
         buttDown.visible = false;
         me = GetComponent<OTSprite>();
         GetComponent<OTSprite>().onMouseExitOT = onDragEnd;
-        mm = GameObject.Find("Manager").GetComponent<Manager_CS>();
+        manager = GameObject.Find("Manager").GetComponent<Manager_CS>();
         pauser_back = pauser.transform.FindChild("Pause Back").gameObject;
 		
 		// Width scale relative to a 4:3 screen, for example 16:9 gives 1.778 * 0.75 = 1.333, so
 		// the dark backdrop becomes 1365 x 768.
-		float hfaktor = ((float)Screen.width / (float)Screen.height) * (768.0f/1024.0f);
+		float widthScale = ((float)Screen.width / (float)Screen.height) * (768.0f/1024.0f);
 		
         pauser_black = pauser.transform.FindChild("Back_Black-1").gameObject;
-        pauser_black.GetComponent<OTSprite>().size = new Vector2(1024 * hfaktor, 768);
+        pauser_black.GetComponent<OTSprite>().size = new Vector2(1024 * widthScale, 768);
         if (!gameObject.GetComponent<AudioSource>())
         {
             gameObject.AddComponent<AudioSource>();
@@ -64,13 +64,13 @@ public class press_pause : MonoBehaviour {
 	void pressedBack()
 	{
 		// Already paused or a pause in progress: do nothing.
-		if (Time.timeScale == 0 || noPer)
+		if (Time.timeScale == 0 || pauseBlocked)
         {
             return;
         }
-        mm.externalPerm = false;
+        manager.externalPerm = false;
         audio.clip = soundDown;
-        RTSS = Time.realtimeSinceStartup;
+        pauseRealtime = Time.realtimeSinceStartup;
 
         if (!GameObject.Find("Manager").GetComponent<Manager_CS>().isEnd)
         {
@@ -80,7 +80,7 @@ public class press_pause : MonoBehaviour {
         }
         // DO is set on the HUD even when the game has ended and no overlay is shown.
         GameObject.Find("HUD").GetComponent<hude_manager>().DO = true;
-        noPer = true;
+        pauseBlocked = true;
 		
 	}
 	
@@ -104,7 +104,7 @@ public class press_pause : MonoBehaviour {
     void onDragEnd(OTObject owner)
     {
 
-        mm.externalPerm = true;
+        manager.externalPerm = true;
         buttDown.visible = false;
     }
 
@@ -117,18 +117,18 @@ public class press_pause : MonoBehaviour {
         if ((pauseStatus) && (!GameObject.Find("Manager").GetComponent<Manager_CS>().isEnd && Time.timeScale > 0.9f) && GameObject.Find("Manager").GetComponent<Manager_CS>().inThrowMode == true)
         {
 			
-            if (mm)
-                mm.externalPerm = false;
+            if (manager)
+                manager.externalPerm = false;
             buttDown.visible = false;
 			
             if (audio)
                 audio.clip = soundDown;
 
-            RTSS = Time.realtimeSinceStartup;
+            pauseRealtime = Time.realtimeSinceStartup;
 
 			
-            // RTSS above 0.5 s skips pausing within the first half second after startup.
-            if (!GameObject.Find("Manager").GetComponent<Manager_CS>().isEnd && RTSS > 0.5f)
+            // pauseRealtime above 0.5 s skips pausing within the first half second after startup.
+            if (!GameObject.Find("Manager").GetComponent<Manager_CS>().isEnd && pauseRealtime > 0.5f)
             {
 
 
@@ -136,25 +136,25 @@ public class press_pause : MonoBehaviour {
             }
             GameObject.Find("HUD").GetComponent<hude_manager>().DO = true;
 			
-            noPer = true;
+            pauseBlocked = true;
         }
     }
     public void OnInput(OTObject owner)
     {
 
-        if (Time.timeScale == 0 || noPer)
+        if (Time.timeScale == 0 || pauseBlocked)
         {
             return;
         }
 
         if (Input.GetMouseButtonDown(0))
         {
-            mm.externalPerm = false;
+            manager.externalPerm = false;
             buttDown.visible = false;
 
             audio.clip = soundDown;
 
-            RTSS = Time.realtimeSinceStartup;
+            pauseRealtime = Time.realtimeSinceStartup;
 
             if (!GameObject.Find("Manager").GetComponent<Manager_CS>().isEnd)
             {
@@ -163,7 +163,7 @@ public class press_pause : MonoBehaviour {
                 pullDownPause();
             }
             GameObject.Find("HUD").GetComponent<hude_manager>().DO = true;
-            noPer = true;
+            pauseBlocked = true;
 
         }
 
@@ -176,7 +176,7 @@ public class press_pause : MonoBehaviour {
         Time.timeScale = 0;
     }
 
-    void walkLoop(OTTween tween)
+    void fadeFinished(OTTween tween)
     {
         // The short Invoke delay lets the tween's final frame apply before time stops; Invoke
         // still runs because timeScale is 1 here.
@@ -187,12 +187,12 @@ public class press_pause : MonoBehaviour {
 
     void allowPause()
     {
-        noPer = false;
+        pauseBlocked = false;
     }
 
     void pause_TS()
     {
-        noPer = false;
+        pauseBlocked = false;
         Time.timeScale = 0;
     }
 	
@@ -200,10 +200,10 @@ public class press_pause : MonoBehaviour {
 	{
 		// Screen size in inches from pixels and dpi; a diagonal of 6 inches or more counts as a
 		// tablet. With dpi 0 the division gives infinity, which counts as a tablet.
-		float height = Screen.width/(1.0f*Screen.dpi);
-		float width = Screen.height/(1.0f*Screen.dpi); 
-		double dia = Mathf.Sqrt(Mathf.Pow(height,2) + Mathf.Pow(width,2));
-		if(dia >= 6)
+		float widthInches = Screen.width/Screen.dpi;
+		float heightInches = Screen.height/Screen.dpi; 
+		double diagonal = Mathf.Sqrt(Mathf.Pow(widthInches,2) + Mathf.Pow(heightInches,2));
+		if(diagonal >= 6)
 		{
 			return true;
 		}
@@ -214,14 +214,14 @@ public class press_pause : MonoBehaviour {
 	}
 	
     /// <summary>
-    /// Shows the pause overlay; walkLoop then freezes time when the backdrop fade finishes.
+    /// Shows the pause overlay; fadeFinished then freezes time when the backdrop fade finishes.
     /// </summary>
     public void pullDownPause()
     {
 		// Prvi Level z Loop boomerang se ne pot. ustavit, drugace ne deluje.
 		if(Time.timeScale < 1 && Application.loadedLevelName == "NELevel_11_12") // Prvi Level z Loop boomerang se ne pot. ustavit, drugace ne deluje. not even I know why :_(
 		{
-			// Refused: the caller's noPer is cleared again, so a later request can pause.
+			// Refused: the caller's pauseBlocked is cleared again, so a later request can pause.
 			Invoke("allowPause", 0);
 			return;
 		}
@@ -265,35 +265,35 @@ public class press_pause : MonoBehaviour {
         // clone's presence shows the swap is already done.
         if (!GameObject.Find("SFX(Clone)"))
         {
-            GameObject child = Instantiate(Resources.Load("Music")) as GameObject;
-            child.transform.parent = GameObject.Find("Music").transform;
+            GameObject musicToggle = Instantiate(Resources.Load("Music")) as GameObject;
+            musicToggle.transform.parent = GameObject.Find("Music").transform;
 
-            child.transform.localPosition = Vector3.zero;
+            musicToggle.transform.localPosition = Vector3.zero;
 
             // The clone is first placed at the old object's position, then reparented to Pause
             // Back, keeping that world position.
-            child.transform.parent = GameObject.Find("Pause Back").transform;
-            child.GetComponent<OTSprite>().size = new Vector2(0.225f * 1f, 0.0975f * 1f);
+            musicToggle.transform.parent = GameObject.Find("Pause Back").transform;
+            musicToggle.GetComponent<OTSprite>().size = new Vector2(0.225f, 0.0975f);
 
             Destroy(GameObject.Find("Music").gameObject);
 
-            GameObject child1 = Instantiate(Resources.Load("SFX")) as GameObject;
-            child1.transform.parent = GameObject.Find("SFX").transform;
+            GameObject sfxToggle = Instantiate(Resources.Load("SFX")) as GameObject;
+            sfxToggle.transform.parent = GameObject.Find("SFX").transform;
 
-            child1.transform.localPosition = Vector3.zero;
+            sfxToggle.transform.localPosition = Vector3.zero;
 
-            child1.transform.parent = GameObject.Find("Pause Back").transform;
-            child1.GetComponent<OTSprite>().size = new Vector2(0.225f * 1f, 0.0975f * 1f);
+            sfxToggle.transform.parent = GameObject.Find("Pause Back").transform;
+            sfxToggle.GetComponent<OTSprite>().size = new Vector2(0.225f, 0.0975f);
 
             Destroy(GameObject.Find("SFX").gameObject);
         }
 		
-        OTTween tmp = new OTTween(pauser_black.GetComponent<OTSprite>(), 0.25f, OTEasing.Linear).Tween("alpha", 0.5f);
+        OTTween fadeTween = new OTTween(pauser_black.GetComponent<OTSprite>(), 0.25f, OTEasing.Linear).Tween("alpha", 0.5f);
 
         // Stop the thrown object from being dragged while paused.
         GameObject.Find("JoyTest").GetComponent<OTSprite>().draggable = false;
         new OTTween(pauser_back.transform, 0.25f, OTEasing.Linear).Tween("localPosition", new Vector3(pauser_back.transform.parent.transform.parent.position.x * 0, 0 - (0 * (OT.view.zoom) * 512), pauser_back.transform.position.z));
-        tmp.onTweenFinish = walkLoop;
+        fadeTween.onTweenFinish = fadeFinished;
 
 
     }

@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class rayCastCh : MonoBehaviour {
 	
-	Transform obA;
+	Transform pointA;
 	// Use this for initialization
 	void Start () {
 	
-		obA = GameObject.Find("Point A").transform;
+		pointA = GameObject.Find("Point A").transform;
 	
 	}
 	

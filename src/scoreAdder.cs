@@ -7,7 +7,7 @@ using UnityEngine;
 public class scoreAdder : MonoBehaviour {
 	
 	Manager_CS gameManager;
-	GUIText spp;
+	GUIText scoreText;
 	levelInfo ll;
 	
 	OTSprite sh1,sh2,sh3;
@@ -92,16 +92,16 @@ public class scoreAdder : MonoBehaviour {
 		DU.fontSize = (int)(h*(mulFact));
 	   
 		// Key is stage_sel + 1 and curlev, for example stage 0 level 3 gives HIGH_SCORE_1_3.
-		string uu = "HIGH_SCORE_"+(PlayerPrefs.GetInt("stage_sel")+1).ToString()+"_"+PlayerPrefs.GetInt("curlev").ToString();
+		string highScoreKey = "HIGH_SCORE_"+(PlayerPrefs.GetInt("stage_sel")+1).ToString()+"_"+PlayerPrefs.GetInt("curlev").ToString();
 	
-		UL2.text = "Best: "+localPersStore.GetInt(uu).ToString();
-		UR2.text = "Best: "+localPersStore.GetInt(uu).ToString();
+		UL2.text = "Best: "+localPersStore.GetInt(highScoreKey).ToString();
+		UR2.text = "Best: "+localPersStore.GetInt(highScoreKey).ToString();
 	   
 	    transform.parent.position = Vector3.zero;
 	
 	    gameManager = GameObject.Find("Manager").GetComponent<Manager_CS>();
 	    
-		spp = this.guiText;
+		scoreText = this.guiText;
 		
 		// Polling every 0.5 s uses scaled time, so it stops while the game is paused.
 		InvokeRepeating("TUpdate", 0.5f, 0.5f);
@@ -111,9 +111,9 @@ public class scoreAdder : MonoBehaviour {
 	{
 		// The text must already hold an integer, or int.Parse throws; the shown score only ever
 		// rises.
-		if(int.Parse(spp.text) < gameManager.getPoints())
+		if(int.Parse(scoreText.text) < gameManager.getPoints())
 		{
-			spp.text = gameManager.getPoints().ToString();
+			scoreText.text = gameManager.getPoints().ToString();
 		}
 	}
 }
