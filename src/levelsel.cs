@@ -46,20 +46,20 @@ public class levelsel : MonoBehaviour {
 	// zero or missing counts nothing.
 	if(stage == 0)
 	{
-		int total = 0;
+		int totalStars = 0;
 		for(int i = 0;i <= 0;i++)
 		{
 			for(int d = 1;d <= 12;d++)
 			{
 				string key = "SCORE_" + (i + 1).ToString() + "_" + d.ToString();
-				int score = localPersStore.GetInt(key) - 1;
-				if(score >= 0)
+				int stars = localPersStore.GetInt(key) - 1;
+				if(stars >= 0)
 				{
-				total += score;
+				totalStars += stars;
 				}
 			}
 		}
-		if(total > 5)
+		if(totalStars > 5)
 		{
 		// In that branch the 75% roll does nothing for unpaid players; bought players always fall
 		// through.

@@ -235,7 +235,7 @@ public class press_pause : MonoBehaviour {
         // The backdrop height grows by 1.5x on every pause, not only the first.
         pauser_black.GetComponent<OTSprite>().size = new Vector2(pauser_black.GetComponent<OTSprite>().size.x, pauser_black.GetComponent<OTSprite>().size.y * 1.5f);
 
-        #region fjdsliajflkds
+        #region Small and wide screens
 		if(Application.platform != RuntimePlatform.Android)
 		{
 		    // once limits the Close shift and the 1.8x panel enlargement to the first pause on
