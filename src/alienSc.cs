@@ -57,7 +57,7 @@ public class alienSc : MonoBehaviour {
 		// Tweens to the unchanged size for 0.005 s, so barTween finishes almost at once and
 		// FixedUpdate can start its first bar tween.
 		barTween = new OTTween(barSprite, 0.005f, OTEasing.CubicIn)
-			.Tween("size",new Vector2(barSprite.size.x/1, barSprite.size.y/1));
+			.Tween("size",new Vector2(barSprite.size.x, barSprite.size.y));
 		
 		// The jet flame goes once the bar appears.
 		if(bluefire!=null)
@@ -112,7 +112,7 @@ public class alienSc : MonoBehaviour {
 	bluefire.GetComponent<OTSprite>().depth=GetComponent<OTSprite>().depth+1000;
 			OTSprite fireSprite = bluefire.GetComponent<OTSprite>();
 		new OTTween(fireSprite, 0.005f, OTEasing.CubicIn)
-			.Tween("size",new Vector2(fireSprite.size.x/1, fireSprite.size.y/1));
+			.Tween("size",new Vector2(fireSprite.size.x, fireSprite.size.y));
 
 		OTTween fadeOut = new OTTween(bluefire.GetComponent<OTSprite>(), 2f, OTEasing.CubicIn)
 			.Tween("alpha",0);

@@ -362,7 +362,7 @@ public class assetScript : MonoBehaviour {
                 hit.rigidbody.WakeUp();
 
                 for(int a = 1; a < 2; a++) {
-                    hit.rigidbody.AddExplosionForce(power / 1, explosionPos, radius);
+                    hit.rigidbody.AddExplosionForce(power, explosionPos, radius);
                 }
 
                 if (hit.gameObject.tag == "bullet" || hit.gameObject.tag == "flake") {
@@ -387,7 +387,7 @@ public class assetScript : MonoBehaviour {
                 hit.rigidbody.WakeUp();
 
                 for (int a = 1; a < 2; a++) {
-                    hit.rigidbody.AddExplosionForce(power / 1, explosionPos, radius);
+                    hit.rigidbody.AddExplosionForce(power, explosionPos, radius);
                 }
 
                 if (hit.gameObject.tag == "bullet") {
@@ -496,13 +496,13 @@ public class assetScript : MonoBehaviour {
                     }
                 }
                 else if (count == 1) {
-                    PlayerPrefs.SetFloat(id_f, count / 1f);
+                    PlayerPrefs.SetFloat(id_f, count);
                     if (isauth) {
-                        gcSingleton.ReportAchievementProgress(id_f, count / 1f);
+                        gcSingleton.ReportAchievementProgress(id_f, count);
                     }
                 }
                 else {
-                    PlayerPrefs.SetFloat(id_f, count / 1f);
+                    PlayerPrefs.SetFloat(id_f, count);
                 }
             }
 
@@ -551,13 +551,13 @@ public class assetScript : MonoBehaviour {
                     }
                 }
                 else if (count == 1) {
-                    PlayerPrefs.SetFloat(id_f, count * 1);
+                    PlayerPrefs.SetFloat(id_f, count);
                     if (isauth) {
-                        gcSingleton.ReportAchievementProgress(id_f, count * 1);
+                        gcSingleton.ReportAchievementProgress(id_f, count);
                     }
                 }
                 else {
-                    PlayerPrefs.SetFloat(id_f, count / 1f);
+                    PlayerPrefs.SetFloat(id_f, count);
                 }
             }
 
@@ -615,9 +615,9 @@ public class assetScript : MonoBehaviour {
                     }
 
                     id = "100_alien";
-                    PlayerPrefs.SetFloat(id, 1 * count);
+                    PlayerPrefs.SetFloat(id, count);
                     if (isauth && !gcSingleton.IsAchievementComplete(id)) {
-                        gcSingleton.ReportAchievementProgress(id, 1 * count);
+                        gcSingleton.ReportAchievementProgress(id, count);
                     }
 
                     id = "1000_alien";
@@ -654,7 +654,7 @@ public class assetScript : MonoBehaviour {
                     }
                 } else {
                     id = "100_alien";
-                    PlayerPrefs.SetFloat(id, 1 * count);
+                    PlayerPrefs.SetFloat(id, count);
                 }
 
                 if (count == 1000) {

@@ -67,8 +67,8 @@ public class mainMenuManager : MonoBehaviour
     {
         // Converts pixels to inches. If Screen.dpi reports 0, both values become infinite and the
         // device counts as a tablet.
-        float screenWidth = Screen.width / (1f * Screen.dpi);
-        float screenHeight = Screen.height / (1f * Screen.dpi);
+        float screenWidth = Screen.width / Screen.dpi;
+        float screenHeight = Screen.height / Screen.dpi;
         // Example: 1080x1920 at 440 dpi gives 2.45 by 4.36 inches, a diagonal of about 5.0, so not
         // a tablet.
         double diagonal = Mathf.Sqrt(Mathf.Pow(screenWidth, 2) + Mathf.Pow(screenHeight, 2));
@@ -107,7 +107,7 @@ public class mainMenuManager : MonoBehaviour
         }
         // This enlarges panels and the play button by 1.5 on wide
         // non-Android screens (height/width under 0.7), or on Android devices under 6 inches.
-        if (((float)Screen.height / (1f * Screen.width) < 0.7f && !isAndroid) || (isAndroid && !isTablet()))
+        if (((float)Screen.height / Screen.width < 0.7f && !isAndroid) || (isAndroid && !isTablet()))
         {
             Debug.Log("AA");
             float panelScale = 1.5f;
@@ -117,7 +117,7 @@ public class mainMenuManager : MonoBehaviour
         }
         // Below 0.65, for example 16:9 at 0.5625, the side panels move outward: to 421.7 on
         // Android and 521.7 elsewhere.
-        if((float)Screen.height / (1f * Screen.width) < 0.65f)
+        if((float)Screen.height / Screen.width < 0.65f)
         {
             if (isAndroid)
             {
