@@ -69,19 +69,19 @@ public class QuaravelCallback : MonoBehaviour {
 				// Removed immediately so the sprite is gone before the texture widget is added to
 				// the same object.
 				DestroyImmediate(row.transform
-					.FindChild ("Picutre")
+					.FindChild ("Picture")
 						.GetComponent<UISprite>());
 				row.transform
-					.FindChild ("Picutre")
+					.FindChild ("Picture")
 						.gameObject.AddComponent<UITexture>().material = new Material(unlitTransparent);
 				row.transform
-					.FindChild ("Picutre")
+					.FindChild ("Picture")
 						.gameObject.GetComponent<UITexture>().mainTexture = pictureTexture;
 				row.transform
-					.FindChild ("Picutre")
+					.FindChild ("Picture")
 						.gameObject.GetComponent<UITexture>().depth = 4;
 				row.transform
-					.FindChild ("Picutre")
+					.FindChild ("Picture")
 						.gameObject.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
 			}
 		}

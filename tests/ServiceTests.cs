@@ -217,7 +217,8 @@ public class ServiceLeaderboardTests : ServiceGame
 	[Fact]
 	public void QuaravelCallbackListsTheWholeBoard()
 	{
-		Players(17, 3);
+		Players(19, 3);
+		Picture("o0");	// the third entry's picture, saved earlier by the native side
 		Host.Scene("NELevel_1_1", () =>
 		{
 			Win();
@@ -228,7 +229,8 @@ public class ServiceLeaderboardTests : ServiceGame
 		Tap(world);
 		Host.Seconds(0.6f);
 		Transform[] rows = Rows(win.users);
-		Assert.Equal(20, rows.Length);
+		Assert.Equal(22, rows.Length);
+		Assert.NotNull(rows[2].FindChild("Picture").GetComponent<UITexture>().mainTexture);
 		Assert.Equal(-8300f, win.users.transform.localPosition.x);
 		Assert.Equal(" " + Ali + " 1000", Line(rows[3]));
 		Assert.Equal("5002", rows[0].GetComponent<QuaravelLeaderboard>().score);

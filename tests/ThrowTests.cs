@@ -148,23 +148,23 @@ public class ThrowTests : Game
 			j.mainChar = b.body; j.mainArm = b.arm; j.bodlog = b;
 		});
 		Host.Seconds(0.6f);
-		Vector3 p = OT.WorldToScreen(new Vector2(380, 0)), t = OT.WorldToScreen(new Vector2(425, -60));
-		// Aimed, then pulled left of the rest point: the release throws nothing.
+		Vector3 p = OT.WorldToScreen(new Vector2(380, 0)), t = OT.WorldToScreen(new Vector2(420, 30));
+		// Pulled above the rest point: the release throws nothing and the knob goes back.
 		Host.Press(p.x, p.y);
 		Host.Drag(t.x, t.y);
-		p = OT.WorldToScreen(new Vector2(335, -60));
-		Host.Drag(p.x, p.y);
 		Host.Release();
 		Host.Frames(2);
 		Assert.Equal(0, PlayerPrefs.GetInt("nThrows"));
+		t = OT.WorldToScreen(new Vector2(420, -30));
 		Host.Press(p.x, p.y);
 		Host.Drag(t.x, t.y);
 		Host.Seconds(0.4f);
-		Assert.Equal(-53.13f, Deg(s.Body.arm.rotation), 1);
-		Assert.Equal(150, j.aimer.size.x, 2);
+		Assert.Equal(-36.87f, Deg(s.Body.arm.rotation), 1);
+		Assert.Equal(100, j.aimer.size.x, 2);
 		Host.Release();
 		Rigidbody w = GameObject.Find("weapNormal(Clone)").rigidbody;
-		Assert.Equal(-9, w.velocity.x, 3);
+		Assert.Equal(-8, w.velocity.x, 3);
+		Assert.Equal(6, w.velocity.y, 3);
 		Assert.Equal(1, PlayerPrefs.GetInt("nThrows"));
 	}
 }
