@@ -109,7 +109,6 @@ public class Joystick : MonoBehaviour {
 		if (GameObject.FindGameObjectsWithTag("alien").Length == 0) { return; }
 		// Releasing at power 20 or less throws nothing and leaves the joystick where it was, unless
 		// the pull was ignored for aiming: then the knob goes back to the rest point.
-		if (power <= 20 && Vector2.Distance(knob.position,defPos) > 20) { knob.position = defPos; }
 		if (power > 20) {
 			armSh.visible = false;
 			isDragging = false;
@@ -119,6 +118,7 @@ public class Joystick : MonoBehaviour {
 			mainArm.visible = false;
 			bodlog.Throw(ang, power);	
 		}
+		else if (Vector2.Distance(knob.position,defPos) > 20) { knob.position = defPos; }
 	}
 	
 	
